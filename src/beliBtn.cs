@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class beliBtn : MonoBehaviour {
+
+	public void beliClicked () {
+		SceneManager.LoadScene ("beliscene");
+	}
+}
