@@ -1,0 +1,86 @@
+// Stand-in for the Unity engine's UI components: they keep their state; nothing is drawn.
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.EventSystems
+{
+	public abstract class UIBehaviour : MonoBehaviour { }
+}
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public class UnityEvent
+	{
+		readonly List<UnityAction> listeners = new List<UnityAction>();
+		public void AddListener(UnityAction call) => listeners.Add(call);
+		public void RemoveListener(UnityAction call) => listeners.Remove(call);
+		public void RemoveAllListeners() => listeners.Clear();
+		public void Invoke()
+		{
+			foreach (UnityAction a in listeners.ToArray()) a();
+		}
+	}
+
+	public class UnityEvent<T0>
+	{
+		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+		public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+		public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
+		public void RemoveAllListeners() => listeners.Clear();
+		public void Invoke(T0 arg)
+		{
+			foreach (UnityAction<T0> a in listeners.ToArray()) a(arg);
+		}
+	}
+}
+
+namespace UnityEngine
+{
+	public class Sprite : Object
+	{
+		public Texture2D texture { get; internal set; }
+	}
+}
+
+namespace UnityEngine.UI
+{
+	public abstract class Graphic : UIBehaviour
+	{
+		public virtual Color color { get; set; } = Color.white;
+		public RectTransform rectTransform => transform as RectTransform;
+	}
+	public abstract class MaskableGraphic : Graphic { }
+
+	public class Image : MaskableGraphic
+	{
+		public Sprite sprite { get; set; }
+		public Sprite overrideSprite { get => sprite; set => sprite = value; }
+		public float fillAmount { get; set; } = 1f;
+	}
+
+	public class RawImage : MaskableGraphic
+	{
+		public Texture texture { get; set; }
+	}
+
+	public class Text : MaskableGraphic
+	{
+		public virtual string text { get; set; } = string.Empty;
+		public int fontSize { get; set; } = 14;
+	}
+
+	public class Selectable : UIBehaviour
+	{
+		public bool interactable { get; set; } = true;
+	}
+
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+	}
+}

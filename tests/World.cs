@@ -1,0 +1,56 @@
+// The tests' one helper: a server stand-in shared by all tests, a fresh engine for each test, and
+// objects made with their components the way a scene would hold them.
+using System;
+using System.Linq;
+using AndroidNative;
+using GameServer;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class World
+{
+	protected static readonly Server server = new Server();
+
+	static World() => Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.url);
+
+	protected World(string scene = "")
+	{
+		server.Clear();
+		Loop.Reset(scene);
+		AndroidJavaObject.installedPackages.Clear();
+		PermissionsManager.granted.Clear();
+		PermissionsManager.asked = null;
+		AndroidMessage.shown = null;
+		AndroidNativeUtility.preloaderShown = false;
+		AndroidNativeUtility.startedApps.Clear();
+		OneSignal.posted.Clear();
+		Advertisement.ready = false;
+		Vungle.available = false;
+	}
+
+	/// <summary>Makes an object holding <typeparamref name="T"/>, sets it up as the inspector would, then activates it.</summary>
+	protected static T Make<T>(Action<T> setup = null, string name = null, params Type[] others) where T : Component
+	{
+		var go = new GameObject(name ?? typeof(T).Name, others.Where(t => t == typeof(RectTransform)).ToArray());
+		go.SetActive(false);
+		foreach (Type t in others.Where(t => t != typeof(RectTransform))) go.AddComponent(t);
+		T c = go.GetComponent<T>() ?? go.AddComponent<T>();
+		setup?.Invoke(c);
+		go.SetActive(true);
+		return c;
+	}
+
+	/// <summary>Makes an inactive object, as a scene holds a hidden window.</summary>
+	protected static GameObject Hidden(string name, params Type[] components)
+	{
+		var go = new GameObject(name, components);
+		go.SetActive(false);
+		return go;
+	}
+
+	protected static string Scene => SceneManager.GetActiveScene().name;
+}
