@@ -97,7 +97,7 @@ public class loginManager : MonoBehaviour {
 			mGameManager.instance.dailybonus = split [1];
 			suksesLogin (mail, pas);
 		} else if (myWWW.text == "unverified") {
-			belumVerifikasi (email);
+			belumVerifikasi (mail);
 		} else if (myWWW.text == "not found") {
 			gagalLogin ("Email Belum \n Terdaftar!");
 		} else if (myWWW.text == "failed") {

@@ -5,7 +5,7 @@ using Xunit;
 
 public class SplashTests : World
 {
-	public SplashTests() : base("splashscene") => Make<mGameManager>();
+	public SplashTests() : base("splashscene") { }
 
 	static GameObject Splash()
 	{

@@ -3,6 +3,7 @@
 using System;
 using System.Linq;
 using AndroidNative;
+using Facebook.Unity;
 using GameServer;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -30,6 +31,21 @@ public abstract class World
 		OneSignal.posted.Clear();
 		Advertisement.ready = false;
 		Vungle.available = false;
+		FB.Reset();
+		AppsFlyer.events.Clear();
+		soundBtn.mute = false;
+		Make<mGameManager>();
+		Make<emailManager>();
+		Make<AudioManager>(a => a.allAudio = new AudioClip[9], null, typeof(AudioSource));
+		Loop.Frame();
+	}
+
+	/// <summary>Makes a child object under <paramref name="parent"/>.</summary>
+	protected static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		var go = new GameObject(name, components);
+		go.transform.SetParent(parent.transform);
+		return go;
 	}
 
 	/// <summary>Makes an object holding <typeparamref name="T"/>, sets it up as the inspector would, then activates it.</summary>

@@ -84,3 +84,59 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 	}
 }
+
+namespace UnityEngine.UI
+{
+	public class InputField : Selectable
+	{
+		protected TouchScreenKeyboard m_Keyboard;
+		public class SubmitEvent : UnityEvent<string> { }
+		public class OnChangeEvent : UnityEvent<string> { }
+		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+		string value = string.Empty;
+		public string text
+		{
+			get => value;
+			set
+			{
+				this.value = value ?? string.Empty;
+				onValueChanged.Invoke(this.value);
+			}
+		}
+	}
+
+	public class Toggle : Selectable
+	{
+		public class ToggleEvent : UnityEvent<bool> { }
+		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+		bool on;
+		public bool isOn
+		{
+			get => on;
+			set
+			{
+				if (on == value) return;
+				on = value;
+				onValueChanged.Invoke(on);
+			}
+		}
+	}
+}
+
+namespace UnityEngine
+{
+	public class TouchScreenKeyboard
+	{
+		public static bool isSupported => true;
+		public string text { get; set; } = string.Empty;
+	}
+
+	public class GUIElement : Behaviour { }
+
+	public class GUIText : GUIElement
+	{
+		public string text { get; set; } = string.Empty;
+		public int fontSize { get; set; }
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class mAppsFlyerManager : MonoBehaviour {
+
+	public static mAppsFlyerManager instance;
+
+	void Awake () {
+		instance = this;
+		DontDestroyOnLoad (this);
+	}
+
+	public void AfSignUp () {
+		AppsFlyer.trackRichEvent ("af_complete_registration", new Dictionary<string, string> ());
+	}
+}
