@@ -110,7 +110,7 @@ public class gameTimer : MonoBehaviour {
 			yield return new WaitForSeconds(1f);
 			if (canUpdate)
 			{
-				timeinSec -= 1;
+				timeinSec += 1;
 				timeParse(timeinSec);
 			}
 		}

@@ -13,4 +13,8 @@ public class mAppsFlyerManager : MonoBehaviour {
 	public void AfSignUp () {
 		AppsFlyer.trackRichEvent ("af_complete_registration", new Dictionary<string, string> ());
 	}
+
+	public void AfPlayGame (int game) {
+		AppsFlyer.trackRichEvent ("play_game", new Dictionary<string, string> { { "game", game.ToString () } });
+	}
 }

@@ -86,6 +86,7 @@ namespace UnityEngine
 			Resume(0);
 			Each("LateUpdate");
 			Resume(2);
+			Input.EndFrame();
 			foreach (var d in doomed.Where(d => d.Value <= Time.time).ToList())
 			{
 				doomed.Remove(d);

@@ -200,6 +200,7 @@ namespace UnityEngine
 		public bool IsInvoking(string methodName) => Loop.invokes.Any(p => p.owner == this && p.method == methodName);
 
 		public static void print(object message) => Debug.Log(message);
+		public bool useGUILayout { get; set; } = true;
 	}
 
 	public class YieldInstruction { }

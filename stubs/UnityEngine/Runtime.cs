@@ -85,6 +85,12 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 	}
 
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
 	public static class Screen
 	{
 		public static int width { get; set; } = 720;
@@ -102,20 +108,49 @@ namespace UnityEngine
 		public static void LogException(Exception e) => Console.Error.WriteLine(e);
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, LeftArrow = 276, RightArrow = 275, UpArrow = 273, DownArrow = 274, Mouse0 = 323 }
+	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, S = 115, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, RightShift = 303, LeftShift = 304, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325 }
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	/// <summary>Input state a test or the host sets; keys and buttons pressed or released last one frame.</summary>
 	public static class Input
 	{
-		/// <summary>Keys held down now; a test or the host sets them.</summary>
 		public static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-		/// <summary>Keys pressed in this frame; a test or the host sets them.</summary>
-		public static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
-		public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
-		public static bool GetKey(KeyCode key) => held.Contains(key) || pressed.Contains(key);
+		public static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+		public static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
+		public static readonly List<Touch> touches = new List<Touch>();
+		public static Vector3 mousePosition { get; set; }
+		public static Vector3 acceleration { get; set; }
+		public static int touchCount => touches.Count;
+		public static Touch GetTouch(int index) => touches[index];
+		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
+		public static bool GetKey(KeyCode key) => held.Contains(key) || down.Contains(key);
+		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
+		public static bool GetKeyDown(string name) => GetKeyDown(Key(name));
+		public static bool GetKey(string name) => GetKey(Key(name));
+		public static bool GetKeyUp(string name) => GetKeyUp(Key(name));
+		public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
+		public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
+		public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
+		static KeyCode Key(string name) => Enum.TryParse(name.Replace(" ", ""), true, out KeyCode k) ? k : KeyCode.None;
+		internal static void EndFrame()
+		{
+			down.Clear();
+			up.Clear();
+		}
 		internal static void Reset()
 		{
+			EndFrame();
 			held.Clear();
-			pressed.Clear();
+			touches.Clear();
+			mousePosition = acceleration = Vector3.zero;
 		}
 	}
 }

@@ -43,6 +43,17 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; internal set; }
+		public Rect rect { get; internal set; }
+		public float pixelsPerUnit { get; internal set; } = 100f;
+		public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) => new Sprite { texture = texture, rect = rect, pixelsPerUnit = pixelsPerUnit };
+	}
+
+	public class CanvasRenderer : Component
+	{
+		float alpha = 1f;
+		public void SetAlpha(float value) => alpha = value;
+		public float GetAlpha() => alpha;
 	}
 }
 
@@ -52,6 +63,7 @@ namespace UnityEngine.UI
 	{
 		public virtual Color color { get; set; } = Color.white;
 		public RectTransform rectTransform => transform as RectTransform;
+		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => GetComponent<CanvasRenderer>()?.SetAlpha(alpha);
 	}
 	public abstract class MaskableGraphic : Graphic { }
 
