@@ -154,13 +154,13 @@ public class stickHeroGamePlay : MonoBehaviour {
 
 	void growStick(){
 
-		if(heroScript.getScore() < 5){
+		if(score < 5){
 			growSize = 20f;
-		}else if(heroScript.getScore() < 10){
+		}else if(score < 10){
 			growSize = 30f;	
-		}else if(heroScript.getScore() < 15){
+		}else if(score < 15){
 			growSize = 40f;	
-		}else if(heroScript.getScore() < 20){
+		}else if(score < 20){
 			growSize = 50f;	
 		}else {
 			growSize = 60f;	

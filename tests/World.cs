@@ -68,5 +68,19 @@ public abstract class World
 		return go;
 	}
 
+	/// <summary>Makes an object holding one UI component and hands that component back.</summary>
+	protected static T Ui<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name, typeof(RectTransform), typeof(T)).GetComponent<T>();
+
+	/// <summary>Makes a prefab: an asset outside the scene that Instantiate copies into it.</summary>
+	protected static GameObject Prefab(string name, params Type[] components) => Loop.Prefab(new GameObject(name, components));
+
+	/// <summary>Makes an object with a tag and a layer, as a collider in the scene would have.</summary>
+	protected static GameObject Tagged(string tag, string layer = "Default", params Type[] components)
+	{
+		var go = new GameObject(tag, components) { tag = tag };
+		go.layer = LayerMask.NameToLayer(layer);
+		return go;
+	}
+
 	protected static string Scene => SceneManager.GetActiveScene().name;
 }

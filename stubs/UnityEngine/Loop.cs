@@ -39,10 +39,22 @@ namespace UnityEngine
 			objects.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); errors.Clear();
 			nextScene = null;
 			Time.Reset();
+			Random.rng = new System.Random(1);
 			PlayerPrefs.DeleteAll();
 			Application.Reset();
 			Input.Reset();
 			SceneManager.active = scene;
+		}
+
+		/// <summary>Makes <paramref name="go"/> a prefab: an asset outside the scene that Instantiate copies into it.</summary>
+		public static GameObject Prefab(GameObject go)
+		{
+			foreach (GameObject g in Tree(go).ToList())
+			{
+				g.asset = true;
+				objects.Remove(g);
+			}
+			return go;
 		}
 
 		/// <summary>Runs frames for <paramref name="seconds"/> of simulated time.</summary>

@@ -62,7 +62,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool keep;
+		internal bool keep, asset;
 		bool active = true;
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
@@ -81,7 +81,7 @@ namespace UnityEngine
 		public Transform transform => (Transform)components[0];
 		public GameObject gameObject => this;
 		public bool activeSelf => active;
-		public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public bool activeInHierarchy => active && !destroyed && !asset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public bool isStatic { get; set; }
 
 		public void SetActive(bool value)

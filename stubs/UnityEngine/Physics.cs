@@ -54,12 +54,19 @@ namespace UnityEngine
 		public bool isTrigger { get; set; }
 		public Vector2 offset { get; set; }
 		internal virtual Vector2 extent => new Vector2(0.5f, 0.5f);
+		/// <summary>The box around the collider's shape, scaled and turned with its transform.</summary>
 		public Bounds bounds
 		{
 			get
 			{
-				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.position + (Vector3)offset, new Vector3(extent.x * 2 * Math.Abs(s.x), extent.y * 2 * Math.Abs(s.y), 0));
+				Vector3 s = transform.lossyScale, min = Vector3.one * float.MaxValue, max = -min;
+				foreach (Vector2 corner in new[] { new Vector2(-1, -1), new Vector2(-1, 1), new Vector2(1, -1), new Vector2(1, 1) })
+				{
+					Vector3 p = transform.position + transform.rotation * Vector3.Scale(s, offset + Vector2.Scale(corner, extent));
+					min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), 0);
+					max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), 0);
+				}
+				return new Bounds((min + max) / 2, max - min);
 			}
 		}
 	}
