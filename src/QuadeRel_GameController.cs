@@ -209,8 +209,8 @@ public class QuadeRel_GameController : MonoBehaviour {
 		UpSpeed();
 		yield return new WaitForEndOfFrame();
 		int spawn = Random.Range (0, spawnCount);
-		float[] posXarray = new float[3] {-1, -1, -1};
-		for (int j = 0; j <= spawn; j++) {
+		float[] posXarray = Enumerable.Repeat (-1f, posX.Length).ToArray ();
+		for (int j = 0; j <= spawn && j < posXarray.Length; j++) {
 			var food = false;
 			
 			int index = Random.Range(0, posX.Length);

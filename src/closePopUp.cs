@@ -4,8 +4,7 @@ using UnityEngine.UI;
 public class closePopUp : MonoBehaviour
 {
     /// <summary>
-    /// Chooses which game's controller the Escape key closes; 8 and 9 both use
-    /// DrasariaGameController, one for the shop and one for the result.
+    /// Chooses which game's controller the Escape key closes.
     /// </summary>
     public int game; 		
 
@@ -54,7 +53,7 @@ public class closePopUp : MonoBehaviour
             }
             else if (game == 9)
             {
-                DrasariaGameController.instance.CloseResult();
+                QuadeRel_GameController.instance.CloseShop();
             }
         }
     }

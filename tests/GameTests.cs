@@ -428,4 +428,165 @@ public class GameTests : World
 		Assert.Equal(3, (int)mGameManager.ktp);
 		Assert.Equal(6, (int)mGameManager.finalScore);
 	}
+
+	static Balok At(int x, int y) => Object.FindObjectsOfType<Balok>().First(b => Mathf.RoundToInt(b.transform.position.x) == x && Mathf.RoundToInt(b.transform.position.y) == y);
+
+	static void Swap(Balok a, Balok b)
+	{
+		a.SendMessage("OnMouseEnter");
+		b.SendMessage("OnMouseEnter");
+		Loop.Run(1f);
+	}
+
+	[Fact]
+	public void Game5BlockBoard()
+	{
+		gameTimer timer = Timer(5);
+		GameObject ledak = Prefab("ledak");
+		GameObject[] blocks = Enumerable.Range(0, 4).Select(i =>
+		{
+			GameObject b = Prefab("balok" + i, typeof(BoxCollider2D), typeof(Balok));
+			b.GetComponent<Balok>().ID = i;
+			b.GetComponent<Balok>().ledak = ledak;
+			return b;
+		}).ToArray();
+		game5Controller board = Make<game5Controller>(g =>
+		{
+			g.balokPrefab = blocks;
+			g.shop = Hidden("shop");
+			g.timerManager = timer.gameObject;
+			g.scoreText = Ui<Text>("score");
+		});
+		Loop.Frame();
+		Assert.Equal(36, Object.FindObjectsOfType<Balok>().Length);
+		foreach (Balok b in Object.FindObjectsOfType<Balok>())
+			b.ID = (Mathf.RoundToInt(b.transform.position.x) + 2 * Mathf.RoundToInt(b.transform.position.y)) % 4;
+		At(1, 0).ID = 0;
+
+		Balok two = At(2, 0), three = At(3, 0);
+		Swap(two, three);
+		Assert.Same(two, At(2, 0));
+		Assert.Same(three, At(3, 0));
+		Assert.Equal("0", board.scoreText.text);
+
+		Swap(At(2, 0), At(2, 1));
+		Assert.True(int.Parse(board.scoreText.text) >= 3);
+		Assert.Equal(36, Object.FindObjectsOfType<Balok>().Length);
+		Assert.True(Object.FindObjectsOfType<Transform>().Count(t => t.name == "ledak(Clone)") >= 3);
+		Assert.False(board.shop.activeSelf);
+
+		int id = 10;
+		foreach (Balok b in Object.FindObjectsOfType<Balok>()) b.ID = id++;
+		Swap(At(0, 0), At(1, 0));
+		Assert.True(board.shop.activeSelf);
+		int score = int.Parse(board.scoreText.text);
+		Press(KeyCode.Escape);
+		Assert.Empty(Loop.errors);
+		board.CloseShop();
+		Loop.Run(1.1f);
+		Assert.Equal("gameover", Scene);
+		Assert.Equal(score, (int)mGameManager.finalScore);
+	}
+
+	static GameObject Item(int index)
+	{
+		GameObject item = new GameObject("item" + index, typeof(QuadeRel_ItemController));
+		for (int game = 0; game < 3; game++)
+		{
+			GameObject set = Child(item, "game" + game, typeof(Animation));
+			for (int i = 0; i < 9; i++) Child(set, "thing" + i).tag = i < 6 ? "Point" : i == 7 ? "Special" : "Obstacle";
+		}
+		GameObject effect = Child(item, "Effect", typeof(Animation));
+		Child(effect, "Obstacle");
+		Child(effect, "Point");
+		return item;
+	}
+
+	[Fact]
+	public void Game9CatchTheFallingItems()
+	{
+		gameTimer timer = Timer(9);
+		Make<Camera>(null, "camera").tag = "MainCamera";
+		Make<QuadeRel_SoundController>(null, "sound", typeof(AudioSource));
+		GameObject player = new GameObject("player", typeof(BoxCollider));
+		GameObject[] Two(string name) => new[] { Hidden(name + 0), Hidden(name + 1) };
+		QuadeRel_PlayerController look = Make<QuadeRel_PlayerController>(p =>
+		{
+			p.smokeKanan = new GameObject("kanan");
+			p.smokeKiri = new GameObject("kiri");
+			p.playerGame1 = Two("p1");
+			p.playerGame2 = Two("p2");
+			p.playerGame3 = Two("p3");
+			foreach (GameObject g in p.playerGame1.Concat(p.playerGame2).Concat(p.playerGame3)) Child(g, "Kepala", typeof(SpriteRenderer));
+			p.playerIcon1 = Two("i1");
+			p.playerIcon2 = Two("i2");
+			p.playerIcon3 = Two("i3");
+		}, "look");
+		look.transform.SetParent(player.transform);
+		GameObject guide = Hidden("guide", typeof(Animation));
+		Child(guide, "Text", typeof(Text));
+		Child(guide, "Text2", typeof(Text));
+		QuadeRel_GameController game = Make<QuadeRel_GameController>(g =>
+		{
+			g.gameBG = new[] { Hidden("bg1"), Hidden("bg2"), Hidden("bg3") };
+			g.player = player.transform;
+			g.mrceban = Ui<Image>("mrceban").rectTransform;
+			g.posX = new[] { -2f, -1f, 0f, 1f, 2f };
+			g.chooseScreen = new GameObject("choose");
+			g.effectHit = Prefab("hit");
+			g.effectPoint = Prefab("point");
+			g.effectBerubah = Prefab("berubah");
+			g.shop = Hidden("shop");
+			g.guideBox = guide;
+			g.items = Enumerable.Range(0, 8).Select(Item).ToArray();
+			g.scoreText = Ui<Text>("score");
+			g.rebornPanel = Hidden("reborn");
+		});
+		Make<closePopUp>(c => c.game = 9);
+		Loop.Run(0.1f);
+		game.Game2();
+		Assert.True(game.gameBG[1].activeSelf);
+		Assert.True(look.playerGame2[0].activeSelf);
+
+		Input.held.Add(KeyCode.Mouse0);
+		Input.mousePosition = new Vector3(Screen.width, Screen.height / 2, 0);
+		Loop.Run(0.5f);
+		Assert.True(player.transform.position.x > 2f);
+		Release(KeyCode.Mouse0);
+		Loop.Run(3.2f);
+
+		QuadeRel_ItemController falling = game.items.Select(i => i.GetComponent<QuadeRel_ItemController>()).First(i => i.falling);
+		Loop.Frame();
+		Assert.True(falling.transform.position.y < 6f);
+		falling.type = "Point";
+		falling.SendMessage("OnTriggerEnter2D", Hit("Hit"));
+		Assert.Equal(1, game.score);
+		Assert.False(falling.falling);
+		falling.type = "Special";
+		falling.SendMessage("OnTriggerEnter2D", Hit("Hit"));
+		Assert.Equal(11, game.score);
+		Assert.True(game.special);
+		Loop.Run(8.1f);
+		Assert.False(game.special);
+
+		Loop.Run(65f);
+		Assert.Empty(Loop.errors);
+		Assert.True(game.countToUpSpeed > 100);
+
+		falling.type = "Obstacle";
+		falling.SendMessage("OnTriggerEnter2D", Hit("Player"));
+		Loop.Run(1.1f);
+		Assert.Equal(1, look.playGame);
+		Assert.True(game.play);
+		Assert.False(game.shop.activeSelf);
+		falling.type = "Obstacle";
+		falling.SendMessage("OnTriggerEnter2D", Hit("Player"));
+		Loop.Run(1.1f);
+		Assert.True(game.shop.activeSelf);
+		Press(KeyCode.Escape);
+		Assert.False(game.shop.activeSelf);
+		Loop.Run(1.1f);
+		Assert.Equal("gameover", Scene);
+		Assert.Equal(game.score, (int)mGameManager.finalScore);
+	}
 }
