@@ -589,4 +589,128 @@ public class GameTests : World
 		Assert.Equal("gameover", Scene);
 		Assert.Equal(game.score, (int)mGameManager.finalScore);
 	}
+
+	static GameObject Body(GameObject parent, string name, params string[] parts)
+	{
+		GameObject body = parent == null ? new GameObject(name) : Child(parent, name);
+		foreach (string part in parts) Child(body, part, typeof(Animation));
+		return body;
+	}
+
+	static Collider Thing(string tag, string name = null)
+	{
+		GameObject go = Tagged(tag, "Default", typeof(BoxCollider));
+		go.name = name ?? tag;
+		return go.GetComponent<Collider>();
+	}
+
+	[Fact]
+	public void Game8DrasariaRunner()
+	{
+		Make<mAdMobManager>();
+		gameTimer timer = Timer(8);
+		Transform cam = Make<DrasariaCameraScroller>(null, "camera").transform;
+		GameObject sound = new GameObject("sound", typeof(AudioSource), typeof(DrasariaSoundController));
+		Child(sound, "RunStep", typeof(AudioSource));
+		Make<DrasariaSpawnerController>();
+		DrasariaPlayerController runner = Make<DrasariaPlayerController>(p =>
+		{
+			Child(Child(p.gameObject, "Friend"), "Shadow");
+			GameObject chars = Child(Child(p.gameObject, "Player"), "Char");
+			Body(chars, "Char1", "run", "jump", "slide", "die");
+			Body(chars, "Char2", "run", "jump", "slide", "die");
+			p.friend = Body(null, "friend");
+			Body(p.friend, "MrRensaren", "run", "slide", "jump");
+			p.effectBerubah = p.effectMrRensaren = p.effectHit = Prefab("effect");
+			p.spawnEffectBerubah = p.spawnEffectMrRensaren = p.spawnEffectHit = p.transform;
+			p.anim = p.gameObject.AddComponent<Animation>();
+			p.animFriend = p.friend.AddComponent<Animation>();
+		}, "runner", typeof(BoxCollider));
+		GameObject drasaria = new GameObject("drasaria");
+		Child(Child(drasaria, "BoxBar"), "Bar", typeof(RectTransform));
+		GameObject coinSpecial = Prefab("coinSpecial", typeof(DrasariaCoinFlyingController));
+		DrasariaGameController game = Make<DrasariaGameController>(g =>
+		{
+			g.player1 = Body(null, "player1", "jump", "slide");
+			g.player2 = Body(null, "player2", "jump", "slide");
+			g.player1Special = new GameObject("player1Special");
+			g.player2Special = new GameObject("player2Special");
+			g.friend = Body(null, "friendBody", "jump", "slide");
+			g.coinImage = new GameObject("coinImage");
+			g.drasaria = drasaria;
+			g.mask = new GameObject("mask");
+			g.box_choosePlayer = new GameObject("choose");
+			g.btn_jump = new GameObject("jump");
+			g.btn_slide = new GameObject("slide");
+			g.btn_drasaria = new GameObject("btnDrasaria");
+			g.scoreText = Ui<Text>("score");
+			g.coinText = Ui<Text>("coin");
+			g.resultJarak = Ui<Text>();
+			g.resultCoin = Ui<Text>();
+			g.resultScore = Ui<Text>();
+			g.resultJarak2 = Ui<Text>();
+			g.resultCoin2 = Ui<Text>();
+			g.resultScore2 = Ui<Text>();
+			g.timer = Hidden("timerPanel");
+			g.shop = Hidden("shop");
+			g.result = Hidden("result");
+			g.rebornPanel = Hidden("reborn", typeof(Animation));
+			g.coinSpecial = coinSpecial;
+		});
+		Loop.Run(0.1f);
+		Assert.False(mAdMobManager.instance.banner.shown);
+		Assert.Equal(ScreenOrientation.Landscape, Screen.orientation);
+		Assert.True(game.box_choosePlayer.activeSelf);
+		game.Choose(1);
+		Assert.True(game.player1.activeSelf);
+		Assert.True(game.play);
+		Loop.Run(2f);
+		Assert.InRange((float)game.score, 19.5f, 20.5f);
+		Assert.True(cam.position.x > 0);
+
+		runner.Jump(null);
+		Assert.Equal("JumpPlayerAnimation", runner.anim.playing);
+		runner.jumping = true;
+		runner.SendMessage("OnTriggerEnter", Thing("Obstacle1"));
+		Collider coin = Thing("Coin2");
+		Child(coin.gameObject, "Coin", typeof(DrasariaCoinFlyingController)).transform.localPosition = new Vector3(5, 0, 0);
+		runner.SendMessage("OnTriggerEnter", coin);
+		runner.SendMessage("JumpEnd");
+		Assert.True(runner.control);
+		Loop.Run(0.6f);
+		Assert.Equal(1, (int)game.coin);
+		Assert.Equal("1", game.coinText.text);
+
+		runner.Slide(null);
+		Assert.True(runner.sliding);
+		runner.SendMessage("OnTriggerEnter", Thing("Obstacle2"));
+		Loop.Run(1f);
+		Assert.True(runner.control);
+		Assert.False(game.gameOver);
+
+		runner.SendMessage("OnTriggerEnter", Thing("MrRensaren1"));
+		Assert.True(game.mrRensarenMode);
+		Assert.True(runner.friend.activeSelf);
+
+		Loop.Run(7f);
+		Assert.True(game.btn_drasaria.activeSelf);
+		game.Drasaria();
+		Assert.True(game.player1Special.activeSelf);
+		Assert.False(game.mrRensarenMode);
+		runner.SendMessage("OnTriggerEnter", Thing("Obstacle1"));
+		Assert.False(game.gameOver);
+		Loop.Run(5.5f);
+		Assert.True(game.player1.activeSelf);
+
+		runner.SendMessage("OnTriggerEnter", Thing("Obstacle3"));
+		Loop.Run(1.2f);
+		Assert.True(runner.holes);
+		Assert.True(game.shop.activeSelf);
+		int total = (int)game.score + (int)game.coin;
+		game.CloseShop();
+		Loop.Run(2.6f);
+		Assert.Equal("gameover", Scene);
+		Assert.Equal(total, (int)mGameManager.finalScore);
+		Assert.Empty(Loop.errors);
+	}
 }
