@@ -87,3 +87,86 @@ namespace AndroidNative
 		}
 	}
 }
+
+public enum AndroidDialogTheme { ThemeDeviceDefaultDark, ThemeDeviceDefaultLight, ThemeHoloDark, ThemeHoloLight }
+
+public class AN_PoupsProxy
+{
+	/// <summary>The messages shown, as "title: message".</summary>
+	public static readonly List<string> shown = new List<string>();
+	public static void showMessage(string title, string message, AndroidDialogTheme theme) => shown.Add(title + ": " + message);
+}
+
+/// <summary>Google Play billing: the store connects, but every purchase fails (unpaid) unless a test's own call sets <see cref="AndroidInAppPurchaseManager.pays"/>.</summary>
+public class AndroidInAppPurchaseManager
+{
+	/// <summary>Whether the next purchases are paid; only a test sets it.</summary>
+	public static bool pays;
+	/// <summary>The SKUs bought and consumed, in order.</summary>
+	public static readonly List<string> bought = new List<string>(), consumed = new List<string>();
+	public static readonly AndroidInAppPurchaseManager Client = new AndroidInAppPurchaseManager();
+	public static event Action<BillingResult> ActionBillingSetupFinished, ActionRetrieveProducsFinished, ActionProductPurchased;
+	readonly List<string> products = new List<string>();
+	public AndroidInventory Inventory { get; } = new AndroidInventory();
+
+	public void AddProduct(string sku) => products.Add(sku);
+	public void LoadStore() => ActionBillingSetupFinished?.Invoke(new BillingResult(true, "connected"));
+	public void RetrieveProducDetails() => ActionRetrieveProducsFinished?.Invoke(new BillingResult(true, "products"));
+	public void Purchase(string sku)
+	{
+		if (!pays || !products.Contains(sku))
+		{
+			ActionProductPurchased?.Invoke(new BillingResult(false, "User canceled", 1));
+			return;
+		}
+		bought.Add(sku);
+		Inventory.owned.Add(sku);
+		ActionProductPurchased?.Invoke(new BillingResult(true, "OK") { purchase = new GooglePurchaseTemplate { SKU = sku, OrderId = "GPA.0000-" + bought.Count } });
+	}
+	public void Consume(string sku)
+	{
+		consumed.Add(sku);
+		Inventory.owned.Remove(sku);
+	}
+	public static void Reset()
+	{
+		pays = false;
+		bought.Clear();
+		consumed.Clear();
+		Client.Inventory.owned.Clear();
+		ActionBillingSetupFinished = ActionRetrieveProducsFinished = ActionProductPurchased = null;
+	}
+}
+
+public class AndroidInventory
+{
+	internal readonly List<string> owned = new List<string>();
+	public bool IsProductPurchased(string sku) => owned.Contains(sku);
+}
+
+public class BillingResult
+{
+	public BillingResult(bool success, string message, int response = 0)
+	{
+		isSuccess = success;
+		this.message = message;
+		this.response = response;
+	}
+	public bool isSuccess { get; }
+	public int response { get; }
+	public string message { get; }
+	public GooglePurchaseTemplate purchase { get; internal set; }
+}
+
+public class GooglePurchaseTemplate
+{
+	public string SKU, OrderId;
+}
+
+public enum GPConnectionState { STATE_UNCONFIGURED, STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
+
+/// <summary>The Google Play games connection: disconnected unless a test connects it.</summary>
+public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
+{
+	public static GPConnectionState State = GPConnectionState.STATE_DISCONNECTED;
+}

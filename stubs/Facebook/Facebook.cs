@@ -20,8 +20,11 @@ namespace Facebook.Unity
 	}
 	public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
 	public interface IGraphResult : IResult { }
+	public interface IAppRequestResult : IResult { }
+	public interface IAppInviteResult : IResult { }
+	public interface IShareResult : IResult { }
 
-	class Result : ILoginResult, IGraphResult
+	class Result : ILoginResult, IGraphResult, IAppRequestResult, IShareResult
 	{
 		public string Error { get; set; }
 		public string RawResult { get; set; }
@@ -77,9 +80,32 @@ namespace Facebook.Unity
 			else result.Error = "unknown path " + path;
 			callback?.Invoke(result);
 		}
-		/// <summary>Back to a fresh device: not initialized, nobody signed in.</summary>
+		/// <summary>What the scripts sent: app requests (their recipients), shared links, purchases and photo posts.</summary>
+		public static readonly List<string> sent = new List<string>();
+
+		public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
+		{
+			var recipients = new List<object>(to ?? new string[0]);
+			sent.Add("request " + string.Join(",", recipients));
+			var reply = user == null ? new Dictionary<string, object> { { "cancelled", true } } : new Dictionary<string, object> { { "request", sent.Count.ToString() }, { "to", recipients } };
+			callback?.Invoke(new Result { RawResult = Json.Serialize(reply) });
+		}
+		public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
+		{
+			sent.Add("share " + contentURL + " " + contentTitle);
+			callback?.Invoke(new Result { RawResult = "{\"postId\":\"" + sent.Count + "\"}", Cancelled = user == null });
+		}
+		public static void LogPurchase(float logPurchase, string currency = null, Dictionary<string, object> parameters = null) => sent.Add("purchase " + logPurchase + " " + currency);
+		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, UnityEngine.WWWForm formData)
+		{
+			sent.Add("post " + query);
+			callback?.Invoke(IsLoggedIn ? new Result { RawResult = "{\"id\":\"" + sent.Count + "\"}" } : new Result { Error = "not logged in" });
+		}
+
+		/// <summary>Back to a fresh device: not initialized, nobody signed in, nothing sent.</summary>
 		public static void Reset()
 		{
+			sent.Clear();
 			user = null;
 			IsInitialized = false;
 			AccessToken.CurrentAccessToken = null;

@@ -184,6 +184,13 @@ namespace UnityEngine
 		public void Play(string stateName) => state = stateName;
 	}
 
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+		public void Play() => isPlaying = true;
+		public void Stop() => isPlaying = false;
+	}
+
 	public class AnimationClip : Object
 	{
 		public float length { get; set; } = 1f;

@@ -85,6 +85,11 @@ namespace UnityEngine.UI
 		public int fontSize { get; set; } = 14;
 	}
 
+	public class Outline : UIBehaviour
+	{
+		public Color effectColor { get; set; } = Color.black;
+	}
+
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable { get; set; } = true;
@@ -92,6 +97,7 @@ namespace UnityEngine.UI
 
 	public class Button : Selectable
 	{
+		public Image image => GetComponent<Image>();
 		public class ButtonClickedEvent : UnityEvent { }
 		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 	}

@@ -77,16 +77,39 @@ namespace UnityEngine
 			}
 		}
 		public void LoadImageIntoTexture(Texture2D tex) => tex.LoadImage(bytes);
+		public static string UnEscapeURL(string s) => Uri.UnescapeDataString((s ?? string.Empty).Replace("+", " "));
 		public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? string.Empty).Replace("%20", "+");
 		public void Dispose() { }
 	}
 
+	/// <summary>Form fields sent urlencoded, or as multipart/form-data once binary data is added.</summary>
 	public class WWWForm
 	{
+		const string boundary = "----WWWFormBoundary";
 		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-		public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
+		readonly List<KeyValuePair<string, byte[]>> files = new List<KeyValuePair<string, byte[]>>();
+		public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", files.Count == 0 ? "application/x-www-form-urlencoded" : "multipart/form-data; boundary=" + boundary } };
 		public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty));
 		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-		public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value))));
+		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null) => files.Add(new KeyValuePair<string, byte[]>(fieldName + "\0" + (fileName ?? fieldName), contents));
+		public byte[] data
+		{
+			get
+			{
+				if (files.Count == 0) return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value))));
+				var body = new MemoryStream();
+				void Write(string s) { byte[] b = Encoding.UTF8.GetBytes(s); body.Write(b, 0, b.Length); }
+				foreach (var f in fields) Write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + f.Key + "\"\r\n\r\n" + f.Value + "\r\n");
+				foreach (var f in files)
+				{
+					string[] names = f.Key.Split('\0');
+					Write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + names[0] + "\"; filename=\"" + names[1] + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+					body.Write(f.Value, 0, f.Value.Length);
+					Write("\r\n");
+				}
+				Write("--" + boundary + "--\r\n");
+				return body.ToArray();
+			}
+		}
 	}
 }
