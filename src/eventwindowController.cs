@@ -183,6 +183,7 @@ public class eventwindowController : MonoBehaviour {
             {
                 // A leading 0 shifts the list so that baseExp[n] holds the exp of row n, counted
                 // from 1.
+                emailManager.instance.baseExp.Clear();
                 emailManager.instance.baseExp.Add(0);
 
                 for (int i = 0; i < jsonArray.Length; i++)
@@ -220,6 +221,10 @@ public class eventwindowController : MonoBehaviour {
         state = 20;
         if (www.error == null)
         {
+            mGameManager.instance.promoSaktiBox.Clear();
+            mGameManager.instance.promoSaktiBuy.Clear();
+            mGameManager.instance.promoSaktiName.Clear();
+            mGameManager.instance.promoSaktiPrice.Clear();
 
             JSONArray jArray = JSONArray.Parse(www.text);
 
@@ -249,8 +254,8 @@ public class eventwindowController : MonoBehaviour {
 
                     print("SAVE PATH: " + destination);
 
-                    // The four promoSakti lists are appended in step for each row, so index i
-                    // matches across them as long as they start out empty.
+                    // The four promoSakti lists are cleared above and appended in step for each row,
+                    // so index i matches across them.
                     mGameManager.instance.promoSaktiBox.Add(tex.texture);
                 }
                 else

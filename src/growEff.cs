@@ -74,11 +74,11 @@ public class growEff : MonoBehaviour
         {
             // This per-user key makes the rating reward one-time. Later presses only open the
             // store page.
-            if (!PlayerPrefs.HasKey(emailManager.mUserID+"_mission_rating"))
+            if (!PlayerPrefs.HasKey(emailManager.mEmail+"_mission_rating"))
             {
                 PlayerPrefs.SetInt("userRate", 1);
                 mGameManager.instance.UpdateMission("rating");
-                PlayerPrefs.SetString(emailManager.mUserID + "_mission_rating", System.DateTime.Now.ToString("d"));
+                PlayerPrefs.SetString(emailManager.mEmail + "_mission_rating", System.DateTime.Now.ToString("d"));
                 Dictionary<string, object> notification = new Dictionary<string, object>();
                 notification["headings"] = new Dictionary<string, string>() {
                     {"en", "Bonus Misi Rate & Comment"}

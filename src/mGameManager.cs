@@ -44,6 +44,10 @@ public class mGameManager : MonoBehaviour {
 
 	public ObscuredInt pacarTiket = 0;
 	public static ObscuredInt agenStatus;
+
+	public class AgenRegister {
+		public const int NONE = 0;
+	}
 	public static ObscuredInt finalScore;
 	public static ObscuredInt timerCount;
 	public static ObscuredInt ktp;

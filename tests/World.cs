@@ -32,6 +32,12 @@ public abstract class World
 		Advertisement.ready = false;
 		Vungle.available = false;
 		FB.Reset();
+		Advertisement.shown = 0;
+		AndroidInAppPurchaseManager.Reset();
+		GooglePlayConnection.Reset();
+		GooglePlayManager.Reset();
+		Vungle.Reset();
+		AN_PoupsProxy.shown.Clear();
 		AppsFlyer.events.Clear();
 		soundBtn.mute = false;
 		Make<mGameManager>();

@@ -8,6 +8,9 @@ using UnityEngine;
 public abstract class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
 	static T instance;
+	static bool destroyed;
+	public static bool IsDestroyed => destroyed;
+	protected virtual void OnDestroy() => destroyed = true;
 	public static T Instance
 	{
 		get
@@ -165,8 +168,86 @@ public class GooglePurchaseTemplate
 
 public enum GPConnectionState { STATE_UNCONFIGURED, STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
 
-/// <summary>The Google Play games connection: disconnected unless a test connects it.</summary>
+public enum GP_ConnectionResultCode { SUCCESS, SIGN_IN_REQUIRED, NETWORK_ERROR, CANCELED }
+
+public class GooglePlayConnectionResult
+{
+	public GP_ConnectionResultCode code;
+	public bool IsSuccess => code == GP_ConnectionResultCode.SUCCESS;
+}
+
+/// <summary>The Google Play games connection: Connect answers what a test set in <see cref="answer"/> (cancelled by default).</summary>
 public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 {
 	public static GPConnectionState State = GPConnectionState.STATE_DISCONNECTED;
+	public static GP_ConnectionResultCode answer = GP_ConnectionResultCode.CANCELED;
+	public static event Action ActionPlayerConnected, ActionPlayerDisconnected;
+	public static event Action<GooglePlayConnectionResult> ActionConnectionResultReceived;
+	public void Connect()
+	{
+		if (answer == GP_ConnectionResultCode.SUCCESS) State = GPConnectionState.STATE_CONNECTED;
+		ActionConnectionResultReceived?.Invoke(new GooglePlayConnectionResult { code = answer });
+	}
+	public void Disconnect()
+	{
+		State = GPConnectionState.STATE_DISCONNECTED;
+		ActionPlayerDisconnected?.Invoke();
+	}
+	public static void Reset()
+	{
+		State = GPConnectionState.STATE_DISCONNECTED;
+		answer = GP_ConnectionResultCode.CANCELED;
+		ActionPlayerConnected = ActionPlayerDisconnected = null;
+		ActionConnectionResultReceived = null;
+	}
+}
+
+public enum GPAchievementState { STATE_UNLOCKED, STATE_REVEALED, STATE_HIDDEN }
+
+public class GPAchievement
+{
+	public string Id, Name;
+	public GPAchievementState State = GPAchievementState.STATE_REVEALED;
+}
+
+public class GooglePlayResult
+{
+	public bool IsSucceeded;
+}
+
+public class GP_AchievementResult : GooglePlayResult
+{
+	public string achievementId;
+}
+
+/// <summary>Google Play games achievements: the list a test sets; unlocking marks one unlocked.</summary>
+public class GooglePlayManager : SA_Singleton<GooglePlayManager>
+{
+	public static readonly List<GPAchievement> achievements = new List<GPAchievement>();
+	/// <summary>Whether the achievements UI was shown.</summary>
+	public static bool uiShown;
+	public static event Action<GP_AchievementResult> ActionAchievementUpdated;
+	public static event Action<GooglePlayResult> ActionAchievementsLoaded;
+	public List<GPAchievement> Achievements => achievements;
+	public void LoadAchievements() => ActionAchievementsLoaded?.Invoke(new GooglePlayResult { IsSucceeded = GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED });
+	public GPAchievement GetAchievement(string id) => achievements.Find(a => a.Id == id);
+	public void ShowAchievementsUI() => uiShown = true;
+	public void UnlockAchievement(string id)
+	{
+		GPAchievement a = GetAchievement(id);
+		if (a != null) a.State = GPAchievementState.STATE_UNLOCKED;
+		ActionAchievementUpdated?.Invoke(new GP_AchievementResult { IsSucceeded = a != null, achievementId = id });
+	}
+	public static void Reset()
+	{
+		achievements.Clear();
+		uiShown = false;
+		ActionAchievementUpdated = null;
+		ActionAchievementsLoaded = null;
+	}
+}
+
+public static class SA_StatusBar
+{
+	public static string text;
 }

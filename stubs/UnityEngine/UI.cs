@@ -90,6 +90,22 @@ namespace UnityEngine.UI
 		public Color effectColor { get; set; } = Color.black;
 	}
 
+	public class Scrollbar : Selectable
+	{
+		public class ScrollEvent : UnityEvent<float> { }
+		public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
+		float position;
+		public float value
+		{
+			get => position;
+			set
+			{
+				position = value;
+				onValueChanged.Invoke(value);
+			}
+		}
+	}
+
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable { get; set; } = true;

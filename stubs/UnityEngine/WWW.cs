@@ -28,11 +28,17 @@ namespace UnityEngine
 			this.url = url;
 			try
 			{
+				if (url.StartsWith("file://"))
+				{
+					bytes = File.ReadAllBytes("/" + url.Substring(7).TrimStart('/'));
+					return;
+				}
 				var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, Route(url));
 				if (postData != null)
 				{
 					request.Content = new ByteArrayContent(postData);
 					request.Content.Headers.TryAddWithoutValidation("Content-Type", headers != null && headers.TryGetValue("Content-Type", out string type) ? type : "application/x-www-form-urlencoded");
+					foreach (var h in headers ?? new Dictionary<string, string>()) if (h.Key != "Content-Type") request.Headers.TryAddWithoutValidation(h.Key, h.Value);
 				}
 				using (HttpResponseMessage response = client.Send(request))
 				{

@@ -1,0 +1,252 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using AndroidNative;
+using Facebook.Unity;
+using UnityEngine.Advertisements;
+using Xunit;
+
+public class HomeTests : World
+{
+	static readonly byte[] png = new Texture2D(2, 2).EncodeToPNG();
+
+	public HomeTests() : base("homescene") { }
+
+	[Fact]
+	public void LoadTheHomeDataAndOpenHome()
+	{
+		Loop.Reset("eventscene");
+		Make<mGameManager>();
+		Make<emailManager>();
+		emailManager.mEmail = "ani@mail.id";
+		emailManager.instance.baseExp.Add(99);
+		mGameManager.instance.promoSaktiName.Add("old");
+		server.Reply("check_rate.php", "1");
+		server.Reply("get_delay_bonus.php", "30");
+		server.Reply("get_level_data.php", "[{\"exp\":\"100\",\"cap\":\"0\"},{\"exp\":\"300\",\"cap\":\"1\"}]");
+		server.Reply("get_toko_promo.php", "[{\"image_url\":\"" + server.url + "/promo.png\",\"button_image_url\":\"" + server.url + "/buy.png\",\"promo_name\":\"promo_1\",\"price\":\"15000\"}]");
+		server.Reply("promo.png", png);
+		server.Reply("buy.png", png);
+		server.Reply("get_status_tepokan_2.php", "1");
+		server.Reply("get_mission9.php", "x,game,video,rating,1,2,0,No,1#0,0#0,0");
+		server.Reply("get_offerwall.php", "[{\"apps_package\":\"com.a\",\"ads\":\"other\",\"apps_name\":\"A\",\"cpi\":\"0.5\",\"code\":\"c1\",\"active\":\"1\",\"icon\":\"i\"}]");
+		server.Reply("check_install_history2.php", "");
+		server.Reply("get_pacar2.php", "3");
+		server.Reply("get_event_slide_banner.php", "web,a#game,2#shop,1#tab,1#popup,1#2");
+		var controller = Make<eventwindowController>(e =>
+		{
+			e.dailyWindow = new GameObject("daily");
+			e.loadingWindow = new GameObject("loading");
+			e.backGroundWindow = new GameObject("bg");
+			e.bannerPar = new GameObject("bannerPar");
+			e.eventBanner = new GameObject("eventBanner");
+		});
+		Assert.True(Loop.RunUntil(() => Scene == "homescene", 20f));
+		Assert.Equal(new[] { 0, 100, 300 }, emailManager.instance.baseExp);
+		Assert.Equal(2, emailManager.instance.lvlcap);
+		Assert.Equal(new[] { "promo_1" }, mGameManager.instance.promoSaktiName);
+		Assert.Equal(15000, mGameManager.instance.promoSaktiPrice[0]);
+		Assert.Equal("video", mGameManager.instance.mission2);
+		Assert.True(mGameManager.instance.userJoin);
+		Assert.Equal(new[] { "A" }, mGameManager.instance.nameApps);
+		Assert.Equal(3, (int)mGameManager.instance.pacarTiket);
+		Assert.Equal(2, mGameManager.instance.hikePos);
+		Assert.Equal(30, mGameManager.instance.delayBonusNotif);
+		Assert.True(PlayerPrefs.HasKey("ani@mail.id_mission_rating"));
+	}
+
+	[Fact]
+	public void EnterHome()
+	{
+		emailManager.mEmail = "ani@mail.id";
+		PlayerPrefs.SetString("userPass", "rahasia");
+		server.Reply("get_user_data.php", "{\"user_id\":\"7\",\"user_fullname\":\"Ani\",\"user_code\":\"ANI7\",\"user_rate\":\"1\",\"user_level\":\"3\",\"user_exp\":\"250\",\"user_agen\":\"0\",\"harta_sakti\":\"1\",\"sisa_topi_sakti\":\"48\",\"qty_tepok_kilat\":\"5\"}");
+		server.Reply("get_home_banner.php", "{\"event_text\":\"Event!\",\"shop_text\":\"Toko!\",\"banner_home\":[{\"image_url\":\"" + server.url + "/b.png\"}],\"banner_slide\":[]}");
+		server.Reply("b.png", png);
+		mGameManager.instance.homeVisit = 0;
+		GameObject effect = new GameObject("effect");
+		dataManager home = Make<dataManager>(d =>
+		{
+			d.canvasRear = new GameObject("rear");
+			d.canvasFront = new GameObject("front");
+			d.loadingWindow = Hidden("loading");
+			d.soundOff = new GameObject("soundOff");
+			d.bannerPopup = Hidden("bannerPopup");
+			d.effects = new[] { effect };
+		});
+		GUIText progress = Make<loadingtext>(null, "progress", typeof(GUIText)).GetComponent<GUIText>();
+		Loop.Frame();
+		Assert.True(home.loadingWindow.activeSelf);
+		Assert.False(home.canvasFront.activeSelf);
+		Assert.StartsWith("Loading data", progress.text);
+		Loop.Run(0.2f);
+		Assert.False(home.loadingWindow.activeSelf);
+		Assert.True(home.canvasFront.activeSelf && home.canvasRear.activeSelf && effect.activeSelf);
+		Assert.Equal("7", (string)emailManager.mUserID);
+		Assert.Equal("Ani", (string)emailManager.mUserName);
+		Assert.Equal("rahasia", (string)emailManager.mPass);
+		Assert.Equal(3, (int)emailManager.mLvl);
+		Assert.Equal(250, (int)emailManager.mCurrentExp);
+		Assert.True(mGameManager.topiSakti && mGameManager.tepokKilat && mGameManager.hartaSakti);
+		Assert.False(mGameManager.waktuSakti);
+		Assert.Equal(48f, (float)mGameManager.sisaTopiSakti);
+		Assert.Equal("Event!", mGameManager.EventText);
+		Assert.Single(mGameManager.instance.bannerHome);
+		Assert.True(home.bannerPopup.activeSelf);
+		Assert.Equal(1, mGameManager.instance.homeVisit);
+	}
+
+	btnEvent Buttons(windowController windows) => Make<btnEvent>(b => { b.mWindowControllerScript = windows; b.popupTrax = Hidden("trax"); });
+
+	windowController Windows() => Make<windowController>(w =>
+	{
+		w.settingWindow = Hidden("setting");
+		w.statusWindow = Hidden("status");
+		w.pilihGameWindow = Hidden("pilihGame");
+	});
+
+	[Fact]
+	public void HomeButtons()
+	{
+		Make<Back>();
+		Make<dataManager>(d => d.enabled = false);
+		Make<playServiceManager>();
+		windowController windows = Windows();
+		btnEvent buttons = Buttons(windows);
+		buttons.openSettingWindow();
+		Assert.True(windows.settingWindow.activeSelf);
+		Assert.Equal("setting", Back.instance.popupname);
+		buttons.openStatusWindow();
+		Assert.True(windows.statusWindow.activeSelf);
+		buttons.pilihGame();
+		Assert.True(windows.pilihGameWindow.activeSelf);
+		buttons.pilihGame();
+		Assert.False(windows.pilihGameWindow.activeSelf);
+
+		buttons.openGame(9);
+		Assert.True(buttons.popupTrax.activeSelf);
+		buttons.InstallQuadeRel();
+		Assert.False(buttons.popupTrax.activeSelf);
+		Loop.Frame();
+		Assert.Equal("0", server.Last("install_trax.php").query["flag"]);
+		Assert.Contains("https://play.google.com/store/apps/details?id=net.mra.trax", Application.openedUrls);
+
+		GooglePlayConnection.answer = GP_ConnectionResultCode.SUCCESS;
+		buttons.openAchievement();
+		Loop.Frame();
+		Assert.True(GooglePlayManager.uiShown);
+
+		mGameManager.agenStatus = 1;
+		emailManager.mCode = "ANI7";
+		buttons.openAgen();
+		buttons.Email();
+		Assert.Contains("https://www.game.example/contact?code=ANI7", Application.openedUrls);
+		Assert.Contains(Application.openedUrls, u => u.StartsWith("https://game.example/agen/?aid=direct&code=ANI7&secret="));
+		mGameManager.agenStatus = 0;
+		buttons.openAgen();
+		Loop.Frame();
+		Assert.Equal("agenscene", Scene);
+
+		buttons.openGame(3);
+		Loop.Frame();
+		Assert.Equal("transisi", Scene);
+		Assert.Equal(3, mGameManager.lvlnum);
+	}
+
+	[Fact]
+	public void LogOut()
+	{
+		Make<tokenManager>(t => t.enabled = false);
+		PlayerPrefs.SetInt("remember", 1);
+		emailManager.mEmail = "ani@mail.id";
+		emailManager.mCode = "ANI7";
+		FB.user = new FacebookUser { id = "1" };
+		FB.LogInWithReadPermissions();
+		Buttons(null).logOut();
+		Loop.Frame();
+		Assert.Equal("loginscene", Scene);
+		Assert.Equal(0, PlayerPrefs.GetInt("remember"));
+		Assert.Equal("", (string)emailManager.mEmail);
+		Assert.Equal("", (string)emailManager.mCode);
+		Assert.False(FB.IsLoggedIn);
+		Assert.Null(tokenManager.instance);
+	}
+
+	[Fact]
+	public void FreeLifeByVideo()
+	{
+		Advertisement.ready = true;
+		emailManager.mEmail = "ani@mail.id";
+		Make<Back>();
+		Make<dataManager>(d => { d.enabled = false; d.loadingWindow = new GameObject("loading"); });
+		Make<windowController>(w => w.Mask = new GameObject("mask"));
+		Make<chatManager>(c => c.enabled = false);
+		Make<mUnityAdsManager>(null, "mUnityObj");
+		Make<mAppsFlyerManager>();
+		server.Reply("get_vid_limit.php", "2");
+		server.Reply("get_user_vid.php", "1");
+		GameObject popup = Hidden("popup");
+		Child(popup, "PopUp", typeof(Image));
+		freeLive live = Make<freeLive>(f =>
+		{
+			f.button = new GameObject("button");
+			f.popup = popup;
+			f.fieldNyawa = new GameObject("fieldNyawa", typeof(Animation));
+			f.fieldTiket = new GameObject("fieldTiket", typeof(Animation));
+			f.sparks = new GameObject("sparks", typeof(ParticleSystem));
+			f.vidText = Ui<Text>("vid");
+			f.nyawa = 3;
+		});
+		Loop.Run(0.1f);
+		Assert.Equal("nyawa", live.mode);
+		live.OpenPopUp();
+		Assert.Equal("3", live.vidText.text);
+		Assert.Equal("videohome", Back.instance.popupname);
+		live.PlayVideo();
+		Loop.Run(0.2f);
+		Assert.Equal(1, Advertisement.shown);
+		Assert.Equal("1", server.Last("update_nyawa.php").form["temp"]);
+		Assert.NotNull(server.Last("click.php"));
+		Assert.Equal("tiket", live.mode);
+		Assert.True(popup.activeSelf);
+		Assert.Equal(new[] { "watch_video" }, AppsFlyer.events);
+
+		live.PlayVideo();
+		Loop.Run(0.2f);
+		Assert.Equal("10", server.Last("update_tiket_nonton.php").form["tiket"]);
+	}
+
+	[Fact]
+	public void GlobalChat()
+	{
+		emailManager.mUserID = "7";
+		emailManager.mUserName = "Ani";
+		server.Reply("get_bad_words.php", "[{\"sensor_word\":\"jelek\"}]");
+		server.Reply("get_chat_id.php", "40#3");
+		server.Reply("get_chat.php", "[{\"chat_id\":\"41\",\"user_id\":\"9\",\"user_fullname\":\"Budi\",\"message\":\"halo\"}]");
+		server.Reply("get_claw_chat.php", "Budi dapet boneka!");
+		server.Reply("send_chat.php", "ok");
+		chatManager chat = Make<chatManager>(c =>
+		{
+			c.inputChat = Ui<InputField>("input");
+			c.chatText = Ui<Text>("chat");
+			c.previewChat = Ui<Text>("preview");
+			c.placeHolder = Ui<Text>("placeholder");
+			c.broadcast = Ui<Text>("broadcast");
+			c.buttonSend = new GameObject("send", typeof(Image), typeof(Button));
+		});
+		Loop.Run(1.5f);
+		Assert.Equal("40", server.Last("get_chat.php").form["chat_id"]);
+		Assert.Contains("Budi:</color> halo", chat.chatText.text);
+		Assert.Equal(41, chat.chatLastId);
+		Assert.Equal("Budi dapet boneka!", chat.broadcast.text);
+
+		chat.inputChat.text = "kamu jelek!";
+		chat.SendChat();
+		Loop.Frame();
+		Assert.Equal("kamu *****!", server.Last("send_chat.php").form["message"]);
+		Assert.False(chat.buttonSend.GetComponent<Button>().enabled);
+		Loop.Run(4.1f);
+		Assert.True(chat.buttonSend.GetComponent<Button>().enabled);
+	}
+}
