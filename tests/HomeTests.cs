@@ -249,4 +249,176 @@ public class HomeTests : World
 		Loop.Run(4.1f);
 		Assert.True(chat.buttonSend.GetComponent<Button>().enabled);
 	}
+
+	mWebView Browser() => Make<mWebView>(w =>
+	{
+		w.closeBtn = Ui<Button>("close");
+		w.toolbar = Hidden("toolbar");
+		w.textCountdown = Ui<Text>("countdown");
+	});
+
+	[Fact]
+	public void BannerCarousel()
+	{
+		emailManager.mUserID = "7";
+		mGameManager.instance.hikePos = 0;
+		mGameManager.instance.bannerSlide = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+		mGameManager.instance.clickSlide = new[] { "web,http://promo.example", "hik", "tep,2", "sho,koin", "gam,4" };
+		Make<HikeManager>(h =>
+		{
+			h.enabled = false;
+			h.adsIcon2 = new Texture[] { new Texture2D(1, 1) };
+			h.adsName2 = new[] { "Toko A" };
+			h.adsClickUrl2 = new[] { "market://details?id=com.a" };
+		});
+		mWebView browser = Browser();
+		image_slider slider = Make<image_slider>(i =>
+		{
+			i.panel = new GameObject("panel", typeof(RectTransform));
+			i.bulet1 = new GameObject("b1");
+			i.bulet2 = new GameObject("b2");
+			i.bulet3 = new GameObject("b3");
+			i.bulet4 = new GameObject("b4");
+			i.bulet5 = new GameObject("b5");
+			i.popupslide = Hidden("popupslide");
+			i.hike = new GameObject("hike");
+			i.banner1 = Ui<RawImage>(); i.banner2 = Ui<RawImage>(); i.banner3 = Ui<RawImage>();
+			i.banner4 = Ui<RawImage>(); i.banner5 = Ui<RawImage>(); i.banner6 = Ui<RawImage>();
+			i.imageAds = Ui<RawImage>();
+			i.textAds = Ui<Text>();
+		});
+		RectTransform panel = slider.panel.GetComponent<RectTransform>();
+		panel.anchoredPosition = new Vector2(720, 0);
+		Loop.Frame();
+		Assert.Equal("[PROMO] Toko A", slider.textAds.text);
+		Assert.Equal("impression", server.Last("update_hike_ads.php").query["action"]);
+		Assert.Same(mGameManager.instance.bannerSlide[0], slider.banner1.texture);
+		Loop.Run(4f);
+		Assert.Equal(432, panel.anchoredPosition.x);
+		Assert.True(slider.bulet2.activeSelf);
+
+		void Tap(int banner)
+		{
+			slider.down(banner);
+			Input.touches.Add(new Touch { phase = TouchPhase.Ended });
+			Loop.Frame();
+			Input.touches.Clear();
+		}
+		Tap(1);
+		Assert.Contains("http://promo.example", Application.openedUrls);
+		Tap(2);
+		Assert.Equal("click", server.Last("update_hike_ads.php").query["action"]);
+		Assert.Equal("https://play.google.com/store/apps/details?id=com.a", browser.GetComponent<UniWebView>().url);
+		Assert.True(browser.GetComponent<UniWebView>().shown);
+		Tap(3);
+		Loop.Frame();
+		Assert.Equal("tepokanscene", Scene);
+		Assert.True(mGameManager.instance.fromTuker);
+	}
+
+	[Fact]
+	public void HomePopupsStatusSoundAndQuit()
+	{
+		Make<Back>();
+		GameObject effect = new GameObject("effect");
+		Make<dataManager>(d => { d.enabled = false; d.effects = new[] { effect }; d.soundOff = Hidden("soundOff"); d.canvasTutorial = Hidden("tutorial"); });
+		Make<TutorialController1>(t => { t.tutorial = new[] { Hidden("step0"), Hidden("step1") }; t.panel = Ui<Image>("panel"); });
+		statusManager status = Make<statusManager>(st =>
+		{
+			st.boxPacarSakti = Hidden("pacar");
+			st.sisaWaktuText = Ui<Text>(); st.sisaTopiText = Ui<Text>(); st.sisaKacamataText = Ui<Text>(); st.sisaBajuText = Ui<Text>();
+			st.sisaPacarText = Ui<Text>(); st.sisaTepokText = Ui<Text>(); st.sisaKilatText = Ui<Text>(); st.hartaSaktiText = Ui<Text>();
+		});
+		mGameManager.instance.bannerHome = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1) };
+		GameObject content = new GameObject("content", typeof(RectTransform));
+		bannerNotif banner = Make<bannerNotif>(b =>
+		{
+			b.toggle = Ui<Toggle>();
+			b.bannerHomePrefabs = Prefab("banner", typeof(RectTransform), typeof(RawImage));
+			b.content = content;
+		});
+		Loop.Frame();
+		Assert.Equal(2, content.transform.childCount);
+		Assert.Equal("bannerhome", Back.instance.popupname);
+		Assert.False(effect.activeSelf);
+		PlayerPrefs.SetInt("tutorial_flow", 0);
+		banner.toggle.isOn = true;
+		banner.CloseBanner();
+		Assert.False(banner.gameObject.activeSelf);
+		Assert.Equal(System.DateTime.Now.ToString("dd"), PlayerPrefs.GetString("banner_show"));
+		Assert.True(dataManager.instance.canvasTutorial.activeSelf);
+		Assert.True(TutorialController1.instance.tutorial[0].activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("tutorial_flow"));
+
+		PopUpSlide slide = Make<PopUpSlide>(p => { p.banner = new Texture2D(1, 1); p.image = Ui<RawImage>(); });
+		Loop.Frame();
+		Assert.Equal("popupslide", Back.instance.popupname);
+		slide.ClosePopUpSlide();
+		Assert.False(slide.gameObject.activeSelf);
+		Assert.True(effect.activeSelf);
+
+		mGameManager.waktuSakti = true; mGameManager.sisaWaktuSakti = 72;
+		mGameManager.topiSakti = true; mGameManager.sisaTopiSakti = 5;
+		mGameManager.kacamataSakti = true; mGameManager.sisaKacamataSakti = 0.5f;
+		mGameManager.bajuSakti = true; mGameManager.sisaBajuSakti = 9000;
+		mGameManager.pacarSakti = false; mGameManager.tepokSakti = true; mGameManager.qtyTepokSakti = 3; mGameManager.sisaTepokSakti = 0;
+		mGameManager.tepokKilat = false; mGameManager.hartaSakti = true;
+		status.CheckStatus();
+		Assert.Equal("Aktif 3 Hari Lagi", status.sisaWaktuText.text);
+		Assert.Equal("Aktif 5 Jam Lagi", status.sisaTopiText.text);
+		Assert.Equal("Aktif 30 Menit Lagi", status.sisaKacamataText.text);
+		Assert.Equal("Aktif Selamanya", status.sisaBajuText.text);
+		Assert.Equal("Ga Aktif", status.sisaPacarText.text);
+		Assert.Equal("3x Tepok", status.sisaTepokText.text);
+		Assert.Equal("Sedang Aktif", status.hartaSaktiText.text);
+
+		Make<soundBtn>();
+		soundBtn.instance.updateSound();
+		Assert.True(soundBtn.mute);
+		Assert.Equal(1, PlayerPrefs.GetInt("mute"));
+		Assert.True(dataManager.instance.soundOff.activeSelf);
+		Assert.False(AudioManager.instance.GetComponent<AudioSource>().isPlaying);
+		soundBtn.instance.updateSound();
+		Assert.True(AudioManager.instance.GetComponent<AudioSource>().isPlaying);
+
+		windowController windows = Make<windowController>(w => w.Quit = new GameObject("quit"));
+		quitBtn quit = Make<quitBtn>();
+		quit.Tap(0);
+		Assert.False(windows.Quit.activeSelf);
+		quit.Tap(1);
+		Assert.Equal(1, Application.quitCount);
+	}
+
+	[Fact]
+	public void RateSocialMailAndEventText()
+	{
+		emailManager.mEmail = "ani@mail.id";
+		emailManager.mUserID = "7";
+		emailManager.mCode = "ANI7";
+		mGameManager.instance.mission1 = "rating";
+		PlayerPrefs.SetString("ani@mail.id_mission_rating", "1/1/2026");
+		Make<growEff>(null, "ratenowbtn").SendMessage("OnMouseDown");
+		Loop.Run(0.2f);
+		Assert.Empty(server.Requests("update_mission.php"));
+		PlayerPrefs.DeleteKey("ani@mail.id_mission_rating");
+		Make<growEff>(null, "ratenowbtn").SendMessage("OnMouseDown");
+		Loop.Run(0.2f);
+		Assert.Single(server.Requests("update_mission.php"));
+		Assert.Single(OneSignal.posted);
+		Make<growEff>(null, "instagrambtn").SendMessage("OnMouseDown");
+		Loop.Run(0.2f);
+		Assert.Contains("https://instagram.com/ralratra", Application.openedUrls);
+
+		server.Reply("update_data_purchase.php", "success");
+		mailManager mail = Make<mailManager>(m => { m.loadingWindow = new GameObject("l"); m.canvas = new GameObject("c"); m.donePanel = Hidden("done"); m.okBtn = new GameObject("ok"); });
+		mail.updateUserNotifMail();
+		Loop.Frame();
+		Assert.Equal("ANI7", server.Last("update_data_purchase.php").form["code"]);
+		Assert.True(mail.donePanel.activeSelf);
+
+		mGameManager.EventText = "HADIAH";
+		eventTextAutoType typer = Make<eventTextAutoType>(t => { t.eventText = Ui<Text>(); t.speed = 0.1f; });
+		Loop.Run(0.31f);
+		Assert.Equal("HADI", typer.eventText.text);
+	}
 }
