@@ -421,4 +421,67 @@ public class HomeTests : World
 		Loop.Run(0.31f);
 		Assert.Equal("HADI", typer.eventText.text);
 	}
+
+	[Fact]
+	public void ServicesEveryScreenUses()
+	{
+		emailManager.mEmail = "ani@mail.id";
+		emailManager.mUserID = "7";
+		mGameManager.instance.mission2 = "game";
+		mGameManager.instance.missionCount2 = 4;
+		mGameManager.instance.UpdateMission("game");
+		Loop.Frame();
+		Assert.Equal(5, mGameManager.instance.missionCount2);
+		GameServer.Request sent = server.Last("update_mission.php");
+		Assert.Equal("2", sent.form["mission"]);
+		Assert.Equal(mHashManager.Md5Sum("72"), sent.form["secure"]);
+		Make<dataManager>(d => { d.enabled = false; d.canvasRear = Hidden("r"); d.canvasFront = Hidden("f"); d.loadingWindow = new GameObject("l"); });
+		mGameManager.instance.UpdateMission("done");
+		Loop.Run(0.1f);
+		Assert.Equal("tepokanscene", Scene);
+		Assert.True(mGameManager.instance.fromTepok);
+
+		mGameManager.instance.partnerName = "Toko Baju";
+		mGameManager.instance.UpdatePartner1("Toko Baju", "click");
+		mGameManager.instance.nameApps = new[] { "App A" };
+		mGameManager.instance.packageApps = new[] { "com.a" };
+		mGameManager.instance.UpdatePartner2(0, "open", 25);
+		mGameManager.instance.UpdateInstallPartner(1);
+		Loop.Frame();
+		Assert.Equal("Toko_Baju", server.Last("update_apps_partner1.php").query["partner"]);
+		Assert.Equal("25", server.Last("update_apps_partner2_new.php").query["reward"]);
+		Assert.Equal(new[] { "com.a" }, AndroidNativeUtility.startedApps);
+		Assert.Equal("1", server.Last("update_partner.php").form["status"]);
+
+		mGameManager.instance.UpdateTepokKilat();
+		Loop.Frame();
+		Assert.NotNull(server.Last("update_tepok_kilat_gratis.php"));
+		Assert.True(mGameManager.instance.tepokKilatGratis);
+		Loop.Frame();
+		Assert.Equal("homescene", Scene);
+
+		PlayerPrefs.SetInt("7_orderCount", 2);
+		PlayerPrefs.SetString("7_order_id_0", "Null");
+		PlayerPrefs.SetString("7_order_id_1", "GPA.1");
+		PlayerPrefs.SetString("7_order_name_1", "koin");
+		server.Reply("check_order.php", "success");
+		mGameManager.instance.timeUpdateOrder = 100;
+		Loop.Run(1f);
+		Assert.Single(server.Requests("check_order.php"));
+		Assert.Equal("GPA.1", server.Last("check_order.php").form["orderid"]);
+		Assert.Equal("Null", PlayerPrefs.GetString("7_order_id_1"));
+
+		emailManager.oneSignalId = "sig1";
+		emailManager.instance.UpdateOneSignal();
+		Loop.Frame();
+		Assert.Equal("sig1", server.Last("update_onesignal.php").query["onesignal"]);
+
+		server.Reply("get_recharge_time.php", "600");
+		rechargeNyawa recharge = Make<rechargeNyawa>();
+		Loop.Run(3f);
+		Assert.Equal("ani@mail.id", server.Last("recharge_timer.php").form["user_email"]);
+		Assert.InRange(recharge.timer, 597, 598);
+		Loop.Run(8f);
+		Assert.Equal(2, server.Requests("recharge_timer.php").Count);
+	}
 }
