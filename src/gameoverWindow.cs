@@ -437,8 +437,8 @@ public class gameoverWindow : MonoBehaviour
 
 				print ("LEVEL AWAL: " + currLvl);
 				if (currLvl == emailManager.instance.baseExp.Count) {
-						currExp = emailManager.instance.baseExp [currLvl];
-						nextExp = emailManager.instance.baseExp [currLvl];
+						currExp = emailManager.instance.baseExp [currLvl - 1];
+						nextExp = emailManager.instance.baseExp [currLvl - 1];
 				}
 
 				float posXBar = ((float)currExp / (float)nextExp) * 1000f;

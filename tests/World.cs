@@ -2,10 +2,12 @@
 // objects made with their components the way a scene would hold them.
 using System;
 using System.Linq;
+using System.Reflection;
 using AndroidNative;
 using Facebook.Unity;
 using GameServer;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -86,6 +88,22 @@ public abstract class World
 		var go = new GameObject(tag, components) { tag = tag };
 		go.layer = LayerMask.NameToLayer(layer);
 		return go;
+	}
+
+	/// <summary>Gives each unset public GameObject or UI field of a scene object a hidden object, and each empty sprite array blank sprites, as the scene would hold them.</summary>
+	protected static T Fill<T>(T c) where T : Component
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+		{
+			object v = f.GetValue(c);
+			if (v is Object o && o) continue;
+			if (f.FieldType == typeof(GameObject)) f.SetValue(c, Hidden(f.Name, typeof(RectTransform)));
+			else if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Namespace == "UnityEngine.UI")
+				f.SetValue(c, new GameObject(f.Name, typeof(RectTransform), f.FieldType).GetComponent(f.FieldType));
+			else if (f.FieldType == typeof(Sprite[]) && (v == null || ((Sprite[])v).All(x => x == null)))
+				f.SetValue(c, Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray());
+		}
+		return c;
 	}
 
 	protected static string Scene => SceneManager.GetActiveScene().name;

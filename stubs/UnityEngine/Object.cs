@@ -94,6 +94,7 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
+			if (type == typeof(RectTransform) && !(transform is RectTransform)) return transform.ToRect();
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);

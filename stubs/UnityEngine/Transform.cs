@@ -37,6 +37,19 @@ namespace UnityEngine
 			if (was != gameObject.activeInHierarchy) Loop.ActiveChanged(gameObject, !was);
 		}
 
+		/// <summary>Turns this plain transform into a RectTransform in place, as adding one does.</summary>
+		internal RectTransform ToRect()
+		{
+			var rect = new RectTransform { localPosition = localPosition, localRotation = localRotation, localScale = localScale, parentTransform = parentTransform };
+			rect.gameObject = gameObject;
+			rect.awake = awake;
+			rect.children.AddRange(children);
+			foreach (Transform c in children) c.parentTransform = rect;
+			if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(this)] = rect;
+			gameObject.components[0] = rect;
+			return rect;
+		}
+
 		public Transform Find(string n)
 		{
 			Transform t = this;
