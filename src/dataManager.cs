@@ -66,6 +66,10 @@ public class dataManager : MonoBehaviour {
 			mGameManager.tepokKilat = mGameManager.sisaTepokKilat > 0 || mGameManager.qtyTepokKilat > 0;
 		}
 
+		if (topAppsManager.instance) {
+			topAppsManager.instance.getTopApps ();
+		}
+
 		loadingProgress = "Loading data (2/2)";
 		myWWW = new WWW (mGameManager.server + "get_home_banner.php");
 		yield return myWWW;

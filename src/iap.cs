@@ -558,7 +558,7 @@ public class iap : MonoBehaviour {
 			ProcessPurchasedTangan(purchase.SKU, purchase.OrderId,"50000","tangan4");
 			break;
 		case "tangan_5":
-			SetLocalOrder(purchase.OrderId,"100000","tangan5 ");
+			SetLocalOrder(purchase.OrderId,"100000","tangan5");
 			ProcessPurchasedTangan(purchase.SKU, purchase.OrderId,"100000","tangan5");
 			break;
 
@@ -780,7 +780,7 @@ public class iap : MonoBehaviour {
 				mGameManager.instance.UpdateMission ("item");
 			}
 			int orderCount = PlayerPrefs.GetInt ((string)emailManager.mUserID + "_orderCount");
-			PlayerPrefs.SetString ((string)emailManager.mUserID + "_order_id_" + orderCount, "Null");
+			PlayerPrefs.SetString ((string)emailManager.mUserID + "_order_id_" + (orderCount - 1), "Null");
 			mGameManager.instance.timeUpdateOrder = 1f;
 			AndroidInAppPurchaseManager.Client.Consume(purchased);
 			mGameManager.waktuSakti = true;
@@ -833,7 +833,7 @@ public class iap : MonoBehaviour {
 				mGameManager.instance.UpdateMission ("item");
 			}
 			int orderCount = PlayerPrefs.GetInt ((string)emailManager.mUserID + "_orderCount");
-			PlayerPrefs.SetString ((string)emailManager.mUserID + "_order_id_" + orderCount, "Null");
+			PlayerPrefs.SetString ((string)emailManager.mUserID + "_order_id_" + (orderCount - 1), "Null");
 			mGameManager.instance.timeUpdateOrder = 1f;
 			AndroidInAppPurchaseManager.Client.Consume(purchased);
 			AndroidNativeUtility.HidePreloader ();
@@ -877,7 +877,7 @@ public class iap : MonoBehaviour {
 		if (www.text == "success") {
 			mGameManager.instance.UpdateMission ("senjata");
 			int orderCount = PlayerPrefs.GetInt ((string)emailManager.mUserID + "_orderCount");
-			PlayerPrefs.SetString ((string)emailManager.mUserID + "_order_id_" + orderCount, "Null");
+			PlayerPrefs.SetString ((string)emailManager.mUserID + "_order_id_" + (orderCount - 1), "Null");
 			mGameManager.instance.timeUpdateOrder = 1f;
 			if(senjata == 2){
 				mGameManager.pacarSakti = true;
@@ -937,7 +937,7 @@ public class iap : MonoBehaviour {
 				mGameManager.instance.UpdateMission ("item");
 			}
 			int orderCount = PlayerPrefs.GetInt ((string)emailManager.mUserID + "_orderCount");
-			PlayerPrefs.SetString ((string)emailManager.mUserID + "_order_id_" + orderCount, "Null");
+			PlayerPrefs.SetString ((string)emailManager.mUserID + "_order_id_" + (orderCount - 1), "Null");
 			mGameManager.instance.timeUpdateOrder = 1f;
 			AndroidInAppPurchaseManager.Client.Consume(purchased);
 			AndroidNativeUtility.HidePreloader ();
@@ -989,7 +989,7 @@ public class iap : MonoBehaviour {
 				mGameManager.instance.UpdateMission("item");
 			}
 			int orderCount = PlayerPrefs.GetInt((string)emailManager.mUserID + "_orderCount");
-			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + orderCount, "Null");
+			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + (orderCount - 1), "Null");
 			mGameManager.instance.timeUpdateOrder = 1f;
 			AndroidInAppPurchaseManager.Client.Consume(purchased);
 			mGameManager.topiSakti = true;
@@ -1047,7 +1047,7 @@ public class iap : MonoBehaviour {
 				mGameManager.instance.UpdateMission("item");
 			}
 			int orderCount = PlayerPrefs.GetInt((string)emailManager.mUserID + "_orderCount");
-			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + orderCount, "Null");
+			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + (orderCount - 1), "Null");
 			mGameManager.instance.timeUpdateOrder = 1f;
 			AndroidInAppPurchaseManager.Client.Consume(purchased);
 			mGameManager.kacamataSakti = true;
@@ -1104,7 +1104,7 @@ public class iap : MonoBehaviour {
 				mGameManager.instance.UpdateMission("item");
 			}
 			int orderCount = PlayerPrefs.GetInt((string)emailManager.mUserID + "_orderCount");
-			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + orderCount, "Null");
+			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + (orderCount - 1), "Null");
 			mGameManager.instance.timeUpdateOrder = 1f;
 			AndroidInAppPurchaseManager.Client.Consume(purchased);
 			mGameManager.bajuSakti = true;
@@ -1160,7 +1160,7 @@ public class iap : MonoBehaviour {
 				mGameManager.instance.UpdateMission("item");
 			}
 			int orderCount = PlayerPrefs.GetInt((string)emailManager.mUserID + "_orderCount");
-			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + orderCount, "Null");
+			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + (orderCount - 1), "Null");
 			mGameManager.instance.timeUpdateOrder = 1f;
 			AndroidInAppPurchaseManager.Client.Consume(purchased);
 			mGameManager.pacarSakti = true;
@@ -1220,7 +1220,7 @@ public class iap : MonoBehaviour {
 				mGameManager.instance.UpdateMission("item");
 			}
 			int orderCount = PlayerPrefs.GetInt((string)emailManager.mUserID + "_orderCount");
-			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + orderCount, "Null");
+			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + (orderCount - 1), "Null");
 			mGameManager.instance.timeUpdateOrder = 1f;
 			AndroidInAppPurchaseManager.Client.Consume(purchased);
 			AndroidNativeUtility.HidePreloader ();
@@ -1264,7 +1264,7 @@ public class iap : MonoBehaviour {
 		
 		if (www.text == "success") {
 			int orderCount = PlayerPrefs.GetInt((string)emailManager.mUserID + "_orderCount");
-			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + orderCount, "Null");
+			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + (orderCount - 1), "Null");
 			mGameManager.instance.timeUpdateOrder = 1f;
 			AndroidInAppPurchaseManager.Client.Consume(purchased);
 			AndroidNativeUtility.HidePreloader ();
@@ -1317,7 +1317,7 @@ public class iap : MonoBehaviour {
 				mGameManager.instance.UpdateMission("item");
 			}
 			int orderCount = PlayerPrefs.GetInt((string)emailManager.mUserID + "_orderCount");
-			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + orderCount, "Null");
+			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + (orderCount - 1), "Null");
 			mGameManager.instance.timeUpdateOrder = 1f;
 			AndroidInAppPurchaseManager.Client.Consume(purchased);
 			mGameManager.tepokSakti = true;
@@ -1369,7 +1369,7 @@ public class iap : MonoBehaviour {
 				mGameManager.instance.UpdateMission("item");
 			}
 			int orderCount = PlayerPrefs.GetInt((string)emailManager.mUserID + "_orderCount");
-			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + orderCount, "Null");
+			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + (orderCount - 1), "Null");
 			mGameManager.instance.timeUpdateOrder = 1f;
 			AndroidInAppPurchaseManager.Client.Consume(purchased);
 			mGameManager.tepokKilat = true;
@@ -1405,7 +1405,7 @@ public class iap : MonoBehaviour {
 		int.TryParse(www.text, out result);
 		if (result == 1) {
 			int orderCount = PlayerPrefs.GetInt((string)emailManager.mUserID + "_orderCount");
-			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + orderCount, "Null");
+			PlayerPrefs.SetString((string)emailManager.mUserID + "_order_id_" + (orderCount - 1), "Null");
 			mGameManager.instance.timeUpdateOrder = 1f;
 			AndroidInAppPurchaseManager.Client.Consume(purchased);
 			AndroidNativeUtility.HidePreloader ();
@@ -1440,7 +1440,7 @@ public class iap : MonoBehaviour {
 		int.TryParse(www.text, out result);
 		if (result == 1) {
 			int orderCount = PlayerPrefs.GetInt((string)emailManager.mUserID + (string)"_orderCount");
-			PlayerPrefs.SetString((string)emailManager.mUserID + (string)"_order_id_" + orderCount, "Null");
+			PlayerPrefs.SetString((string)emailManager.mUserID + (string)"_order_id_" + (orderCount - 1), "Null");
 			mGameManager.instance.timeUpdateOrder = 1f;
 			AndroidInAppPurchaseManager.Client.Consume(purchased);
 			AndroidNativeUtility.HidePreloader ();

@@ -99,15 +99,15 @@ public class inputCode : MonoBehaviour {
 			if(PlayerPrefs.GetInt("tutorial_flow") < TutorialController1.instance.tutorial.Length){
 				// During the tutorial only this exact code is accepted; anything else does nothing
 				// and leaves canCheck true.
-				if(mFieldTutorial.text == "CUMA10000"){
+				if(voucher == "CUMA10000"){
 					canCheck = false;
 					TutorialController1.instance.SendKodeSakti();
-					StartCoroutine(goCheckVoucher(mFieldTutorial.text));
+					StartCoroutine(goCheckVoucher(voucher));
 				}
 			}else{
 				notifText.text = string.Empty;
 				canCheck = false;
-				StartCoroutine(goCheckVoucher(mField.text));
+				StartCoroutine(goCheckVoucher(voucher));
 			}
 		}
 	}
@@ -217,13 +217,13 @@ public class inputCode : MonoBehaviour {
     /// the reason.
     /// </summary>
     IEnumerator Check() {
-        WWW www = new WWW(mGameManager.server + "check_code_cantik.php?code=" + WWW.EscapeURL(kodeCantikField.text));
+        WWW www = new WWW(mGameManager.server + "check_code_cantik.php?code=" + WWW.EscapeURL(voucher));
         yield return www;
 
         if (www.text == "1") {
             // Kept in a static field so the code is still reachable when the purchase result comes
             // back.
-            tmpKode = kodeCantikField.text;
+            tmpKode = voucher;
             iap.instance.Purchase("kode_cantik");
         } else {
             buyBtn.SetActive(true);

@@ -71,7 +71,7 @@ public class SplashTests : World
 		Loop.Run(0.1f);
 		Assert.Equal("loginscene", Scene);
 		var saved = new Texture2D(1, 1);
-		Assert.True(saved.LoadImage(File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "myTopBanner.png"))));
+		Assert.True(saved.LoadImage(File.ReadAllBytes(System.IO.Path.Combine(Application.persistentDataPath, "myTopBanner.png"))));
 		Assert.Equal(3, saved.width);
 		Assert.Single(server.Requests("bannertemplate.png"));
 		mGameManager.instance.goDownload();
@@ -101,9 +101,9 @@ public class SplashTests : World
 		Make<downloadBanner>();
 		Loop.Run(0.1f);
 		var t = new Texture2D(1, 1);
-		t.LoadImage(File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "myTopBanner.png")));
+		t.LoadImage(File.ReadAllBytes(System.IO.Path.Combine(Application.persistentDataPath, "myTopBanner.png")));
 		Assert.Equal(4, t.width);
-		t.LoadImage(File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "myTopBannerKode.png")));
+		t.LoadImage(File.ReadAllBytes(System.IO.Path.Combine(Application.persistentDataPath, "myTopBannerKode.png")));
 		Assert.Equal(5, t.width);
 		Make<downloadBanner>();
 		Loop.Run(0.1f);

@@ -76,6 +76,16 @@ public abstract class World
 		return go;
 	}
 
+	/// <summary>Finds or makes the objects along a "a/b/c" path under <paramref name="root"/>; the last one gets the components.</summary>
+	protected static GameObject Path(GameObject root, string path, params Type[] components)
+	{
+		Transform t = root.transform;
+		string[] parts = path.Split('/');
+		for (int i = 0; i < parts.Length; i++)
+			t = t.Find(parts[i]) ?? Child(t.gameObject, parts[i], i == parts.Length - 1 ? components : new Type[0]).transform;
+		return t.gameObject;
+	}
+
 	/// <summary>Makes an object holding one UI component and hands that component back.</summary>
 	protected static T Ui<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name, typeof(RectTransform), typeof(T)).GetComponent<T>();
 
