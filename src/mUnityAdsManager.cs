@@ -28,6 +28,8 @@ public class mUnityAdsManager : MonoBehaviour {
 			videoGameOver.instance.Done ();
 		} else if (SceneManager.GetActiveScene ().name == "tepokanscene") {
 			TepokanManager.instance.CheckUserTepokan (mGameManager.instance.selectedItemTepokan);
+		} else if (SceneManager.GetActiveScene ().name == "missionscene") {
+			VideoBox.instance.GetData (1);
 		}
 	}
 }
