@@ -37,6 +37,7 @@ public class TepokanTests : World
 		Make<RootManager>(r => { r.mUrl = server.url + "/"; r.mUrl2 = server.url + "/"; r.imageUrl = server.url + "/"; });
 		Make<TutorialController1>(t => t.panel = Ui<Image>("panel"));
 		Make<DataManager>(d => Fill(d));
+		Make<TransactionManager>(t => { Fill(t); t.enabled = false; });
 		Make<TepokanInfoManager>(i =>
 		{
 			i.juaraObj = Enumerable.Range(0, 10).Select(n => { GameObject g = new GameObject("juara" + n); Child(g, "juara1", typeof(Text)); Child(g, "juara1Tepok", typeof(Text)); return g; }).ToArray();
@@ -53,7 +54,7 @@ public class TepokanTests : World
 			t.tepokanBtn.gameObject.AddComponent<Animation>();
 			t.tepokanBtn.gameObject.AddComponent<Image>();
 			t.tepokanBtnText = Path(t.tepokanBtn.gameObject, "text", typeof(Text), typeof(Outline)).GetComponent<Text>();
-			foreach (GameObject panel in new[] { t.pemulaPanel, t.profesionalPanel })
+			foreach (GameObject panel in new[] { t.pemulaPanel, t.profesionalPanel, t.pemulaPanel2, t.profesionalPanel2 })
 			{
 				Path(panel, "Box/itemImage", typeof(RawImage));
 				Path(panel, "Box/pita/itemText", typeof(Text));
@@ -80,5 +81,77 @@ public class TepokanTests : World
 		Assert.Equal("LIAT\nPEMENANG", tepokan.tepokanBtnText.text);
 		Assert.True(tepokan.profesionalPanel.activeSelf);
 		Assert.NotNull(tepokan.btnPilihTepokan[1].GetComponent<IconPilihTepokan>().icon.texture);
+	}
+
+	[Theory]
+	[InlineData("PASSWORD LOE SALAH", "tepokanNotifPanel")]
+	[InlineData("HASH SALAH", "tepokanNotifPanel")]
+	[InlineData("TEPOKAN BELUM DIMULAI", "selamatTepokanPanel")]
+	[InlineData("MISI BELUM SELESAI", "lanjutTepokanPanel")]
+	public void TepokRepliesOpenTheirPanels(string reply, string panel)
+	{
+		TepokanManager tepokan = Scene();
+		Loop.Run(0.3f);
+		server.Reply("insert_tepokan.php", reply);
+		tepokan.tepokanBtn_clicked();
+		Loop.Frame();
+		Assert.True(((GameObject)typeof(TepokanManager).GetField(panel).GetValue(tepokan)).activeSelf);
+		Assert.Equal("rahasia", server.Last("insert_tepokan.php").form["password"]);
+		Assert.True(tepokan.tepokanBtn.enabled);
+	}
+
+	[Fact]
+	public void TepokCountsDownAndRefreshes()
+	{
+		TepokanManager tepokan = Scene();
+		Loop.Run(0.3f);
+		server.Reply("insert_tepokan.php", "success");
+		int before = server.Requests("get_user_data.php").Count;
+		tepokan.tepokanBtn_clicked();
+		Loop.Frame();
+		Assert.False(tepokan.tepokanBtn.enabled);
+		Assert.Equal("3", tepokan.tepokanBtnText.text);
+		Loop.Run(3.1f);
+		Assert.Equal("TEPOK", tepokan.tepokanBtnText.text);
+		Assert.True(tepokan.tepokanBtn.enabled);
+		Assert.Equal(before + 1, server.Requests("get_user_data.php").Count);
+		Assert.Equal("20", DataManager.instance.tepokanTicketText.text);
+		Assert.Equal("25", TepokanInfoManager.instance.tepokanCountText.text);
+	}
+
+	[Fact]
+	public void RegisterForFreeReloadsTheScene()
+	{
+		TepokanManager tepokan = Scene();
+		Loop.Run(0.3f);
+		server.Reply("insert_tepokan.php", "BELUM DAFTAR");
+		server.Reply("free_regis.php", "ok");
+		tepokan.tepokanBtn_clicked();
+		Loop.Run(0.1f);
+		Assert.Equal("11", server.Last("free_regis.php").form["item_id"]);
+		Assert.True(mGameManager.instance.fromTepok);
+		Assert.False(tepokan);
+	}
+
+	[Fact]
+	public void LiveInfoPrizeAndWinner()
+	{
+		TepokanManager tepokan = Scene();
+		Loop.Run(0.5f);
+		TepokanInfoManager info = TepokanInfoManager.instance;
+		info.getLeaderboard();
+		Loop.Frame();
+		Assert.Equal("P2", info.leaderboardObj[1].transform.Find("nama").GetComponent<Text>().text);
+		Assert.Equal("1 Jan", info.tepokanLeaderboardDateText.text);
+		Assert.Equal("25", info.tepokanCountText.text);
+		Loop.Run(1f);
+		Assert.StartsWith("00:59:5", info.timeText.text);
+		tepokan.ClickHadiahTepokan();
+		Assert.True(tepokan.pemulaPanel2.activeSelf);
+		Assert.Equal("HP Keren", tepokan.pemulaPanel2.transform.Find("Box/pita/itemText").GetComponent<Text>().text);
+		tepokan.OpenPemenang();
+		Loop.Frame();
+		Assert.True(tepokan.pemenangPanel.activeSelf);
+		Assert.NotNull(tepokan.imagePemenang.texture);
 	}
 }
