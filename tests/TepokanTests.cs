@@ -30,7 +30,7 @@ public class TepokanTests : World
 		foreach (string e in new[] { "get_tangan_sakti_status.php", "get_tepok_tangan_text.php", "get_user_purchase_tangan.php" }) server.Reply(e, "0");
 	}
 
-	static TepokanManager Scene()
+	static TepokanManager Tepokan()
 	{
 		Make<Back>();
 		Make<HikeManager>(h => h.enabled = false);
@@ -65,7 +65,7 @@ public class TepokanTests : World
 	[Fact]
 	public void BrowseAndPickAnItem()
 	{
-		TepokanManager tepokan = Scene();
+		TepokanManager tepokan = Tepokan();
 		Loop.Run(0.3f);
 		Assert.Equal(new[] { 11, 12 }, tepokan.tepokanId);
 		Assert.Equal(2, tepokan.contentIcon.transform.childCount);
@@ -90,7 +90,7 @@ public class TepokanTests : World
 	[InlineData("MISI BELUM SELESAI", "lanjutTepokanPanel")]
 	public void TepokRepliesOpenTheirPanels(string reply, string panel)
 	{
-		TepokanManager tepokan = Scene();
+		TepokanManager tepokan = Tepokan();
 		Loop.Run(0.3f);
 		server.Reply("insert_tepokan.php", reply);
 		tepokan.tepokanBtn_clicked();
@@ -103,7 +103,7 @@ public class TepokanTests : World
 	[Fact]
 	public void TepokCountsDownAndRefreshes()
 	{
-		TepokanManager tepokan = Scene();
+		TepokanManager tepokan = Tepokan();
 		Loop.Run(0.3f);
 		server.Reply("insert_tepokan.php", "success");
 		int before = server.Requests("get_user_data.php").Count;
@@ -122,7 +122,7 @@ public class TepokanTests : World
 	[Fact]
 	public void RegisterForFreeReloadsTheScene()
 	{
-		TepokanManager tepokan = Scene();
+		TepokanManager tepokan = Tepokan();
 		Loop.Run(0.3f);
 		server.Reply("insert_tepokan.php", "BELUM DAFTAR");
 		server.Reply("free_regis.php", "ok");
@@ -136,7 +136,7 @@ public class TepokanTests : World
 	[Fact]
 	public void LiveInfoPrizeAndWinner()
 	{
-		TepokanManager tepokan = Scene();
+		TepokanManager tepokan = Tepokan();
 		Loop.Run(0.5f);
 		TepokanInfoManager info = TepokanInfoManager.instance;
 		info.getLeaderboard();
@@ -153,5 +153,104 @@ public class TepokanTests : World
 		Loop.Frame();
 		Assert.True(tepokan.pemenangPanel.activeSelf);
 		Assert.NotNull(tepokan.imagePemenang.texture);
+	}
+
+	[Fact]
+	public void PowerUpsSetTheButtonAndLeadToTheShop()
+	{
+		server.Reply("check_tepok_special_status.php", "5#0#0#1");
+		TepokanManager tepokan = Tepokan();
+		Loop.Run(0.3f);
+		Assert.True(tepokan.tepokSaktiPanel.activeSelf && tepokan.tepokKilatPanel.activeSelf);
+		Assert.Equal("5", tepokan.tepokSaktiText.text);
+		Assert.Equal("FREE", tepokan.tepokKilatText.text);
+		server.Reply("insert_tepokan.php", "success");
+		tepokan.tepokanBtn_clicked();
+		Loop.Run(0.1f);
+		Assert.Equal("TEPOK", tepokan.tepokanBtnText.text);
+		tepokanPurchaseManager.instance.ClickTepokKilat();
+		Loop.Frame();
+		Assert.Equal("kilat", mGameManager.instance.beli);
+		Assert.Equal("beliscene", Scene);
+	}
+
+	[Fact]
+	public void AntiMacroQuizAndAds()
+	{
+		PlayerPrefs.SetInt("tepok_count", 39);
+		server.Reply("insert_tepokan.php", "success");
+		server.Reply("insert_tepokan_quiz_log.php", "ok");
+		TepokanManager tepokan = Tepokan();
+		QuizManager quiz = Make<QuizManager>(q => Fill(q));
+		tepokan.quizPanel = quiz.panel;
+		Loop.Run(0.3f);
+		for (int i = 0; i < 3 && !quiz.panel.activeSelf; i++)
+		{
+			tepokan.tepokanBtn_clicked();
+			Loop.Run(3.1f);
+		}
+		Assert.True(quiz.quizIsOpen);
+		int a = int.Parse(quiz.variable1_text.text), b = int.Parse(quiz.variable2_text.text);
+		quiz.answerField.text = "999";
+		quiz.checkAnswer();
+		Assert.Equal("Opps.. Jawaban kamu salah", quiz.notif_text.text);
+		quiz.answerField.text = (quiz.tanda_baca_text.text == "+" ? a + b : a - b).ToString();
+		quiz.checkAnswer();
+		Loop.Frame();
+		Assert.Equal("7", server.Last("insert_tepokan_quiz_log.php").query["user_id"]);
+		quiz.checkAnswer();
+		Assert.False(quiz.panel.activeSelf);
+
+		HikeManager.instance.adsClickUrl3 = new[] { "http://ads.example" };
+		HikeManager.instance.adsDescription3 = new[] { "" };
+		FlyMob.ready = true;
+		Make<mFlyMobManager>();
+		tepokan.openMacroPanel();
+		Loop.Frame();
+		Assert.Equal(1, FlyMob.shown);
+		FlyMob.ready = false;
+		tepokan.openMacroPanel();
+		Assert.True(tepokan.antiMacroPanel.activeSelf);
+	}
+
+	[Fact]
+	public void DailyMissionInvitesAndAFriendsCode()
+	{
+		server.Reply("check_misi.php", "1#0#Ayo Tepokan#Pakai kodeku");
+		server.Reply("check_tepokan_mission.php", "300#0#300");
+		server.Reply("update_tepokan_mission.php", "success");
+		server.Reply("submit_code_teman.php", "success");
+		emailManager.mCode = "ANI7";
+		mGameManager.instance.userJoin = true;
+		Tepokan();
+		Make<shareNative>();
+		misiTepokManager manager = Make<misiTepokManager>(m => Fill(m));
+		misiTepokan mission = Make<misiTepokan>(m =>
+		{
+			Fill(m);
+			foreach (GameObject g in new[] { m.ambilBtn, m.boxInputKode, m.btnInputKode }) { g.AddComponent<Image>(); g.AddComponent<Button>(); }
+		}, "misi", typeof(Animation));
+		Make<fortuneManager>(f => { Fill(f); f.enabled = false; });
+		Loop.Run(0.3f);
+		mission.openPanel();
+		Assert.Equal("300/300", mission.countText.text);
+		Assert.True(mission.ambilBtn.GetComponent<Button>().enabled);
+		Assert.True(BackHomeBtn.isPopupOpen);
+		mission.Ambil();
+		Loop.Run(0.2f);
+		Assert.True(manager.popUp.activeSelf);
+		Assert.Equal("5000", manager.bonusText.text);
+
+		manager.Invite();
+		Assert.Equal("Pakai kodeku ANI7", AndroidJavaObject.startedActivities.Last()["EXTRA_TEXT"]);
+
+		SubmitKodeSakti submit = Make<SubmitKodeSakti>(k => { Fill(k); k.salah.AddComponent<Text>(); k.submit.AddComponent<Image>(); k.submit.AddComponent<Button>(); }, "inputMisiTepok");
+		submit.mField.text = "budi9";
+		submit.setVoucher();
+		submit.Submit();
+		Loop.Run(0.2f);
+		Assert.Equal("BUDI9", server.Last("submit_code_teman.php").form["code"]);
+		Assert.True(manager.kode);
+		Assert.Equal("Selamat! Loe dapet bonus 20.000 tiket tepok.", submit.salah.GetComponent<Text>().text);
 	}
 }

@@ -25,6 +25,7 @@ public abstract class World
 		server.Clear();
 		Loop.Reset(scene);
 		AndroidJavaObject.installedPackages.Clear();
+		AndroidJavaObject.startedActivities.Clear();
 		PermissionsManager.granted.Clear();
 		PermissionsManager.asked = null;
 		AndroidMessage.shown = null;
