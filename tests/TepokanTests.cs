@@ -253,4 +253,158 @@ public class TepokanTests : World
 		Assert.True(manager.kode);
 		Assert.Equal("Selamat! Loe dapet bonus 20.000 tiket tepok.", submit.salah.GetComponent<Text>().text);
 	}
+
+	[Fact]
+	public void FortuneWheel()
+	{
+		server.Reply("check_daily_fortune2.php", "10799");
+		server.Reply("insert_fortune2.php", "success");
+		Tepokan();
+		server.Reply("check_misi.php", "0#0#t#x");
+		Make<misiTepokManager>(m => Fill(m));
+		fortuneManager wheel = Make<fortuneManager>(f => { Fill(f); f.rodaFortune.AddComponent<Image>(); }, "fortune", typeof(Animation));
+		Loop.Run(0.5f);
+		Assert.True(wheel.fortune.activeSelf);
+		wheel.rotateFortune();
+		Assert.Equal(0f, wheel.rodaFortune.transform.eulerAngles.z, 3);
+		Loop.Run(1.5f);
+		Assert.Equal("KLIK SEKARANG!", wheel.timerText.text);
+		wheel.fortuneClick();
+		Assert.True(BackHomeBtn.isPopupOpen);
+		wheel.rotateFortune();
+		Loop.Run(1f);
+		Assert.NotEqual(0f, wheel.rodaFortune.transform.eulerAngles.z);
+		Loop.Run(4.5f);
+		GameObject segment = new GameObject("3", typeof(BoxCollider2D));
+		Make<fortuneTrigger>().SendMessage("OnTriggerEnter2D", segment.GetComponent<Collider2D>());
+		Loop.Run(1.5f);
+		Assert.Equal("5000", server.Last("insert_fortune2.php").form["num"]);
+		Assert.Equal("5000", wheel.popupText.text);
+		Assert.NotEmpty(OneSignal.posted);
+	}
+
+	[Fact]
+	public void TanganSaktiPurchases()
+	{
+		server.Reply("get_tepok_tangan_text.php", string.Join("#", Enumerable.Range(0, 15).Select(i => "t" + i)));
+		server.Reply("free_buy_tepokan.php", "success");
+		TepokanManager tepokan = Tepokan();
+		Make<iap>();
+		Loop.Run(0.3f);
+		tepokanPurchaseManager shop = tepokanPurchaseManager.instance;
+		shop.getPurchaseTepokan();
+		Assert.True(tepokan.nonTanganSaktiPanel.activeSelf);
+		tepokan.CheckUserTepokan(1);
+		Loop.Run(0.2f);
+		shop.getPurchaseTepokan();
+		Loop.Run(0.1f);
+		Assert.Equal("Tambah 50 Tepokan\nGRATIS!!!", shop.purchaseText.text);
+		shop.buyBtn();
+		Loop.Run(0.1f);
+		Assert.Equal("12", server.Last("free_buy_tepokan.php").form["itemId"]);
+		Assert.Contains("50", shop.successPurchaseText.text);
+
+		server.Reply("get_user_purchase_tangan.php", "5");
+		shop.getPurchaseTepokan();
+		Loop.Run(0.1f);
+		Assert.Equal("t8", shop.purchaseText.text);
+		shop.buyBtn();
+		Assert.Equal("Product Purchase Failed", AndroidMessage.shown.title);
+		AndroidInAppPurchaseManager.pays = true;
+		server.Reply("update_order_id.php", "success");
+		server.Reply("update_buy_tepokan_4.php", "1");
+		shop.buyBtn();
+		Loop.Run(0.1f);
+		Assert.Equal("tangan5", server.Last("update_order_id.php").form["order"]);
+		Assert.Equal("tangan5", PlayerPrefs.GetString("7_order_name_0"));
+	}
+
+	[Fact]
+	public void TabsChipsAndJoiningFromHome()
+	{
+		Tepokan();
+		Make<iap>();
+		mGameManager.instance.fromTuker = true;
+		TabManager tabs = Make<TabManager>(t =>
+		{
+			Fill(t);
+			t.tepokanBtn.gameObject.AddComponent<Image>(); t.hadiahBtn.gameObject.AddComponent<Image>(); t.undianBtn.gameObject.AddComponent<Image>();
+			Child(t.borderResource, "tiketTepokBorder");
+		});
+		Loop.Run(0.3f);
+		Assert.True(tabs.tabHadiah.activeSelf);
+		Assert.Same(tabs.enableSpr, tabs.hadiahBtn.image.sprite);
+		tabs.open_tabTepokan();
+		Assert.True(tabs.tabTepokan.activeSelf && !tabs.tabHadiah.activeSelf);
+		tabs.OpenBeliChips();
+		Assert.True(tabs.beliChips.activeSelf);
+		tabs.BeliChips(5);
+		Assert.Equal("Product Purchase Failed", AndroidMessage.shown.title);
+
+		Loop.Reset("homescene");
+		Make<mGameManager>();
+		Make<Back>();
+		mGameManager.instance.eventTepokan = true;
+		mGameManager.instance.userJoin = false;
+		mGameManager.instance.missionComplete = true;
+		emailManager.mUserID = "7";
+		server.Reply("get_joined.php", "12/50");
+		Make<dataManager>(d => { d.enabled = false; d.canvasRear = Hidden("r"); d.canvasFront = Hidden("f"); d.loadingWindow = new GameObject("l"); });
+		tukerTiketManager tuker = Make<tukerTiketManager>(t =>
+		{
+			Fill(t);
+			t.btnTepok.AddComponent<Animation>(); t.btnTepok.AddComponent<Image>(); t.btnTepok.AddComponent<Button>();
+		});
+		Loop.Run(0.1f);
+		tuker.PopUpDaftar();
+		Loop.Run(0.1f);
+		Assert.True(tuker.popupDaftar.activeSelf);
+		Assert.Equal("12/50", tuker.joined.text);
+		tuker.Tepokan();
+		Loop.Run(0.1f);
+		Assert.Equal("0", server.Last("update_mission.php").form["mission"]);
+		Assert.Equal("tepokanscene", Scene);
+	}
+
+	[Fact]
+	public void EscapeInTheTepokanScreens()
+	{
+		BackHomeBtn.isPopupOpen = BackHomeBtn.isPanelOpen = false;
+		GameObject popup = Hidden("popup");
+		Make<backClosePanel>(b => b.mustClosePanel = new[] { popup });
+		Make<BackHomeBtn>();
+		Loop.Frame();
+		Assert.True(BackHomeBtn.isPopupOpen);
+		Input.down.Add(KeyCode.Escape);
+		Loop.Frame();
+		Assert.False(BackHomeBtn.isPopupOpen);
+		Assert.Equal("tepokanscene", Scene);
+		Input.down.Add(KeyCode.Escape);
+		Loop.Run(0.1f);
+		Assert.Equal("homescene", Scene);
+	}
+
+	[Fact]
+	public void DailyPopupAndHelpSteps()
+	{
+		GameObject daily = new GameObject("daily");
+		tepokanPopup popup = Child(daily, "close", typeof(tepokanPopup)).GetComponent<tepokanPopup>();
+		popup.setPopupOff(true);
+		Assert.Equal("0", PlayerPrefs.GetString("popup_tepokan"));
+		popup.closeMe();
+		Assert.False(daily.activeSelf);
+		Assert.Equal(System.DateTime.Now.ToString("dd"), PlayerPrefs.GetString("popup_tepokan"));
+
+		SuperMasterPanel panels = Make<SuperMasterPanel>(p => Fill(p));
+		panels.openPanelHelp();
+		BackHomeBtn.isPanelOpen = true;
+		TutorialScriptTepokan help = Make<TutorialScriptTepokan>(t => { Fill(t); t.tutorialPanel.AddComponent<Image>(); });
+		help.lanjutClick();
+		Assert.Same(help.allSpr[1], help.tutorialPanel.GetComponent<Image>().sprite);
+		help.lanjutClick();
+		help.lanjutClick();
+		Assert.False(panels.helpPanel.activeSelf);
+		Assert.False(BackHomeBtn.isPanelOpen);
+		Assert.Same(help.allSpr[0], help.tutorialPanel.GetComponent<Image>().sprite);
+	}
 }
