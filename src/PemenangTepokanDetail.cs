@@ -45,7 +45,7 @@ public class PemenangTepokanDetail : MonoBehaviour
 
     public void removeList(int count)
     {
-        for (int a = count - 1; a > 0; a--)
+        for (int a = count - 1; a >= 0; a--)
         {
             if(ListParent.transform.childCount > 0)
             {
