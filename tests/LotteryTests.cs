@@ -65,4 +65,102 @@ public class LotteryTests : World
 		Assert.False(lottery.verifUndianPanel.activeSelf);
 		Assert.Equal("20", DataManager.instance.tepokanTicketText.text);
 	}
+
+	[Fact]
+	public void LuckyNumberRaffle()
+	{
+		server.Reply("get_undian_item.php", "[{\"item_name\":\"Sepeda Gunung\",\"item_id\":\"41\",\"curr_kuota\":\"5\",\"max_kuota\":\"10\",\"image_url\":\"" + server.url + "/img.png\"}]");
+		server.Reply("get_undian_detail.php", "[{\"ROW\":\"6\"},{\"ROW\":\"8\"}]");
+		server.Reply("get_undian_participant.php", "[{\"user_fullname\":\"Budi\",\"user_id\":\"9\",\"total\":\"2\",\"transaction_date\":\"1 Mei\"}]");
+		server.Reply("get_photo.php", "none");
+		server.Reply("insert_undian.php", "success");
+		mGameManager.instance.fromTepok = mGameManager.instance.fromTuker = false;
+		Make<TabManager>(t => Fill(t));
+		GameObject row = Prefab("obral", typeof(RectTransform), typeof(obralSingleItem));
+		Fill(row.GetComponent<obralSingleItem>()).beli.AddComponent<Button>();
+		row.GetComponent<obralSingleItem>().bar = Ui<Image>("bar").rectTransform;
+		GameObject peserta = Prefab("peserta", typeof(RectTransform), typeof(obralPeserta));
+		Fill(peserta.GetComponent<obralPeserta>());
+		obralManager raffle = Make<obralManager>(o =>
+		{
+			o.listPrefabs = row;
+			o.pesertaPrefab = peserta;
+			Fill(o);
+			o.contentList.SetActive(true);
+			o.contentPeserta.SetActive(true);
+			o.detailBeli = Ui<Button>("detailBeli");
+			o.detailBar = Ui<Image>("detailBar").rectTransform;
+		});
+		Loop.Run(0.2f);
+		obralSingleItem item = raffle.contentList.GetComponentsInChildren<obralSingleItem>().Single();
+		Assert.Equal("Sepeda Gunung", item.itemName.text);
+		Assert.Equal("50%", item.persenKuota.text);
+		Assert.Equal("2", item.totalHoki.text);
+
+		item.clickDetail();
+		Loop.Run(0.2f);
+		Assert.True(raffle.detailPanel.activeSelf);
+		Assert.Equal("SEDANG BERLANGSUNG", raffle.detailStatus.text);
+		Assert.Single(raffle.contentPeserta.GetComponentsInChildren<obralPeserta>());
+		raffle.OpenNomorHoki();
+		Assert.Equal("Sepeda-1000007\nSepeda-1000009\n", raffle.nomorHokiText.text);
+
+		item.clickInsert();
+		Assert.True(TabManager.instance.popupChips.activeSelf);
+		DataManager.instance.user_chip = 2;
+		raffle.OpenBeliNomor2();
+		raffle.TambanNomor();
+		raffle.TambanNomor();
+		raffle.insertUndian();
+		Assert.Null(server.Last("insert_undian.php"));
+		raffle.OpenBeliNomor2();
+		raffle.TambanNomor();
+		raffle.insertUndian();
+		Loop.Frame();
+		Assert.Equal("2", server.Last("insert_undian.php").form["count"]);
+		Assert.Equal("41", server.Last("insert_undian.php").form["item_id"]);
+	}
+
+	[Fact]
+	public void Winners()
+	{
+		string img = server.url + "/img.png";
+		server.Reply("get_pemenang_tepokan.php", "[{\"item_name\":\"HP\",\"pemenang_description\":\"Budi menang\",\"pemenang_logo\":\"" + img + "\",\"pemenang_images\":\"" + img + "#" + img + "\"}]");
+		server.Reply("get_pemenang_undian.php", "[{\"item_name\":\"Laptop\",\"item_id\":\"31\",\"user_fullname\":\"Ani\",\"user_id\":\"7\",\"created_date\":\"1 Mei\",\"last_update\":\"2 Mei\",\"content\":\"selamat\",\"image_url\":\"" + img + "\"}]");
+		server.Reply("get_pemenang_langsung.php", "[{\"item_name\":\"Pulsa\",\"item_id\":\"51\",\"user_fullname\":\"Cici\",\"user_id\":\"8\",\"created_date\":\"3 Mei\",\"last_update\":\"3 Mei\",\"content\":\"ok\",\"image_url\":\"" + img + "\"}]");
+		GameObject winnerRow = Prefab("winnerRow", typeof(RectTransform), typeof(obralPemenang));
+		Fill(winnerRow.GetComponent<obralPemenang>());
+		GameObject button = Prefab("button", typeof(RectTransform), typeof(pemenangTepokanSingleButton));
+		Path(button, "Image", typeof(RawImage));
+		GameObject image = Prefab("image", typeof(RectTransform), typeof(PemenangDetailSingleImage));
+		image.GetComponent<PemenangDetailSingleImage>().image = Path(image, "img", typeof(RawImage)).GetComponent<RawImage>();
+		Make<PemenangTepokanDetail>(d => { Fill(d); d.detailPemenangSingleItem = image; d.ListParent.SetActive(true); });
+		pemenangTepokanManager tepokanWinners = Make<pemenangTepokanManager>(m => { Fill(m); m.pemenangTepokanButton = button; m.ListParent.SetActive(true); });
+		PemenangUndianListManager lotteryWinners = Make<PemenangUndianListManager>(m => { Fill(m); m.PemenangUndianSingleItem = winnerRow; });
+		PemenangLangsungListManager directWinners = Make<PemenangLangsungListManager>(m => { Fill(m); m.PemenangLangsungSingleItem = winnerRow; });
+		PemenangManager winners = Make<PemenangManager>(m => Fill(m));
+
+		winners.openTepokanPanel();
+		Loop.Run(0.2f);
+		Assert.True(winners.tepokan.activeSelf);
+		pemenangTepokanSingleButton first = tepokanWinners.ListParent.GetComponentInChildren<pemenangTepokanSingleButton>();
+		first.onClick();
+		Loop.Run(0.1f);
+		Assert.Equal("Budi menang", PemenangTepokanDetail.instance.descriptionText.text);
+		Assert.Equal(2, PemenangTepokanDetail.instance.ListParent.transform.childCount);
+		Assert.NotNull(PemenangTepokanDetail.instance.ListParent.GetComponentInChildren<PemenangDetailSingleImage>().image.texture);
+		first.onClick();
+		Loop.Frame();
+		Assert.Equal(2, PemenangTepokanDetail.instance.ListParent.transform.childCount);
+
+		winners.openUndianPanel();
+		Loop.Run(0.1f);
+		Assert.Equal("Ani", lotteryWinners.ListParent.GetComponentInChildren<obralPemenang>(true).user_fullname);
+		winners.openLangsungPanel();
+		Loop.Run(0.1f);
+		Assert.Equal("Cici", directWinners.ListParent.GetComponentInChildren<obralPemenang>(true).user_fullname);
+		BackHomeBtn.isPanelOpen = true;
+		winners.closeAllPanel();
+		Assert.False(winners.langsung.activeSelf || BackHomeBtn.isPanelOpen);
+	}
 }
