@@ -163,4 +163,58 @@ public class LotteryTests : World
 		winners.closeAllPanel();
 		Assert.False(winners.langsung.activeSelf || BackHomeBtn.isPanelOpen);
 	}
+
+	[Fact]
+	public void ExchangeTicketsForAPrize()
+	{
+		server.Reply("get_item_hadiah.php", "[{\"item_id\":\"61\",\"item_name\":\"Kipas\",\"item_price\":\"15\",\"category\":\"GADGET\",\"item_image\":\"" + server.url + "/img.png\"},"
+			+ "{\"item_id\":\"62\",\"item_name\":\"TV\",\"item_price\":\"500\",\"category\":\"GADGET\",\"item_image\":\"" + server.url + "/img.png\"}]");
+		server.Reply("get_limit_tukar.php", "2");
+		server.Reply("check_user_authorization.php", "success");
+		server.Reply("make_transaction.php", "success");
+		TransactionManager exchange = TransactionManager.instance;
+		Path(exchange.suksesTukarPanel, "suksesNotif", typeof(Text));
+		Path(exchange.suksesTukarPanel, "itemImage", typeof(RawImage));
+		GameObject row = Prefab("hadiah", typeof(RectTransform), typeof(hadiahItemDetail));
+		hadiahItemDetail prize = row.GetComponent<hadiahItemDetail>();
+		prize.nameText = Path(row, "name", typeof(Text)).GetComponent<Text>();
+		prize.priceText = Path(row, "price", typeof(Text)).GetComponent<Text>();
+		prize.image = Path(row, "image", typeof(RawImage)).GetComponent<RawImage>();
+		HadiahListManager prizes = Make<HadiahListManager>(h => { h.rowPrefab = row; h.content = new GameObject("content", typeof(RectTransform)); });
+		Loop.Run(0.1f);
+		hadiahItemDetail[] rows = prizes.content.GetComponentsInChildren<hadiahItemDetail>();
+		Assert.Equal(new[] { "Kipas", "TV" }, rows.Select(r => r.nameText.text));
+		Assert.Equal(20, DataManager.instance.user_tepokan_ticket);
+
+		rows[1].Tukar();
+		Assert.True(exchange.ticketNotEnoughPanel.activeSelf);
+		exchange.closeVerifPanel();
+		rows[0].Tukar();
+		Loop.Frame();
+		Assert.True(exchange.ticketEnoughPanel.activeSelf);
+		Assert.Equal("GADGET", server.Last("get_limit_tukar.php").query["category"]);
+		InputField pass = Ui<InputField>();
+		pass.text = "rahasia";
+		exchange.passwordField(pass);
+		exchange.check_authorization();
+		Loop.Frame();
+		Assert.Equal("rahasia", server.Last("check_user_authorization.php").form["password"]);
+		Assert.True(exchange.veriFormPanel.activeSelf);
+		Assert.Equal("Kipas", exchange.itemNameText.text);
+
+		exchange.namaIF.text = "An";
+		exchange.verifikasiInputForm();
+		Assert.Equal("Nama harus diisi dengan nama lengkap", exchange.verifNotif.text);
+		exchange.namaIF.text = "Ani Lestari";
+		exchange.telpIF.text = "0812345";
+		exchange.emailIF.text = "ani@mail.id";
+		exchange.alamatIF.text = "Jl. Mawar 1";
+		exchange.verifikasiInputForm();
+		Loop.Frame();
+		GameServer.Request sent = server.Last("make_transaction.php");
+		Assert.Equal("61", sent.form["item_id"]);
+		Assert.Equal("Jl. Mawar 1", sent.form["alamat"]);
+		Assert.True(exchange.suksesTukarPanel.activeSelf);
+		Assert.Equal("Kipas", exchange.suksesTukarPanel.transform.Find("suksesNotif").GetComponent<Text>().text);
+	}
 }
