@@ -62,7 +62,6 @@ public class SpinWheel : MonoBehaviour {
 		}
 		hartaManager.instance.timer = 10800;
 		hartaManager.instance.countdown.SetActive(true);
-		hartaManager.instance.PlayTimer();
 		Debug.Log ("Prize: "+prize[itemNumber]);
 	}
 

@@ -161,7 +161,7 @@ public class hartaManager : MonoBehaviour {
 	IEnumerator claim_harta_vip(){
 		 string url = serverUrl+"claim_harta.php";
 		 WWWForm mForm = new WWWForm();
-		 string secure = (string)emailManager.mUserID+"USER_ID_SALT_PLACEHOLDER";
+		 string secure = Md5Sum((string)emailManager.mUserID+"USER_ID_SALT_PLACEHOLDER");
 		 mForm.AddField("user_id",(string)emailManager.mUserID);
 		 mForm.AddField("secure",secure);
 

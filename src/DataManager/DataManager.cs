@@ -49,6 +49,9 @@ public class DataManager : MonoBehaviour {
 		Show (tepokanTicketText, user_tepokan_ticket);
 		Show (liveText, user_live);
 		Show (chipText, user_chip);
+		if (clawManager.instance) {
+			clawManager.instance.user_coin = user_ticket;
+		}
 	}
 
 	void Show (Text text, int value) {
