@@ -83,4 +83,116 @@ public class TreasureTests : World
 		Loop.Frame();
 		Assert.Equal("hartascene", Scene);
 	}
+
+	static GameObject PrizeRow(string name)
+	{
+		GameObject row = Prefab(name, typeof(RectTransform), typeof(hadiahItem));
+		hadiahItem item = row.GetComponent<hadiahItem>();
+		item.image = Path(row, "image", typeof(RawImage)).GetComponent<RawImage>();
+		item.item_name = Path(row, "name", typeof(Text)).GetComponent<Text>();
+		item.claim_btn = Path(row, "claim", typeof(Image), typeof(Button)).GetComponent<Button>();
+		item.buletan = Enumerable.Range(0, 5).Select(i => Path(row, "dot" + i, typeof(Image))).ToArray();
+		Fill(item);
+		return row;
+	}
+
+	[Fact]
+	public void ClawMachineAndItsPrizes()
+	{
+		server.Reply("img.png", new Texture2D(2, 2).EncodeToPNG());
+		server.Reply("get_claw_item.php", "[{\"item_id\":\"81\",\"item_counter\":\"3\",\"image_url\":\"" + server.url + "/img.png\",\"item_name\":\"BONEKA\"}]");
+		server.Reply("get_claw_user.php", "[{\"item_id\":\"81\",\"counter\":\"3\",\"claimed\":\"0\"}]");
+		server.Reply("random_claw.php", "TIKET 100");
+		server.Reply("claim_claw_item.php", "BONEKA dikirim");
+		server.Reply("get_user_data.php", "{\"user_ticket\":\"5\",\"user_tepokan_ticket\":\"20\",\"user_live\":\"3\",\"user_chip\":\"4\"}");
+		Make<RootManager>(r => { r.mUrl = server.url + "/"; r.mUrl2 = server.url + "/"; });
+		Make<DataManager>(d => Fill(d));
+		clawManager claw = Make<clawManager>(c =>
+		{
+			c.itemSingle = PrizeRow("row");
+			c.itemSingleDetail = PrizeRow("detail");
+			c.bolas = new[] { Prefab("bola", typeof(RectTransform)) };
+			c.itemBoxs = new GameObject[0];
+			Fill(c);
+			c.ListParent.SetActive(true);
+			c.ListParentDetail.SetActive(true);
+			c.klik_btn.gameObject.AddComponent<Image>();
+			popupSelamat selamat = c.panelSelamat.AddComponent<popupSelamat>();
+			selamat.item_image = new GameObject("itemImage", typeof(RawImage));
+			selamat.item_name = Ui<Text>("itemName");
+			selamat.item_texture = Enumerable.Range(0, 16).Select(i => (Texture)new Texture2D(1, 1)).ToArray();
+		});
+		Loop.Run(0.3f);
+		hadiahItem row = claw.ListParent.GetComponentInChildren<hadiahItem>();
+		Assert.Equal("BONEKA", row.item_name.text);
+		DataManager.instance.get_user_data();
+		Loop.Frame();
+		Assert.Equal(5, claw.user_coin);
+		claw.startMachine();
+		Assert.True(claw.panelBeliCoin.activeSelf);
+		Assert.Null(server.Last("random_claw.php"));
+
+		server.Reply("get_user_data.php", "{\"user_ticket\":\"50\",\"user_tepokan_ticket\":\"20\",\"user_live\":\"3\",\"user_chip\":\"4\"}");
+		DataManager.instance.get_user_data();
+		Loop.Frame();
+		claw.claw.AddComponent<RectTransform>();
+		claw.startMachine();
+		Loop.Frame();
+		Assert.Equal(mHashManager.Md5Sum("7YOUR_SECURE_SALT"), server.Last("random_claw.php").form["secure"]);
+		Assert.Equal("TIKET 100", claw.selamat_item_text.text);
+		popupSelamat popup = claw.panelSelamat.GetComponent<popupSelamat>();
+		Assert.Same(popup.item_texture[5], popup.item_image.GetComponent<RawImage>().texture);
+
+		hadiahItem prize = claw.ListParentDetail.GetComponentInChildren<hadiahItem>();
+		prize.ClaimItem();
+		Loop.Frame();
+		Assert.Equal("81", server.Last("claim_claw_item.php").form["item_id"]);
+		claw.beliCoin();
+		Loop.Frame();
+		Assert.True(mGameManager.instance.buyKoin);
+		Assert.Equal("beliscene", Scene);
+		mGameManager.instance.buyKoin = false;
+	}
+
+	[Fact]
+	public void DailyGift()
+	{
+		server.Reply("claim_daily.php", "ok");
+		GameObject Btn(string n) => new GameObject(n, typeof(SpriteRenderer), typeof(BoxCollider2D));
+		dailyGiftManager gift = Make<dailyGiftManager>(d =>
+		{
+			d.allDayBtn = Enumerable.Range(0, 7).Select(i => Btn("day" + i)).ToArray();
+			d.allTrialBtn = Enumerable.Range(0, 5).Select(i => Btn("trial" + i)).ToArray();
+			d.itemPic = Btn("pic");
+			d.itemBtn = Btn("itemBtn");
+			Fill(d);
+		});
+		server.Reply("check_daily_gift.php", "0#3");
+		gift.check_gift();
+		Loop.Frame();
+		Assert.True(gift.trialPanel.activeSelf);
+		Assert.True(gift.allTrialBtn[2].GetComponent<BoxCollider2D>().enabled);
+		Assert.Equal("BAJU SAKTI", gift.itemTittle.text);
+
+		server.Reply("check_daily_gift.php", "1#2");
+		gift.check_gift();
+		Loop.Frame();
+		Assert.True(gift.dailyPanel.activeSelf);
+		Assert.True(gift.allDayBtn[1].GetComponent<BoxCollider2D>().enabled);
+		GameObject day = gift.allDayBtn[1];
+		day.transform.SetParent(Path(gift.gameObject, "panel").transform);
+		dailyGiftManager.canChoose = true;
+		day.AddComponent<dailyGiftBtn>().SendMessage("OnMouseDown");
+		Assert.False(dailyGiftManager.canClose);
+		Loop.Run(0.1f);
+		Assert.Equal("ani@mail.id", server.Last("claim_daily.php").form["user_email"]);
+		Assert.True(dailyGiftManager.canClose);
+		Assert.Equal("hartascene", Scene);
+
+		server.Reply("check_daily_gift.php", "oops");
+		gift = Make<dailyGiftManager>(d => Fill(d));
+		gift.check_gift();
+		Loop.Run(0.1f);
+		Assert.Equal("loginscene", Scene);
+	}
 }
