@@ -126,7 +126,7 @@ public class achievementManager : MonoBehaviour {
 			// Waktu Sakti
 			if(PlayerPrefs.GetInt("waktu_sakti") >= 5 && PlayerPrefs.GetInt("waktu_sakti") < 10 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_1") == false)
 			{
-				if(playServiceManager.instance.checkAchievementState("Nonton Video 5x") == false)
+				if(playServiceManager.instance.checkAchievementState("Waktu Sakti 5x") == false)
 				{
 					PlayerPrefs.SetInt(emailManager.mUserID + "_achieve_waktu_sakti_1", 1);
 					playServiceManager.instance.reportAchievement("achievement_waktu_sakti_5x");
@@ -135,7 +135,7 @@ public class achievementManager : MonoBehaviour {
 			}
 			else if(PlayerPrefs.GetInt("waktu_sakti") >= 10 && PlayerPrefs.GetInt("waktu_sakti") < 20 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_2") == false)
 			{
-				if(playServiceManager.instance.checkAchievementState("Nonton Video 10x") == false)
+				if(playServiceManager.instance.checkAchievementState("Waktu Sakti 10x") == false)
 				{
 					PlayerPrefs.SetInt(emailManager.mUserID + "_achieve_waktu_sakti_2", 1);
 					playServiceManager.instance.reportAchievement("achievement_waktu_sakti_10x");
@@ -144,7 +144,7 @@ public class achievementManager : MonoBehaviour {
 			}
 			else if(PlayerPrefs.GetInt("waktu_sakti") >= 20 && PlayerPrefs.GetInt("waktu_sakti") < 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_3") == false)
 			{
-				if(playServiceManager.instance.checkAchievementState("Nonton Video 20x") == false)
+				if(playServiceManager.instance.checkAchievementState("Waktu Sakti 20x") == false)
 				{
 					PlayerPrefs.SetInt(emailManager.mUserID + "_achieve_waktu_sakti_3", 1);
 					playServiceManager.instance.reportAchievement("achievement_waktu_sakti_20x");
@@ -153,7 +153,7 @@ public class achievementManager : MonoBehaviour {
 			}
 			else if(PlayerPrefs.GetInt("waktu_sakti") >= 30 && PlayerPrefs.GetInt("waktu_sakti") < 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_4") == false)
 			{
-				if(playServiceManager.instance.checkAchievementState("Nonton Video 30x") == false)
+				if(playServiceManager.instance.checkAchievementState("Waktu Sakti 30x") == false)
 				{
 					PlayerPrefs.SetInt(emailManager.mUserID + "_achieve_waktu_sakti_4", 1);
 					playServiceManager.instance.reportAchievement("achievement_waktu_sakti_30x");
@@ -162,7 +162,7 @@ public class achievementManager : MonoBehaviour {
 			}
 			else if(PlayerPrefs.GetInt("waktu_sakti") >= 50 && PlayerPrefs.GetInt("waktu_sakti") < 100 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_5") == false)
 			{
-				if(playServiceManager.instance.checkAchievementState("Nonton Video 50x") == false)
+				if(playServiceManager.instance.checkAchievementState("Waktu Sakti 50x") == false)
 				{
 					PlayerPrefs.SetInt(emailManager.mUserID + "_achieve_waktu_sakti_5", 1);
 					playServiceManager.instance.reportAchievement("achievement_waktu_sakti_50x");
@@ -171,7 +171,7 @@ public class achievementManager : MonoBehaviour {
 			}
 			else if(PlayerPrefs.GetInt("waktu_sakti") >= 100 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_6") == false)
 			{
-				if(playServiceManager.instance.checkAchievementState("Nonton Video 100x") == false)
+				if(playServiceManager.instance.checkAchievementState("Waktu Sakti 100x") == false)
 				{
 					PlayerPrefs.SetInt(emailManager.mUserID + "_achieve_waktu_sakti_6", 1);
 					playServiceManager.instance.reportAchievement("achievement_waktu_sakti_100x");

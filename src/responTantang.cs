@@ -59,6 +59,7 @@ public class responTantang : MonoBehaviour
 		{
 			emailManager.isDuel = true;
 			emailManager.pvpId = idPvp;
+			mGameManager.lvlnum = gameNum;
 			SceneManager.LoadScene("game" + gameNum);
 		}
 	}

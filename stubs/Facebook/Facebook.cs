@@ -37,6 +37,8 @@ namespace Facebook.Unity
 	public class FacebookUser
 	{
 		public string id, firstName, email, pictureUrl;
+		/// <summary>Friends who play, and friends who can be invited.</summary>
+		public List<FacebookUser> friends = new List<FacebookUser>(), invitable = new List<FacebookUser>();
 	}
 
 	public class AccessToken
@@ -76,6 +78,9 @@ namespace Facebook.Unity
 				if (user.email != null) me["email"] = user.email;
 				result.RawResult = Json.Serialize(me);
 			}
+			else if (path == "me/friends" || path == "me/invitable_friends")
+				result.RawResult = Json.Serialize(new Dictionary<string, object> { { "data", (path == "me/friends" ? user.friends : user.invitable).ConvertAll(f => (object)new Dictionary<string, object> {
+					{ "id", f.id }, { "name", f.firstName }, { "picture", new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", f.pictureUrl } } } } } }) } });
 			else if (path == "me/picture") result.RawResult = Json.Serialize(new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", user.pictureUrl } } } });
 			else result.Error = "unknown path " + path;
 			callback?.Invoke(result);
