@@ -126,4 +126,129 @@ public class DuelTests : World
 		arena.TantangMrRensaren();
 		Assert.Equal("Tantangan Antara Loe & Mr Rensaren Belom Selesai!", arena.alertText.text);
 	}
+
+	static GameObject LogRow(string name)
+	{
+		GameObject row = Prefab(name, typeof(RectTransform), typeof(Image), typeof(listLogBox));
+		listLogBox log = row.GetComponent<listLogBox>();
+		log.statusText = Path(row, "status", typeof(Text)).GetComponent<Text>();
+		log.lawanText = Path(row, "lawan", typeof(Text)).GetComponent<Text>();
+		log.poinText = Path(row, "poin", typeof(Text)).GetComponent<Text>();
+		log.game = Path(row, "game", typeof(Image)).GetComponent<Image>();
+		log.mask = Path(row, "mask");
+		log.expired = Path(row, "expired");
+		log.result = Enumerable.Range(0, 5).Select(i => new Sprite()).ToArray();
+		return row;
+	}
+
+	static historyManager History(string records)
+	{
+		Loop.Reset("historyscene");
+		Make<mGameManager>();
+		Make<emailManager>();
+		Make<AudioManager>(a => a.allAudio = new AudioClip[9], null, typeof(AudioSource));
+		Make<Back>();
+		emailManager.instance.avatar = new Texture2D(1, 1);
+		PlayerPrefs.SetInt("info_duel", 1);
+		PlayerPrefs.SetInt("TantangMrRensaren", 1);
+		server.Reply("get_user_point.php", "120");
+		server.Reply("get_data_pvp.php", records);
+		server.Reply("get_classement.php", string.Join("#", Enumerable.Range(1, 10).Select(i => "P" + i + "," + (100 - i))) + "#");
+		server.Reply("get_jawara.php", "J1,J2,J3,J4,Pulsa,W1,W2,W3,W4");
+		server.Reply("update_pvp_notif.php", "ok");
+		GameObject result = Hidden("result", typeof(resultDuel));
+		Fill(result.GetComponent<resultDuel>());
+		Path(result, "box/Expired"); Path(result, "box/Revenge"); Path(result, "box/Rematch");
+		return Make<historyManager>(h =>
+		{
+			h.listTantangan = LogRow("tantangan");
+			h.listHasil = LogRow("hasil");
+			h.klasemenBox = Enumerable.Range(0, 10).Select(i => { classementBox c = new GameObject("k" + i, typeof(classementBox)).GetComponent<classementBox>(); c.nameText = Ui<Text>(); c.pointText = Ui<Text>(); return c; }).ToArray();
+			h.jawaraName = Enumerable.Range(0, 4).Select(i => Ui<Text>()).ToArray();
+			h.hadiahMingguan = Enumerable.Range(0, 4).Select(i => Ui<Text>()).ToArray();
+			h.hasil = Enumerable.Range(0, 6).Select(i => Hidden("hasil" + i)).ToArray();
+			h.result = result;
+			Fill(h);
+			foreach (GameObject g in new[] { h.contentTantangan, h.contentHasil }) g.SetActive(true);
+			Path(h.notifTantangan, "Text", typeof(Text));
+			Path(h.notifHasil, "Text", typeof(Text));
+		});
+	}
+
+	[Fact]
+	public void DuelHistoryAndResponding()
+	{
+		historyManager history = History("1,9,7,10,0,Waiting,2,1,Budi,default,3,1#");
+		responTantang respon = Make<responTantang>(r => { Fill(r); r.game = Ui<Image>("game"); }, "respon");
+		Loop.Run(0.3f);
+		Assert.Equal("120", history.pointText.text);
+		listLogBox challenge = history.contentTantangan.GetComponentInChildren<listLogBox>();
+		Assert.Equal("Loe DITANTANG", challenge.statusText.text);
+		Assert.Equal("1", history.notifTantangan.transform.Find("Text").GetComponent<Text>().text);
+		challenge.Go();
+		Assert.Equal("respontantang", Back.instance.popupname);
+		Assert.Equal("Budi", respon.namaText.text);
+		respon.Lawan();
+		Loop.Frame();
+		Assert.True(emailManager.isDuel);
+		Assert.Equal(2, mGameManager.lvlnum);
+		Assert.Equal("game2", Scene);
+		emailManager.isDuel = false;
+	}
+
+	[Fact]
+	public void SeeAResultAndTheWeeklyRanking()
+	{
+		historyManager history = History("2,7,400360,30,20,Done,3,0,Mr Rensaren,default,3,1#");
+		Loop.Run(0.3f);
+		history.TabHasil();
+		history.contentHasil.GetComponentInChildren<listLogBox>().Go();
+		Assert.True(history.hasil[1].activeSelf);
+		Assert.Equal("WinMrRensaren", resultDuel.instance.result);
+		Assert.Equal(1, PlayerPrefs.GetInt("menang_tantang_mr.rensaren"));
+		resultDuel.instance.CloseResult();
+		Loop.Frame();
+		Assert.Equal(0, PlayerPrefs.GetInt("TantangMrRensaren"));
+		Assert.Equal("WinMrRensaren", server.Last("update_pvp_notif.php").form["result"]);
+		Assert.False(history.result.activeSelf);
+
+		history.OpenClassement();
+		Assert.Equal("P3", history.klasemenBox[2].nameText.text);
+		Assert.Equal("J1", history.jawaraName[0].text);
+		Assert.Equal("W4", history.hadiahMingguan[3].text);
+	}
+
+	[Fact]
+	public void GooglePlayGamesAndAchievements()
+	{
+		server.Reply("update_tiket_achievement.php", "ok");
+		GooglePlayManager.achievements.AddRange(new[]
+		{
+			new GPAchievement { Id = "achievement_cebaners", Name = "Cebaners" },
+			new GPAchievement { Id = "achievement_waktu_sakti_5x", Name = "Waktu Sakti 5x" },
+			new GPAchievement { Id = "achievement_nonton_video_5x", Name = "Nonton Video 5x", State = GPAchievementState.STATE_UNLOCKED },
+		});
+		GooglePlayConnection.answer = GP_ConnectionResultCode.SUCCESS;
+		Make<playServiceManager>();
+		Loop.Frame();
+		Assert.Equal(GPConnectionState.STATE_CONNECTED, GooglePlayConnection.State);
+		Assert.Equal("achievement_waktu_sakti_5x", PlayerPrefs.GetString("Waktu Sakti 5x"));
+
+		PlayerPrefs.SetInt("waktu_sakti", 5);
+		Make<achievementManager>();
+		Loop.Run(0.1f);
+		Assert.Equal(GPAchievementState.STATE_UNLOCKED, GooglePlayManager.achievements[0].State);
+		Assert.Equal(GPAchievementState.STATE_UNLOCKED, GooglePlayManager.achievements[1].State);
+		Assert.Single(server.Requests("update_tiket_achievement.php"));
+		Assert.True(PlayerPrefs.HasKey("7_achieve_waktu_sakti_1"));
+		playServiceManager.instance.showAchievementsUI();
+		Assert.True(GooglePlayManager.uiShown);
+
+		playServiceManager.instance.Disconnect();
+		Assert.Equal(0, PlayerPrefs.GetInt("login_google"));
+		PlayerPrefs.SetInt("login_google", 1);
+		GooglePlayConnection.answer = GP_ConnectionResultCode.CANCELED;
+		playServiceManager.instance.Connect();
+		Assert.Equal(0, PlayerPrefs.GetInt("login_google"));
+	}
 }
