@@ -16,7 +16,7 @@ public class bomWaktu : MonoBehaviour {
 
 		print ("COLLISION MASUK");
 
-		_other.GetComponent<Rigidbody> ().AddExplosionForce (explosionStrength, transform.position, 5f);
+		_other.GetComponent<Rigidbody2D> ().AddExplosionForce (explosionStrength, transform.position, 5f);
 
 	}
 

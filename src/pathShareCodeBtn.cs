@@ -18,7 +18,7 @@ public class pathSharecodeBtn : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // If the checked app is absent, the button is disabled, greyed and its animation stopped.
-        if (!checkPackageAppIsPresent("com.instagram.android"))
+        if (!checkPackageAppIsPresent("com.path"))
         {
             gameObject.GetComponent<Button>().enabled = false;
             gameObject.GetComponent<Image>().color = Color.grey;

@@ -300,9 +300,9 @@ public class HomeTests : World
 		void Tap(int banner)
 		{
 			slider.down(banner);
-			Input.touches.Add(new Touch { phase = TouchPhase.Ended });
+			Input.fingers.Add(new Touch { phase = TouchPhase.Ended });
 			Loop.Frame();
-			Input.touches.Clear();
+			Input.fingers.Clear();
 		}
 		Tap(1);
 		Assert.Contains("http://promo.example", Application.openedUrls);

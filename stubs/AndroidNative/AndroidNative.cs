@@ -251,3 +251,14 @@ public static class SA_StatusBar
 {
 	public static string text;
 }
+
+public enum InstagramPostResult { OK, USER_CANCELLED, NO_APPLICATION_INSTALLED }
+
+/// <summary>Share intents: each one is recorded as the device's share sheet would receive it.</summary>
+public static class AndroidSocialGate
+{
+	public static void StartShareIntent(string caption, string message, Texture2D texture, string packageNamePattern = "")
+	{
+		AndroidJavaObject.startedActivities.Add(new Dictionary<string, object> { { "caption", caption }, { "EXTRA_TEXT", message }, { "image", texture }, { "package", packageNamePattern } });
+	}
+}

@@ -19,7 +19,7 @@ namespace Facebook.Unity
 		bool Cancelled { get; }
 	}
 	public interface ILoginResult : IResult { AccessToken AccessToken { get; } }
-	public interface IGraphResult : IResult { }
+	public interface IGraphResult : IResult { UnityEngine.Texture2D Texture { get; } }
 	public interface IAppRequestResult : IResult { }
 	public interface IAppInviteResult : IResult { }
 	public interface IShareResult : IResult { }
@@ -30,6 +30,7 @@ namespace Facebook.Unity
 		public string RawResult { get; set; }
 		public bool Cancelled { get; set; }
 		public AccessToken AccessToken { get; set; }
+		public UnityEngine.Texture2D Texture { get; set; }
 		public IDictionary<string, object> ResultDictionary => RawResult == null ? null : Json.Deserialize(RawResult) as IDictionary<string, object>;
 	}
 

@@ -40,3 +40,10 @@ public class UniWebView : MonoBehaviour
 	/// <summary>The user presses the device's back button.</summary>
 	public bool Back() => OnWebViewShouldClose?.Invoke(this) ?? true;
 }
+
+/// <summary>The plug-in's demo script: it keeps the alerts it was asked to show in the web view.</summary>
+public class UniWebDemo : MonoBehaviour
+{
+	public readonly System.Collections.Generic.List<string> alerts = new System.Collections.Generic.List<string>();
+	public void ShowAlertInWebview(float time, bool first) => alerts.Add(time.ToString("0.0") + (first ? " first" : ""));
+}

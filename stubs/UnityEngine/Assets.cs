@@ -34,6 +34,8 @@ namespace UnityEngine
 			return true;
 		}
 		public void Apply() { }
+		/// <summary>Nothing is rendered: the screen reads back as a blank image of this texture's size.</summary>
+		public void ReadPixels(Rect source, int destX, int destY) => png = null;
 		public byte[] EncodeToPNG() => png != null && png.Length > 0 ? png : Blank(width, height);
 
 		static byte[] Blank(int w, int h)

@@ -101,6 +101,14 @@ namespace UnityEngine
 		public Rigidbody2D rigidbody => gameObject.GetComponent<Rigidbody2D>();
 	}
 
+	/// <summary>A 3D contact, made by whoever delivers it (a test or the host).</summary>
+	public class Collision
+	{
+		public Collision(GameObject other) { gameObject = other; }
+		public GameObject gameObject { get; }
+		public Transform transform => gameObject.transform;
+	}
+
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }

@@ -125,11 +125,13 @@ namespace UnityEngine
 		public static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 		public static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		public static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
-		public static readonly List<Touch> touches = new List<Touch>();
+		/// <summary>The fingers on the screen; a test or the host sets them.</summary>
+		public static readonly List<Touch> fingers = new List<Touch>();
+		public static Touch[] touches => fingers.ToArray();
 		public static Vector3 mousePosition { get; set; }
 		public static Vector3 acceleration { get; set; }
-		public static int touchCount => touches.Count;
-		public static Touch GetTouch(int index) => touches[index];
+		public static int touchCount => fingers.Count;
+		public static Touch GetTouch(int index) => fingers[index];
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 		public static bool GetKey(KeyCode key) => held.Contains(key) || down.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
@@ -149,7 +151,7 @@ namespace UnityEngine
 		{
 			EndFrame();
 			held.Clear();
-			touches.Clear();
+			fingers.Clear();
 			mousePosition = acceleration = Vector3.zero;
 		}
 	}

@@ -168,6 +168,27 @@ namespace UnityEngine
 
 	public class GUIElement : Behaviour { }
 
+	public class GUITexture : GUIElement
+	{
+		public Texture texture { get; set; }
+		public Rect pixelInset { get; set; }
+		public bool HitTest(Vector3 screenPosition) => pixelInset.Contains(screenPosition);
+	}
+
+	public class GUIStyle { }
+
+	/// <summary>Immediate-mode GUI: a text field hands back what the user typed (a test sets it), else its text.</summary>
+	public static class GUI
+	{
+		public static string typed;
+		public static string TextField(Rect position, string text, int maxLength)
+		{
+			string value = typed ?? text;
+			typed = null;
+			return value.Length > maxLength ? value.Substring(0, maxLength) : value;
+		}
+	}
+
 	public class GUIText : GUIElement
 	{
 		public string text { get; set; } = string.Empty;
