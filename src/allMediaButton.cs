@@ -98,8 +98,7 @@ public class allMediaButton : MonoBehaviour
 
             if (FB.IsLoggedIn)
             {
-                resume = true;
-                AndroidSocialGate.StartShareIntent("Share" , "Ayo gabung, mainkan GAMEPORTAL.EXAMPLE dan dapatkan hadiah menarik!!!", screenTexture, "facebook.katana");
+                OpenPopUpPost(screenTexture);
             }
             else
             {
