@@ -25,7 +25,11 @@ namespace UnityEngine
 			{
 				case "getPackageManager": return Make<T>("PackageManager", null);
 				case "getInstalledPackages": return Make<T>("List", installedPackages.ConvertAll(p => new AndroidJavaObject("PackageInfo", p)));
-				case "getLaunchIntentForPackage": return installedPackages.Contains(args[0] as string) ? Make<T>("Intent", args[0]) : default(T);
+				case "getLaunchIntentForPackage":
+					if (!installedPackages.Contains(args[0] as string)) return default(T);
+					var launch = new AndroidJavaObject("Intent", args[0]);
+					launch.extras["package"] = args[0];
+					return (T)(object)launch;
 				case "size": return value is List<AndroidJavaObject> list ? (T)(object)list.Count : Blank<T>();
 				case "get": return value is List<AndroidJavaObject> items ? (T)(object)items[(int)args[0]] : Blank<T>();
 				case "setAction": case "setType": case "setPackage": case "putExtra":
