@@ -28,7 +28,6 @@ public class HikeManager : MonoBehaviour {
 	public bool gameoverAds;
 	public int hikeGameoverCount;
 	public bool showHike = true;
-	public string[] adsName = new string[0];
 	public string[] adsIconUrl = new string[0];
 	public string[] adsClickUrl = new string[0];
 	public string[] adsDescription = new string[0];
@@ -73,7 +72,6 @@ public class HikeManager : MonoBehaviour {
 		adsClickUrl3 = Field (slots ["3"], "url");
 		adsDescription3 = Field (slots ["3"], "description");
 		num3 = Random.Range (0, adsName3.Length);
-		adsName = Field (slots ["gameover"], "name");
 		adsIconUrl = Field (slots ["gameover"], "icon");
 		adsClickUrl = Field (slots ["gameover"], "url");
 		adsDescription = Field (slots ["gameover"], "description");
