@@ -63,7 +63,7 @@ public class LoginTests : World
 	[Theory]
 	[InlineData("not found", "Email Belum \n Terdaftar!")]
 	[InlineData("failed", "Email Atau \n Password Tidak \n Ditemukan!")]
-	[InlineData("<html>", "Gagal Terhubung \n Ke Server!")]
+	[InlineData(null, "Gagal Terhubung \n Ke Server!")]
 	public void LogInFailsAndClearsTheSession(string reply, string notice)
 	{
 		server.Reply("login3.php", reply);

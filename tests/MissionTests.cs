@@ -189,15 +189,16 @@ public class MissionTests : World
 	[Fact]
 	public void VungleVideoForALife()
 	{
-		Vungle.available = true;
 		Make<mVservManager>();
-		Make<freeLive>(f => { Fill(f); f.enabled = false; });
+		freeLive live = Make<freeLive>(f => { Fill(f); f.enabled = false; });
+		Make<windowController>(w => w.Mask = new GameObject("mask"));
 		Make<dataManager>(d => { d.enabled = false; d.loadingWindow = new GameObject("l"); });
 		Make<mAppsFlyerManager>();
 		mGameManager.instance.mission1 = "video";
 		Loop.Frame();
-		mVservManager.instance.playMVungleAD();
-		Loop.Frame();
+		Vungle.available = true;
+		live.PlayVideo();
+		Loop.Run(0.1f);
 		Assert.Equal(1, Vungle.played);
 		Assert.Equal(1, PlayerPrefs.GetInt("nonton_video"));
 		Assert.Equal("1", server.Last("update_mission.php").form["mission"]);

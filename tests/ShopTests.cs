@@ -84,8 +84,9 @@ public class ShopTests : World
 		shop.setPackageNum(1);
 		Assert.True(shop.payment.activeSelf);
 		shop.inAppPurchase();
+		Loop.Frame();
 		Assert.Equal("Product Purchase Failed", AndroidMessage.shown.title);
-		Assert.False(shop.package.activeSelf || shop.payment.activeSelf);
+		Assert.False(shop.package.activeSelf || shop.payment.activeSelf || shop.loadingWindow.activeSelf);
 		Assert.Empty(AndroidInAppPurchaseManager.bought);
 
 		AndroidInAppPurchaseManager.pays = true;
@@ -233,6 +234,7 @@ public class ShopTests : World
 		promoSaktiLimit limit = Make<promoSaktiLimit>(p => { p.image = Ui<RawImage>(); p.harga = Ui<RawImage>(); });
 		Assert.Equal("promosaktilimit", Back.instance.popupname);
 		limit.Buy();
+		Loop.Frame();
 		Assert.Equal("promo_rensaren_2", mGameManager.instance.selectedPromoSaktiName);
 		Assert.Equal("Product Purchase Failed", AndroidMessage.shown.title);
 

@@ -65,10 +65,11 @@ public class TepokanTests : World
 	[Fact]
 	public void BrowseAndPickAnItem()
 	{
+		server.Reply("get_all_item_tepokan.php", items.Replace("URL", server.url).Replace("}]", "}," + items.Substring(1, items.IndexOf('}')).Replace("\"11\"", "\"13\"") + "]"));
 		TepokanManager tepokan = Tepokan();
 		Loop.Run(0.3f);
-		Assert.Equal(new[] { 11, 12 }, tepokan.tepokanId);
-		Assert.Equal(2, tepokan.contentIcon.transform.childCount);
+		Assert.Equal(new[] { 11, 12, 13 }, tepokan.tepokanId);
+		Assert.Equal(3, tepokan.contentIcon.transform.childCount);
 		Assert.Equal("TEPOK", tepokan.tepokanBtnText.text);
 		Assert.Equal("HP Keren", tepokan.tepokanItemText.text);
 		Assert.Equal("11", server.Last("get_user_join_tepokan.php").form["item_id"]);
@@ -203,6 +204,11 @@ public class TepokanTests : World
 
 		HikeManager.instance.adsClickUrl3 = new[] { "http://ads.example" };
 		HikeManager.instance.adsDescription3 = new[] { "" };
+		Make<mVservManager>();
+		Loop.Frame();
+		Vungle.available = true;
+		tepokan.openMacroPanel();
+		Assert.Equal(1, Vungle.played);
 		FlyMob.ready = true;
 		Make<mFlyMobManager>();
 		tepokan.openMacroPanel();
@@ -309,6 +315,7 @@ public class TepokanTests : World
 		Loop.Run(0.1f);
 		Assert.Equal("t8", shop.purchaseText.text);
 		shop.buyBtn();
+		Loop.Frame();
 		Assert.Equal("Product Purchase Failed", AndroidMessage.shown.title);
 		AndroidInAppPurchaseManager.pays = true;
 		server.Reply("update_order_id.php", "success");
@@ -339,6 +346,7 @@ public class TepokanTests : World
 		tabs.OpenBeliChips();
 		Assert.True(tabs.beliChips.activeSelf);
 		tabs.BeliChips(5);
+		Loop.Frame();
 		Assert.Equal("Product Purchase Failed", AndroidMessage.shown.title);
 
 		Loop.Reset("homescene");

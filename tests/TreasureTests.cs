@@ -51,6 +51,7 @@ public class TreasureTests : World
 		Assert.Equal("WAKTU SAKTI 1 HARI", selamat.item_name.text);
 		Assert.Same(selamat.item_texture[1], selamat.item_image.GetComponent<RawImage>().texture);
 		harta.beli_harta();
+		Loop.Frame();
 		Assert.Equal("Product Purchase Failed", AndroidMessage.shown.title);
 	}
 

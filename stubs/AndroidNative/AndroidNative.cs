@@ -115,7 +115,8 @@ public class AndroidInAppPurchaseManager
 	public void AddProduct(string sku) => products.Add(sku);
 	public void LoadStore() => ActionBillingSetupFinished?.Invoke(new BillingResult(true, "connected"));
 	public void RetrieveProducDetails() => ActionRetrieveProducsFinished?.Invoke(new BillingResult(true, "products"));
-	public void Purchase(string sku)
+	/// <summary>Google Play answers on a later frame, once its purchase screen has closed.</summary>
+	public void Purchase(string sku) => Loop.Later(() =>
 	{
 		if (!pays || !products.Contains(sku))
 		{
@@ -125,7 +126,7 @@ public class AndroidInAppPurchaseManager
 		bought.Add(sku);
 		Inventory.owned.Add(sku);
 		ActionProductPurchased?.Invoke(new BillingResult(true, "OK") { purchase = new GooglePurchaseTemplate { SKU = sku, OrderId = "GPA.0000-" + bought.Count } });
-	}
+	});
 	public void Consume(string sku)
 	{
 		consumed.Add(sku);

@@ -91,7 +91,7 @@ namespace GameServer
 			string file = folder == null ? null : Path.Combine(folder, request.endpoint);
 			if (body == null && file != null && File.Exists(file)) body = File.ReadAllBytes(file);
 			context.Response.StatusCode = body == null ? 404 : 200;
-			body = body ?? Encoding.UTF8.GetBytes("not found");
+			body = body ?? new byte[0];
 			context.Response.ContentLength64 = body.Length;
 			context.Response.OutputStream.Write(body, 0, body.Length);
 			context.Response.Close();

@@ -17,6 +17,8 @@ namespace UnityEngine
 		internal static readonly List<Pending> invokes = new List<Pending>();
 		static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		/// <summary>Callbacks of the device's plug-ins, delivered on the next frame as the engine delivers native messages.</summary>
+		static readonly List<Action> later = new List<Action>();
 		internal static string nextScene;
 		/// <summary>The simulated length of one frame, in seconds.</summary>
 		public static float step = 0.02f;
@@ -36,7 +38,7 @@ namespace UnityEngine
 		public static void Reset(string scene = "")
 		{
 			foreach (GameObject go in objects.ToList()) Kill(go, false);
-			objects.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); errors.Clear();
+			objects.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); errors.Clear(); later.Clear();
 			nextScene = null;
 			Time.Reset();
 			Random.rng = new System.Random(1);
@@ -76,6 +78,8 @@ namespace UnityEngine
 			return true;
 		}
 
+		internal static void Later(Action callback) => later.Add(callback);
+
 		public static void Frame()
 		{
 			Time.Advance(step);
@@ -84,6 +88,11 @@ namespace UnityEngine
 				if (b.started || !b.isActiveAndEnabled) continue;
 				b.started = true;
 				Call(b, "Start");
+			}
+			foreach (Action a in later.ToList())
+			{
+				later.Remove(a);
+				try { a(); } catch (Exception e) { Fail(e); }
 			}
 			Each("FixedUpdate");
 			Resume(1);
@@ -331,6 +340,13 @@ namespace UnityEngine
 				{
 					object v = f.GetValue(c);
 					if (v is Object o && map.TryGetValue(o, out Object n)) f.SetValue(c, n);
+					else if (v is Events.UnityEventBase) f.SetValue(c, Activator.CreateInstance(v.GetType()));
+					else if (v is IList l && v.GetType().IsGenericType)
+					{
+						var b = (IList)Activator.CreateInstance(v.GetType());
+						foreach (object e in l) b.Add(e is Object eo && map.TryGetValue(eo, out Object m) ? m : e);
+						f.SetValue(c, b);
+					}
 					else if (v is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
 					{
 						var b = (Array)a.Clone();
