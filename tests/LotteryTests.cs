@@ -74,6 +74,7 @@ public class LotteryTests : World
 		server.Reply("get_undian_participant.php", "[{\"user_fullname\":\"Budi\",\"user_id\":\"9\",\"total\":\"2\",\"transaction_date\":\"1 Mei\"}]");
 		server.Reply("get_photo.php", "none");
 		server.Reply("insert_undian.php", "success");
+		server.Reply("get_user_data.php", "{\"user_chip\":\"2\"}");
 		mGameManager.instance.fromTepok = mGameManager.instance.fromTuker = false;
 		Make<TabManager>(t => Fill(t));
 		GameObject row = Prefab("obral", typeof(RectTransform), typeof(obralSingleItem));
@@ -106,12 +107,11 @@ public class LotteryTests : World
 		Assert.Equal("Sepeda-1000007\nSepeda-1000009\n", raffle.nomorHokiText.text);
 
 		item.clickInsert();
-		Assert.True(TabManager.instance.popupChips.activeSelf);
-		DataManager.instance.user_chip = 2;
-		raffle.OpenBeliNomor2();
+		Assert.True(raffle.beliNomorPanel.activeSelf && !TabManager.instance.popupChips.activeSelf);
 		raffle.TambanNomor();
 		raffle.TambanNomor();
 		raffle.insertUndian();
+		Assert.True(TabManager.instance.popupChips.activeSelf);
 		Assert.Null(server.Last("insert_undian.php"));
 		raffle.OpenBeliNomor2();
 		raffle.TambanNomor();

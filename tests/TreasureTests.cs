@@ -105,7 +105,6 @@ public class TreasureTests : World
 		server.Reply("get_claw_user.php", "[{\"item_id\":\"81\",\"counter\":\"3\",\"claimed\":\"0\"}]");
 		server.Reply("random_claw.php", "TIKET 100");
 		server.Reply("claim_claw_item.php", "BONEKA dikirim");
-		server.Reply("get_user_data.php", "{\"user_ticket\":\"5\",\"user_tepokan_ticket\":\"20\",\"user_live\":\"3\",\"user_chip\":\"4\"}");
 		Make<RootManager>(r => { r.mUrl = server.url + "/"; r.mUrl2 = server.url + "/"; });
 		Make<DataManager>(d => Fill(d));
 		clawManager claw = Make<clawManager>(c =>
@@ -118,6 +117,7 @@ public class TreasureTests : World
 			c.ListParent.SetActive(true);
 			c.ListParentDetail.SetActive(true);
 			c.klik_btn.gameObject.AddComponent<Image>();
+			c.clawItem.AddComponent<Image>();
 			popupSelamat selamat = c.panelSelamat.AddComponent<popupSelamat>();
 			selamat.item_image = new GameObject("itemImage", typeof(RawImage));
 			selamat.item_name = Ui<Text>("itemName");
@@ -126,19 +126,13 @@ public class TreasureTests : World
 		Loop.Run(0.3f);
 		hadiahItem row = claw.ListParent.GetComponentInChildren<hadiahItem>();
 		Assert.Equal("BONEKA", row.item_name.text);
-		DataManager.instance.get_user_data();
-		Loop.Frame();
-		Assert.Equal(5, claw.user_coin);
-		claw.startMachine();
-		Assert.True(claw.panelBeliCoin.activeSelf);
-		Assert.Null(server.Last("random_claw.php"));
-
-		server.Reply("get_user_data.php", "{\"user_ticket\":\"50\",\"user_tepokan_ticket\":\"20\",\"user_live\":\"3\",\"user_chip\":\"4\"}");
-		DataManager.instance.get_user_data();
-		Loop.Frame();
-		claw.claw.AddComponent<RectTransform>();
+		server.Reply("get_user_data.php", "{\"user_ticket\":\"5\",\"user_tepokan_ticket\":\"20\",\"user_live\":\"3\",\"user_chip\":\"4\"}");
+		claw.claw.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(-95f, 390f, 0f);
+		claw.claw.AddComponent<Rigidbody2D>();
+		claw.claw.AddComponent<Animation>();
 		claw.startMachine();
 		Loop.Frame();
+		Assert.False(claw.panelBeliCoin.activeSelf);
 		Assert.Equal(mHashManager.Md5Sum("7YOUR_SECURE_SALT"), server.Last("random_claw.php").form["secure"]);
 		Assert.Equal("TIKET 100", claw.selamat_item_text.text);
 		popupSelamat popup = claw.panelSelamat.GetComponent<popupSelamat>();
@@ -148,6 +142,10 @@ public class TreasureTests : World
 		prize.ClaimItem();
 		Loop.Frame();
 		Assert.Equal("81", server.Last("claim_claw_item.php").form["item_id"]);
+		Assert.True(Loop.RunUntil(() => !claw.claw_started, 15f));
+		claw.startMachine();
+		Assert.True(claw.panelBeliCoin.activeSelf);
+		Assert.Single(server.Requests("random_claw.php"));
 		claw.beliCoin();
 		Loop.Frame();
 		Assert.True(mGameManager.instance.buyKoin);

@@ -4,8 +4,8 @@ using System.Collections;
 using Boomlagoon.JSON;
 
 /// <summary>
-/// The player's balances in the tepokan and treasure screens: get_user_data reloads them from the
-/// server and shows them.
+/// The player's balances in the tepokan and treasure screens: they load when the screen opens, and
+/// get_user_data reloads them from the server and shows them.
 /// </summary>
 public class DataManager : MonoBehaviour {
 
@@ -23,6 +23,10 @@ public class DataManager : MonoBehaviour {
 
 	void Awake () {
 		instance = this;
+	}
+
+	void Start () {
+		get_user_data ();
 	}
 
 	public void get_user_data () {
