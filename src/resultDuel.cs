@@ -1,10 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The duel result panel of the history scene: the two players' pictures, and on closing the duel
-/// is marked as seen.
+/// The duel result panel of the history scene: the two players' pictures, Revenge and Rematch play
+/// the duel's game again against the other player, and on closing the duel is marked as seen.
 /// </summary>
 public class resultDuel : MonoBehaviour {
 
@@ -49,7 +50,7 @@ public class resultDuel : MonoBehaviour {
 			AudioManager.instance.SFX_Btn ();
 		}
 		Back.instance.popup = false;
-		if (historyManager.instance.recipientId [id] == "400360") {
+		if (historyManager.instance.recipientId [id] == "400360" && result != "Waiting") {
 			PlayerPrefs.SetInt ("TantangMrRensaren", 0);
 		}
 		if (read == "0") {
@@ -57,6 +58,17 @@ public class resultDuel : MonoBehaviour {
 		} else {
 			gameObject.SetActive (false);
 		}
+	}
+
+	public void Revange () {
+		if (!soundBtn.mute) {
+			AudioManager.instance.SFX_Btn ();
+		}
+		historyManager history = historyManager.instance;
+		emailManager.isRevange = true;
+		emailManager.lawanId = history.senderId [id] == emailManager.mUserID ? history.recipientId [id] : history.senderId [id];
+		int.TryParse (history.gameNum [id], out mGameManager.lvlnum);
+		SceneManager.LoadScene ("game" + mGameManager.lvlnum);
 	}
 
 	IEnumerator UpdateNotif () {

@@ -219,6 +219,35 @@ public class DuelTests : World
 	}
 
 	[Fact]
+	public void RevengeALostDuel()
+	{
+		historyManager history = History("3,9,7,50,10,Done,4,1,Budi,default,3,1#4,7,400360,5,0,Waiting,2,1,Mr Rensaren,default,3,1#");
+		Loop.Run(0.3f);
+		history.TabHasil();
+		history.box[1].GetComponent<listLogBox>().Go();
+		Assert.Equal("Waiting", resultDuel.instance.result);
+		resultDuel.instance.CloseResult();
+		Assert.Equal(1, PlayerPrefs.GetInt("TantangMrRensaren"));
+		history.box[0].GetComponent<listLogBox>().Go();
+		Assert.True(history.result.transform.Find("box/Revenge").gameObject.activeSelf);
+		resultDuel.instance.Revange();
+		Loop.Frame();
+		Assert.Equal("game4", Scene);
+		Assert.Equal(4, mGameManager.lvlnum);
+
+		Make<mAdMobManager>();
+		Make<HikeManager>(h => h.enabled = false);
+		gameoverWindow window = Make<gameoverWindow>(g => { Fill(g); g.logo.AddComponent<SpriteRenderer>(); }, "window", typeof(SpriteRenderer));
+		Loop.Run(0.1f);
+		Assert.True(window.selesaiDuel.activeSelf);
+		window.CloseSelesaiDuel();
+		Loop.Run(0.1f);
+		Assert.Equal("9", server.Last("update_pvp.php").form["recipient"]);
+		Assert.Equal("sig9", server.Last("push_android.php").form["onesignalID"]);
+		Assert.False(emailManager.isRevange);
+	}
+
+	[Fact]
 	public void GooglePlayGamesAndAchievements()
 	{
 		server.Reply("update_tiket_achievement.php", "ok");
