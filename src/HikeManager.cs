@@ -28,6 +28,7 @@ public class HikeManager : MonoBehaviour {
 	public bool gameoverAds;
 	public int hikeGameoverCount;
 	public bool showHike = true;
+	public string[] adsName = new string[0];
 	public string[] adsIconUrl = new string[0];
 	public string[] adsClickUrl = new string[0];
 	public string[] adsDescription = new string[0];
@@ -72,6 +73,7 @@ public class HikeManager : MonoBehaviour {
 		adsClickUrl3 = Field (slots ["3"], "url");
 		adsDescription3 = Field (slots ["3"], "description");
 		num3 = Random.Range (0, adsName3.Length);
+		adsName = Field (slots ["gameover"], "name");
 		adsIconUrl = Field (slots ["gameover"], "icon");
 		adsClickUrl = Field (slots ["gameover"], "url");
 		adsDescription = Field (slots ["gameover"], "description");
@@ -108,6 +110,15 @@ public class HikeManager : MonoBehaviour {
 	public void clickAds2 () {
 		StartCoroutine (Report (adsName2 [num2], "click"));
 		mWebView.instance.openUrl (adsClickUrl2 [num2]);
+	}
+
+	public void adsImpression () {
+		StartCoroutine (Report (adsName [0], "impression"));
+	}
+
+	public void clickAds () {
+		StartCoroutine (Report (adsName [0], "click"));
+		mWebView.instance.openUrl (adsClickUrl [0]);
 	}
 
 	public void adsImpression3 () {

@@ -850,6 +850,7 @@ public class gameoverWindow : MonoBehaviour
 														Back.instance.popup = true;
 														Back.instance.popupname = "hikegameover";
 														hikePanel.SetActive (true);
+														GameOverAdsManager.instance.openPanel ();
 												} else {
 														HikeManager.instance.showHike = true;
 					
@@ -958,6 +959,7 @@ public class gameoverWindow : MonoBehaviour
 														Back.instance.popup = true;
 														Back.instance.popupname = "hikegameover";
 														hikePanel.SetActive (true);
+														GameOverAdsManager.instance.openPanel ();
 												} else {
 														HikeManager.instance.showHike = true;
 

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -99,20 +100,33 @@ public class GameOverTests : World
 	[Fact]
 	public void EveryThirdGameOverShowsTheHouseAd()
 	{
-		HikeManager.instance.gameoverAds = true;
-		HikeManager.instance.hikeGameoverCount = 2;
-		HikeManager.instance.adsIconUrl = new[] { "icon" };
-		HikeManager.instance.adsClickUrl = new[] { "url" };
-		HikeManager.instance.adsDescription = new[] { "Promo" };
-		gameoverWindow window = Window();
-		GameOverAdsManager ads = Make<GameOverAdsManager>(a => a.adsPanel = window.hikePanel);
-		Loop.Run(0.1f);
-		Assert.True(window.hikePanel.activeSelf);
+		server.Reply("get_hike_ads.php", "{\"ads\":[{\"slot\":\"gameover\",\"name\":\"Toko A\",\"icon\":\"" + server.url + "/icon.png\",\"url\":\"http://toko.example\",\"description\":\"Promo\"},{\"slot\":\"gameover\",\"name\":\"Toko B\"}]}");
+		server.Reply("icon.png", new Texture2D(2, 2).EncodeToPNG());
+		HikeManager.instance.enabled = true;
+		mWebView browser = Browser();
+		GameOverAdsManager ads = null;
+		for (int i = 0; i < 3; i++)
+		{
+			SceneManager.LoadScene("gameover");
+			Loop.Frame();
+			Make<Back>();
+			Make<TutorialController1>(t => t.panel = Ui<Image>("panel"));
+			gameoverWindow window = Window();
+			ads = Make<GameOverAdsManager>(a => { Fill(a); a.adsPanel = window.hikePanel; });
+			Loop.Run(0.1f);
+			Assert.Equal(i == 2, window.hikePanel.activeSelf);
+		}
 		Assert.Equal("hikegameover", Back.instance.popupname);
-		ads.closeAdsPanel();
-		Assert.False(window.hikePanel.activeSelf);
+		Assert.Equal("Promo", ads.DescriptionText.text);
+		Assert.NotNull(ads.image.texture);
+		Assert.Equal("Toko A", server.Last("update_hike_ads.php").query["ads"]);
+		ads.clickAds();
+		Loop.Frame();
+		Assert.Equal("click", server.Last("update_hike_ads.php").query["action"]);
+		Assert.Equal("http://toko.example", browser.GetComponent<UniWebView>().url);
+		Assert.False(ads.adsPanel.activeSelf);
 		Loop.Run(3f);
-		Assert.Equal("12", window.scoreText.text);
+		Assert.Equal("12", gameoverWindow.instance.scoreText.text);
 	}
 
 	[Fact]

@@ -250,13 +250,6 @@ public class HomeTests : World
 		Assert.True(chat.buttonSend.GetComponent<Button>().enabled);
 	}
 
-	mWebView Browser() => Make<mWebView>(w =>
-	{
-		w.closeBtn = Ui<Button>("close");
-		w.toolbar = Hidden("toolbar");
-		w.textCountdown = Ui<Text>("countdown");
-	});
-
 	[Fact]
 	public void BannerCarousel()
 	{

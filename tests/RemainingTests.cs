@@ -40,7 +40,7 @@ public class RemainingTests : World
 	[Fact]
 	public void InAppBrowser()
 	{
-		mWebView browser = Make<mWebView>(w => { w.closeBtn = Ui<Button>("close"); w.toolbar = Hidden("toolbar"); w.textCountdown = Ui<Text>("countdown"); });
+		mWebView browser = Browser();
 		Loop.Frame();
 		browser.openUrl("market://details?id=com.a");
 		UniWebView view = browser.GetComponent<UniWebView>();

@@ -93,6 +93,14 @@ public abstract class World
 	/// <summary>Makes a prefab: an asset outside the scene that Instantiate copies into it.</summary>
 	protected static GameObject Prefab(string name, params Type[] components) => Loop.Prefab(new GameObject(name, components));
 
+	/// <summary>Makes the in-app browser that the persistent managers hold.</summary>
+	protected static mWebView Browser() => Make<mWebView>(w =>
+	{
+		w.closeBtn = Ui<UnityEngine.UI.Button>("close");
+		w.toolbar = Hidden("toolbar");
+		w.textCountdown = Ui<UnityEngine.UI.Text>("countdown");
+	});
+
 	/// <summary>Makes an object with a tag and a layer, as a collider in the scene would have.</summary>
 	protected static GameObject Tagged(string tag, string layer = "Default", params Type[] components)
 	{
