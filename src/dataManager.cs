@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using Boomlagoon.JSON;
 
 /// <summary>
-/// The home scene's loader: at start it loads the player (get_user_data.php) and the home texts and
-/// banners (get_home_banner.php), shows the progress in loadingProgress, then hides the loading
-/// window and shows the canvases.
+/// The home scene's loader: at start it loads the player (get_user_data.php) and sends the player's
+/// push id, loads the home texts and banners (get_home_banner.php), shows the progress in
+/// loadingProgress, then hides the loading window and shows the canvases.
 /// </summary>
 public class dataManager : MonoBehaviour {
 
@@ -64,6 +64,7 @@ public class dataManager : MonoBehaviour {
 			mGameManager.pacarSakti = mGameManager.sisaPacarSakti > 0;
 			mGameManager.tepokSakti = mGameManager.sisaTepokSakti > 0 || mGameManager.qtyTepokSakti > 0;
 			mGameManager.tepokKilat = mGameManager.sisaTepokKilat > 0 || mGameManager.qtyTepokKilat > 0;
+			emailManager.instance.UpdateOneSignal ();
 		}
 
 		if (topAppsManager.instance) {

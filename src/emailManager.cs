@@ -49,6 +49,8 @@ public class emailManager : MonoBehaviour
             isDuel = false;
             oneSignalId = string.Empty;
             mFbAvatar = string.Empty;
+            OneSignal.StartInit ("YOUR_ONESIGNAL_APP_ID").EndInit ();
+            OneSignal.IdsAvailable ((playerID, pushToken) => oneSignalId = playerID);
 
             DontDestroyOnLoad (this);
         } else

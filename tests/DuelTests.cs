@@ -14,7 +14,6 @@ public class DuelTests : World
 		emailManager.mEmail = "ani@mail.id";
 		emailManager.mUserID = "7";
 		emailManager.mUserName = "Ani";
-		emailManager.oneSignalId = "me";
 		mGameManager.finalScore = 42;
 		mGameManager.gameNumber = 3;
 		mGameManager.instance.mission1 = "duel";
@@ -63,7 +62,7 @@ public class DuelTests : World
 	[Fact]
 	public void ChallengeByName()
 	{
-		server.Reply("search_by_name.php", "9,Budi,sig9," + server.url + "/a.png,3,1\n10,Budiman,me," + server.url + "/a.png,3,1");
+		server.Reply("search_by_name.php", "9,Budi,sig9," + server.url + "/a.png,3,1\n10,Budiman," + OneSignal.playerId + "," + server.url + "/a.png,3,1");
 		pvpManager arena = Arena();
 		GameObject row = Prefab("lawan", typeof(RectTransform), typeof(listLawanByNama));
 		listLawanByNama prefab = row.GetComponent<listLawanByNama>();
@@ -121,7 +120,7 @@ public class DuelTests : World
 		arena.LawanMrRensaren();
 		Loop.Run(0.1f);
 		Assert.Equal("400360", server.Last("update_pvp.php").form["recipient"]);
-		Assert.Single(OneSignal.posted);
+		Assert.Equal(new[] { OneSignal.playerId }, Assert.Single(OneSignal.posted)["include_player_ids"]);
 		Assert.Equal(1, PlayerPrefs.GetInt("TantangMrRensaren"));
 		arena.TantangMrRensaren();
 		Assert.Equal("Tantangan Antara Loe & Mr Rensaren Belom Selesai!", arena.alertText.text);

@@ -83,6 +83,8 @@ public class HomeTests : World
 		Assert.False(home.loadingWindow.activeSelf);
 		Assert.True(home.canvasFront.activeSelf && home.canvasRear.activeSelf && effect.activeSelf);
 		Assert.Equal("7", (string)emailManager.mUserID);
+		Assert.Equal("7", server.Last("update_onesignal.php").query["id"]);
+		Assert.Equal(OneSignal.playerId, server.Last("update_onesignal.php").query["onesignal"]);
 		Assert.Equal("Ani", (string)emailManager.mUserName);
 		Assert.Equal("rahasia", (string)emailManager.mPass);
 		Assert.Equal(3, (int)emailManager.mLvl);
@@ -463,11 +465,6 @@ public class HomeTests : World
 		Assert.Single(server.Requests("check_order.php"));
 		Assert.Equal("GPA.1", server.Last("check_order.php").form["orderid"]);
 		Assert.Equal("Null", PlayerPrefs.GetString("7_order_id_1"));
-
-		emailManager.oneSignalId = "sig1";
-		emailManager.instance.UpdateOneSignal();
-		Loop.Frame();
-		Assert.Equal("sig1", server.Last("update_onesignal.php").query["onesignal"]);
 
 		server.Reply("get_recharge_time.php", "600");
 		rechargeNyawa recharge = Make<rechargeNyawa>();
