@@ -411,7 +411,7 @@ public class gameoverWindow : MonoBehaviour
 				int currExp = 0;
 				int nextExp = 0;
 
-				if (emailManager.mLvl < emailManager.instance.baseExp.Count) {
+				if (emailManager.mLvl < emailManager.instance.baseExp.Count && lastExp <= emailManager.instance.baseExp [emailManager.instance.baseExp.Count - 1]) {
 						int i = 1;
 						while (lastExp > emailManager.instance.baseExp [i]) {
 								if (i < emailManager.instance.baseExp.Count) {

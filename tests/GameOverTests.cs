@@ -43,10 +43,12 @@ public class GameOverTests : World
 	}, "window", typeof(SpriteRenderer));
 
 	[Theory]
-	[InlineData(2, "1")]
-	[InlineData(4, "5")]
-	public void SubmitTheScoreAndShowTheResult(int level, string shown)
+	[InlineData(2, 150, "1")]
+	[InlineData(4, 150, "5")]
+	[InlineData(3, 700, "5")]
+	public void SubmitTheScoreAndShowTheResult(int level, int exp, string shown)
 	{
+		server.Reply("get_user_data.php", "{\"user_ticket\":\"100\",\"user_tepokan_ticket\":\"5\",\"user_exp\":\"" + exp + "\",\"user_bestscore_game1\":\"10\",\"user_live\":\"3\"}");
 		emailManager.mLvl = level;
 		gameoverWindow window = Window();
 		Loop.Run(0.1f);
