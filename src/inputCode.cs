@@ -56,6 +56,7 @@ public class inputCode : MonoBehaviour {
 	/// removed, so "ABC  " keeps one.
 	/// </summary>
 	public void setVoucher() {
+		voucher = string.Empty;
 		if (PlayerPrefs.GetInt ("tutorial_flow") < TutorialController1.instance.tutorial.Length) {
 			if(mFieldTutorial.text != string.Empty){
 				string temp = mFieldTutorial.text;
@@ -190,13 +191,14 @@ public class inputCode : MonoBehaviour {
 		}
 		// Custom codes must be 5 to 10 characters; the buy button stays hidden until the
 		// availability check answers.
-		if(kodeCantikField.text.Length>=5 && kodeCantikField.text.Length<=10){
+		if(voucher.Length>=5 && voucher.Length<=10){
         	buyBtn.SetActive(false);
 	        StartCoroutine(Check());
 		}
     }
 
     public void SetKodeCantik() {
+        voucher = string.Empty;
         if (kodeCantikField.text != string.Empty) {
             string temp = kodeCantikField.text;
 

@@ -143,6 +143,11 @@ public class ShopTests : World
 		code.checkVoucher();
 		Loop.Frame();
 		Assert.Equal("yah.. uda limit nih hari ini", code.notifText.text);
+		code.mField.text = "";
+		code.setVoucher();
+		code.checkVoucher();
+		Loop.Frame();
+		Assert.Equal("", server.Last("insert_kode_sakti.php").form["kode_sakti"]);
 	}
 
 	inputCode CodeScreen() => Make<inputCode>(i =>
@@ -179,7 +184,8 @@ public class ShopTests : World
 	{
 		inputCode code = CodeScreen();
 		Loop.Frame();
-		code.kodeCantikField.text = "ABC";
+		code.kodeCantikField.text = "ABCD ";
+		code.SetKodeCantik();
 		code.BeliKodeCantik();
 		Assert.Empty(server.Requests("check_code_cantik.php"));
 		server.Reply("check_code_cantik.php", "kode sudah dipakai");
