@@ -33,7 +33,6 @@ public abstract class World
 		AndroidNativeUtility.startedApps.Clear();
 		OneSignal.posted.Clear();
 		Advertisement.ready = false;
-		Vungle.available = false;
 		FB.Reset();
 		Advertisement.shown = 0;
 		AndroidInAppPurchaseManager.Reset();
