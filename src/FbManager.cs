@@ -98,8 +98,14 @@ public class FbManager : MonoBehaviour {
 	void userFBDetailCallback (IGraphResult result) {
 		if (result.Error != null) {
 			lastResponse = "Error Response:\n" + result.Error;
+			loadingWindow.SetActive (false);
+			canvas.SetActive (false);
+			gagalWindow.SetActive (true);
 		} else if (!Facebook.Unity.FB.IsLoggedIn) {
 			lastResponse = "Login cancelled by Player";
+			loadingWindow.SetActive (false);
+			canvas.SetActive (false);
+			gagalWindow.SetActive (true);
 		} else {
 			Debug.Log ("success get user information: " + result.RawResult);
 			IDictionary dictionary = Json.Deserialize (result.RawResult) as IDictionary;
@@ -128,7 +134,7 @@ public class FbManager : MonoBehaviour {
 		form.AddField("nama", fbname);
 		form.AddField("phone", "0800");
 		form.AddField("email", emailManager.mEmail);
-		form.AddField("password", "default");
+		form.AddField("password", System.Guid.NewGuid().ToString("N"));
 
 		WWW myWWW = new WWW( mUrl, form );
 		yield return myWWW;
@@ -148,6 +154,10 @@ public class FbManager : MonoBehaviour {
 			emailManager.instance.mFbAvatar = url;
 
 			verifEmailFB ();
+		} else {
+			loadingWindow.SetActive (false);
+			canvas.SetActive (false);
+			gagalWindow.SetActive (true);
 		}
 	}
 

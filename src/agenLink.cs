@@ -10,7 +10,7 @@ public class agenLink : MonoBehaviour
         transform.localScale = new Vector3(1f, 1f, 1f);
 
         ObscuredString secure = mHashManager.Md5Sum(emailManager.mUserID + emailManager.mCode + emailManager.mEmail + emailManager.mPass);
-        ObscuredString myUrl = "http://agent-portal.example/agent/?aid=direct&code=" + emailManager.mCode + "&secret=" + secure;
+        ObscuredString myUrl = "https://agent-portal.example/agent/?aid=direct&code=" + emailManager.mCode + "&secret=" + secure;
 
         Application.OpenURL(myUrl);
     }

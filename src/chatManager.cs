@@ -79,7 +79,8 @@ public class chatManager : MonoBehaviour {
 
 		string[] lines = www.text.Split("#"[0]);
 		int.TryParse (lines[0],out chatLastId);
-		int.TryParse (lines[1],out chatDelay);
+		if (lines.Length > 1)
+			int.TryParse (lines[1],out chatDelay);
 		delayCount = chatDelay;
 
 		getChat = true;

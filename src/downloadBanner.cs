@@ -22,6 +22,8 @@ public class downloadBanner : MonoBehaviour {
 		string myUrl = "http://ralratra.example/uploads/bannertemplate.png";
 		WWW myWWW = new WWW(myUrl);
 		yield return myWWW;//tunggu sampai proses download selesai
+		if (!string.IsNullOrEmpty(myWWW.error))
+			yield break;
 		// read and write the image as bytes
 
 		byte[] dataToSave = myWWW.texture.EncodeToPNG();
@@ -35,6 +37,8 @@ public class downloadBanner : MonoBehaviour {
 		string myUrl2 = "http://ralratra.example/uploads/bannertemplatekode.png";
 		WWW myWWW2 = new WWW(myUrl2);
 		yield return myWWW2;//tunggu sampai proses download selesai
+		if (!string.IsNullOrEmpty(myWWW2.error))
+			yield break;
 		// read and write the image as bytes
 		byte[] dataToSave2 = myWWW2.texture.EncodeToPNG();
 		var destination2 = Path.Combine(Application.persistentDataPath, "myTopBannerKode.png");

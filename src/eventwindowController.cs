@@ -246,13 +246,16 @@ public class eventwindowController : MonoBehaviour {
                     WWW tex = new WWW(image_url);
                     yield return tex;
 
-                    PlayerPrefs.SetString("promo_sakti_box_" + i, image_url);
+                    if (tex.error == null)
+                    {
+                        PlayerPrefs.SetString("promo_sakti_box_" + i, image_url);
 
-                    byte[] dataToSave = tex.texture.EncodeToPNG();
-                    var destination = System.IO.Path.Combine(Application.persistentDataPath, "promo_sakti_box_" + i + ".png");
-                    File.WriteAllBytes(destination, dataToSave);
+                        byte[] dataToSave = tex.texture.EncodeToPNG();
+                        var destination = System.IO.Path.Combine(Application.persistentDataPath, "promo_sakti_box_" + i + ".png");
+                        File.WriteAllBytes(destination, dataToSave);
 
-                    print("SAVE PATH: " + destination);
+                        print("SAVE PATH: " + destination);
+                    }
 
                     // The four promoSakti lists are cleared above and appended in step for each row,
                     // so index i matches across them.
@@ -278,11 +281,14 @@ public class eventwindowController : MonoBehaviour {
                     WWW tex = new WWW(button_image_url);
                     yield return tex;
 
-                    PlayerPrefs.SetString("promo_sakti_buy_" + i, button_image_url);
+                    if (tex.error == null)
+                    {
+                        PlayerPrefs.SetString("promo_sakti_buy_" + i, button_image_url);
 
-                    byte[] dataToSave = tex.texture.EncodeToPNG();
-                    var destination = System.IO.Path.Combine(Application.persistentDataPath, "promo_sakti_buy_" + i + ".png");
-                    File.WriteAllBytes(destination, dataToSave);
+                        byte[] dataToSave = tex.texture.EncodeToPNG();
+                        var destination = System.IO.Path.Combine(Application.persistentDataPath, "promo_sakti_buy_" + i + ".png");
+                        File.WriteAllBytes(destination, dataToSave);
+                    }
 
                     mGameManager.instance.promoSaktiBuy.Add(tex.texture);
                 }

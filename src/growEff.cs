@@ -91,9 +91,9 @@ public class growEff : MonoBehaviour
                 notification["delayed_option"] = "timezone";
 
                 // The delay is in minutes from local time. With 30 and a press at 14:50, the
-                // format below yields "15:20 PM".
+                // format below yields "15:20".
                 int delayBonusFreeCoin = mGameManager.instance.delayBonusNotif;
-                string timeSend = System.DateTime.Now.AddMinutes(delayBonusFreeCoin).ToString("HH:mm tt");
+                string timeSend = System.DateTime.Now.AddMinutes(delayBonusFreeCoin).ToString("HH:mm");
                 notification["delivery_time_of_day"] = timeSend;
 
                 // Send notification

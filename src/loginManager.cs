@@ -124,6 +124,7 @@ public class loginManager : MonoBehaviour {
 	}
 
 	void gagalLogin (string status) {
+		canClick = true;
 		loadingWindow.SetActive(false);
 		canvas.SetActive (false);
 		PlayerPrefs.SetInt ("remember", 0);

@@ -105,7 +105,7 @@ public class mVservManager : MonoBehaviour {
 	}
 
 	IEnumerator adsClickManager (string adsName) {
-		ObscuredString myUrl = (ObscuredString)"http://ralratra.example/agent/click.php?";
+		ObscuredString myUrl = (ObscuredString)"https://ralratra.example/agent/click.php?";
 		ObscuredString mxcode = (ObscuredString)mHashManager.Md5Sum("x-code");
 		ObscuredString mxads = (ObscuredString)mHashManager.Md5Sum("x-ads");
 		ObscuredString mxsecret = (ObscuredString)mHashManager.Md5Sum("x-secret");

@@ -345,7 +345,7 @@ public class missionManager : MonoBehaviour {
 
 		//Scheduled delivery time
 		options["delayed_option"] = "timezone";
-		string deliverTime = DateTime.Now.AddMinutes (mGameManager.instance.delayBonusNotif).ToString ("HH:mm tt");
+		string deliverTime = DateTime.Now.AddMinutes (mGameManager.instance.delayBonusNotif).ToString ("HH:mm");
 		options["delivery_time_of_day"] = deliverTime;
 
 		OneSignal.PostNotification(options,

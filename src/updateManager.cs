@@ -61,6 +61,7 @@ public class updateManager : MonoBehaviour {
 
 	private void HandleActionPermissionsRequestCompleted (AN_GrantPermissionsResult res) {
 		Debug.Log("HandleActionPermissionsRequestCompleted");
+		PermissionsManager.ActionPermissionsRequestCompleted -= HandleActionPermissionsRequestCompleted;
 		CheckPermissions();
 	}
 }

@@ -26,7 +26,6 @@ public class HomeTests : World
 		server.Reply("get_level_data.php", "[{\"exp\":\"100\",\"cap\":\"0\"},{\"exp\":\"300\",\"cap\":\"1\"}]");
 		server.Reply("get_toko_promo.php", "[{\"image_url\":\"" + server.url + "/promo.png\",\"button_image_url\":\"" + server.url + "/buy.png\",\"promo_name\":\"promo_1\",\"price\":\"15000\"}]");
 		server.Reply("promo.png", png);
-		server.Reply("buy.png", png);
 		server.Reply("get_status_tepokan_2.php", "1");
 		server.Reply("get_mission9.php", "x,game,video,rating,1,2,0,No,1#0,0#0,0");
 		server.Reply("get_offerwall.php", "[{\"apps_package\":\"com.a\",\"ads\":\"other\",\"apps_name\":\"A\",\"cpi\":\"0.5\",\"code\":\"c1\",\"active\":\"1\",\"icon\":\"i\"}]");
@@ -46,6 +45,8 @@ public class HomeTests : World
 		Assert.Equal(2, emailManager.instance.lvlcap);
 		Assert.Equal(new[] { "promo_1" }, mGameManager.instance.promoSaktiName);
 		Assert.Equal(15000, mGameManager.instance.promoSaktiPrice[0]);
+		Assert.True(PlayerPrefs.HasKey("promo_sakti_box_0"));
+		Assert.False(PlayerPrefs.HasKey("promo_sakti_buy_0"));
 		Assert.Equal("video", mGameManager.instance.mission2);
 		Assert.True(mGameManager.instance.userJoin);
 		Assert.Equal(new[] { "A" }, mGameManager.instance.nameApps);
@@ -228,7 +229,7 @@ public class HomeTests : World
 		server.Reply("get_chat.php", "[{\"chat_id\":\"41\",\"user_id\":\"9\",\"user_fullname\":\"Budi\",\"message\":\"halo\"}]");
 		server.Reply("get_claw_chat.php", "Budi dapet boneka!");
 		server.Reply("send_chat.php", "ok");
-		chatManager chat = Make<chatManager>(c =>
+		Action<chatManager> scene = c =>
 		{
 			c.inputChat = Ui<InputField>("input");
 			c.chatText = Ui<Text>("chat");
@@ -236,7 +237,8 @@ public class HomeTests : World
 			c.placeHolder = Ui<Text>("placeholder");
 			c.broadcast = Ui<Text>("broadcast");
 			c.buttonSend = new GameObject("send", typeof(Image), typeof(Button));
-		});
+		};
+		chatManager chat = Make(scene);
 		Loop.Run(1.5f);
 		Assert.Equal("40", server.Last("get_chat.php").form["chat_id"]);
 		Assert.Contains("Budi:</color> halo", chat.chatText.text);
@@ -250,6 +252,11 @@ public class HomeTests : World
 		Assert.False(chat.buttonSend.GetComponent<Button>().enabled);
 		Loop.Run(4.1f);
 		Assert.True(chat.buttonSend.GetComponent<Button>().enabled);
+
+		server.Reply("get_chat_id.php", (string)null);
+		chat = Make(scene);
+		Loop.Run(0.1f);
+		Assert.True(chat.chatActive);
 	}
 
 	[Fact]
@@ -385,6 +392,15 @@ public class HomeTests : World
 	}
 
 	[Fact]
+	public void AgentLink()
+	{
+		emailManager.mCode = "ANI7";
+		Make<agenLink>().SendMessage("OnMouseDown");
+		Loop.Run(0.2f);
+		Assert.StartsWith("https://agent-portal.example/agent/?aid=direct&code=ANI7&secret=", Assert.Single(Application.openedUrls));
+	}
+
+	[Fact]
 	public void RateSocialMailAndEventText()
 	{
 		emailManager.mEmail = "ani@mail.id";
@@ -400,6 +416,7 @@ public class HomeTests : World
 		Loop.Run(0.2f);
 		Assert.Single(server.Requests("update_mission.php"));
 		Assert.Single(OneSignal.posted);
+		Assert.Matches(@"^\d\d:\d\d$", (string)OneSignal.posted[0]["delivery_time_of_day"]);
 		Make<growEff>(null, "instagrambtn").SendMessage("OnMouseDown");
 		Loop.Run(0.2f);
 		Assert.Contains("https://instagram.com/ralratra", Application.openedUrls);

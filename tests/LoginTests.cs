@@ -88,6 +88,9 @@ public class LoginTests : World
 		Loop.Frame();
 		Assert.Equal("Email Atau \n Password Kosong", Notice);
 		Assert.Empty(server.Requests());
+		Fill("ani@mail.id", "rahasia");
+		login.loginbtnClick();
+		Assert.Single(server.Requests("login3.php"));
 	}
 
 	[Fact]
@@ -184,6 +187,7 @@ public class LoginTests : World
 		Loop.Frame();
 		Tap<fbLoginBtn>();
 		Assert.Equal("Sari", server.Last("register.php").form["nama"]);
+		Assert.NotEqual("default", server.Last("register.php").form["password"]);
 		GameServer.Request sent = server.Last("login_facebook3.php");
 		Assert.Equal("77", sent.form["fb_id"]);
 		Assert.Equal("sari@mail.id", sent.form["email"]);
@@ -215,6 +219,17 @@ public class LoginTests : World
 		Loop.Run(0.1f);
 		Assert.True(fb.gagalWindow.activeSelf);
 		Assert.Equal("", (string)emailManager.mEmail);
+
+		foreach (string path in new[] { "me", "me/picture" })
+		{
+			fb.gagalWindow.SetActive(false);
+			FB.failing.Clear();
+			FB.failing.Add(path);
+			fb.goLogin();
+			Loop.Run(0.1f);
+			Assert.True(fb.gagalWindow.activeSelf);
+			Assert.False(fb.loadingWindow.activeSelf);
+		}
 	}
 
 	[Fact]

@@ -96,6 +96,10 @@ public class SplashTests : World
 	[Fact]
 	public void BannerTemplates()
 	{
+		Make<downloadBanner>();
+		Loop.Run(0.1f);
+		Assert.False(File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "myTopBanner.png")));
+		Assert.False(File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "myTopBannerKode.png")));
 		server.Reply("bannertemplate.png", new Texture2D(4, 1).EncodeToPNG());
 		server.Reply("bannertemplatekode.png", new Texture2D(5, 1).EncodeToPNG());
 		Make<downloadBanner>();
@@ -107,7 +111,7 @@ public class SplashTests : World
 		Assert.Equal(5, t.width);
 		Make<downloadBanner>();
 		Loop.Run(0.1f);
-		Assert.Single(server.Requests("bannertemplatekode.png"));
+		Assert.Equal(2, server.Requests("bannertemplatekode.png").Count);
 	}
 
 	[Fact]

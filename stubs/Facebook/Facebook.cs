@@ -53,6 +53,8 @@ namespace Facebook.Unity
 	{
 		/// <summary>The account that signs in; null cancels every login.</summary>
 		public static FacebookUser user;
+		/// <summary>Graph paths (e.g. "me/picture") whose requests fail, as a dropped connection would.</summary>
+		public static readonly List<string> failing = new List<string>();
 		public static bool IsInitialized { get; private set; }
 		public static bool IsLoggedIn => AccessToken.CurrentAccessToken != null;
 
@@ -73,6 +75,7 @@ namespace Facebook.Unity
 			var result = new Result();
 			string path = query.Split('?')[0].TrimStart('/');
 			if (!IsLoggedIn || user == null) result.Error = "not logged in";
+			else if (failing.Contains(path)) result.Error = "connection lost";
 			else if (path == "me")
 			{
 				var me = new Dictionary<string, object> { { "id", user.id }, { "first_name", user.firstName } };
@@ -112,6 +115,7 @@ namespace Facebook.Unity
 		public static void Reset()
 		{
 			sent.Clear();
+			failing.Clear();
 			user = null;
 			IsInitialized = false;
 			AccessToken.CurrentAccessToken = null;
