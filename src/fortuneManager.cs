@@ -300,6 +300,13 @@ public class fortuneManager : MonoBehaviour {
 
         print("hasil wait : " + myWWW.text);
 
+        if (myWWW.error != null)
+        {
+            TransactionManager.instance.closeLoading();
+            canRotate = true;
+            yield break;
+        }
+
         timer = 10800;
         TransactionManager.instance.closeLoading();
         DataManager.instance.get_user_data();
@@ -312,7 +319,7 @@ public class fortuneManager : MonoBehaviour {
 
         notification["include_player_ids"] = new List<string>() { onesignalId };
         notification["delayed_option"] = "timezone";
-        string timeSend = DateTime.Now.AddMinutes(180).ToString("HH:mm tt");
+        string timeSend = DateTime.Now.AddMinutes(180).ToString("HH:mm");
         notification["delivery_time_of_day"] = timeSend;
 
         OneSignal.PostNotification(notification, (responseSuccess) => {

@@ -99,6 +99,8 @@ public class hartaManager : MonoBehaviour {
 			 if(timer <= 0){
 				 timer = 0;
 			 }
+		 }else if(myWWW.text.ToString() == "none"){
+			 timer = 0;
 		 }
 		 fortune_btn.interactable = false;
 		 StartCoroutine(timerTick());

@@ -131,7 +131,7 @@ public class obralManager : MonoBehaviour {
 
 			var jArray = JSONArray.Parse(result);
 
-			if (jArray.Length > 0 )
+			if (jArray != null && jArray.Length > 0 )
 			{
 				for ( int i = 0; i < jArray.Length; i++ )
 				{

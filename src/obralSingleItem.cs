@@ -119,10 +119,10 @@ public class obralSingleItem : MonoBehaviour {
 
 			if ( selected == true )
 			{
-				if (jArray.Length > 0 )
+				obralManager.instance.nomorHoki.Clear();
+
+				if (jArray != null && jArray.Length > 0 )
 				{
-					obralManager.instance.nomorHoki.Clear();
-					
 					for ( int i = 0; i < jArray.Length; i++ )
 					{
 						var jObject = JSONObject.Parse(jArray[i].ToString());
@@ -133,7 +133,7 @@ public class obralSingleItem : MonoBehaviour {
 			}
 			else
 			{
-				if (jArray.Length == 0)
+				if (jArray == null || jArray.Length == 0)
 				{
 					hoki.SetActive(false);
 				}

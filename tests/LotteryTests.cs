@@ -119,6 +119,19 @@ public class LotteryTests : World
 		Loop.Frame();
 		Assert.Equal("2", server.Last("insert_undian.php").form["count"]);
 		Assert.Equal("41", server.Last("insert_undian.php").form["item_id"]);
+
+		Loop.Run(0.2f);
+		server.Reply("get_undian_detail.php", "[]");
+		raffle.contentList.GetComponentsInChildren<obralSingleItem>().Single().clickDetail();
+		Loop.Run(0.2f);
+		raffle.OpenNomorHoki();
+		Assert.Equal("", raffle.nomorHokiText.text);
+
+		server.Reply("get_undian_item.php", "Server error");
+		raffle.gameObject.SetActive(false);
+		raffle.gameObject.SetActive(true);
+		Loop.Run(0.2f);
+		Assert.True(raffle.itemPanel.activeSelf);
 	}
 
 	[Fact]

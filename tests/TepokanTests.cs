@@ -264,7 +264,6 @@ public class TepokanTests : World
 	public void FortuneWheel()
 	{
 		server.Reply("check_daily_fortune2.php", "10799");
-		server.Reply("insert_fortune2.php", "success");
 		Tepokan();
 		server.Reply("check_misi.php", "0#0#t#x");
 		Make<misiTepokManager>(m => Fill(m));
@@ -282,7 +281,14 @@ public class TepokanTests : World
 		Assert.NotEqual(0f, wheel.rodaFortune.transform.eulerAngles.z);
 		Loop.Run(4.5f);
 		GameObject segment = new GameObject("3", typeof(BoxCollider2D));
-		Make<fortuneTrigger>().SendMessage("OnTriggerEnter2D", segment.GetComponent<Collider2D>());
+		fortuneTrigger trigger = Make<fortuneTrigger>();
+		trigger.SendMessage("OnTriggerEnter2D", segment.GetComponent<Collider2D>());
+		Loop.Run(1.5f);
+		Assert.False(wheel.popupPanel.activeSelf);
+		server.Reply("insert_fortune2.php", "success");
+		wheel.rotateFortune();
+		Loop.Run(5.5f);
+		trigger.SendMessage("OnTriggerEnter2D", segment.GetComponent<Collider2D>());
 		Loop.Run(1.5f);
 		Assert.Equal("5000", server.Last("insert_fortune2.php").form["num"]);
 		Assert.Equal("5000", wheel.popupText.text);

@@ -53,6 +53,11 @@ public class TreasureTests : World
 		harta.beli_harta();
 		Loop.Frame();
 		Assert.Equal("Product Purchase Failed", AndroidMessage.shown.title);
+
+		server.Reply("check_daily_fortune2.php", "none");
+		harta = Treasure();
+		Loop.Run(1.5f);
+		Assert.True(harta.fortune_btn.interactable);
 	}
 
 
