@@ -22,7 +22,7 @@ public class achievementManager : MonoBehaviour {
 			}
 
 			// Tantang Teman
-			if(PlayerPrefs.GetInt("tantang_teman") >= 50 && PlayerPrefs.GetInt("tantang_teman") < 100 && PlayerPrefs.HasKey(emailManager.mUserID + "_tantang_teman_1") == false)
+			if(PlayerPrefs.GetInt("tantang_teman") >= 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_tantang_teman_1") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Tantang Teman 50x") == false)
 				{
@@ -31,7 +31,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(0, 5, "tantang_teman_50x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("tantang_teman") >= 100 && PlayerPrefs.GetInt("tantang_teman") < 200 && PlayerPrefs.HasKey(emailManager.mUserID + "_tantang_teman_2") == false)
+			else if(PlayerPrefs.GetInt("tantang_teman") >= 100 && PlayerPrefs.HasKey(emailManager.mUserID + "_tantang_teman_2") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Tantang Teman 100x") == false)
 				{
@@ -95,7 +95,7 @@ public class achievementManager : MonoBehaviour {
 			}
 					
 			// Tantang Mr. Rensaren
-			if(PlayerPrefs.GetInt("menang_tantang_mr.rensaren") >= 30 && PlayerPrefs.GetInt("menang_tantang_mr.rensaren") < 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_menang_tantang_mr.rensaren_1") == false)
+			if(PlayerPrefs.GetInt("menang_tantang_mr.rensaren") >= 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_menang_tantang_mr.rensaren_1") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Menang Tantang Mr. Rensaren 30x") == false)
 				{
@@ -104,7 +104,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(5000, 0, "menang_tantang_mr._rensaren_30x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("menang_tantang_mr.rensaren") >= 50 && PlayerPrefs.GetInt("menang_tantang_mr.rensaren") < 100 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_menang_tantang_mr.rensaren_2") == false)
+			else if(PlayerPrefs.GetInt("menang_tantang_mr.rensaren") >= 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_menang_tantang_mr.rensaren_2") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Menang Tantang Mr. Rensaren 50x") == false)
 				{
@@ -124,7 +124,7 @@ public class achievementManager : MonoBehaviour {
 			}
 			
 			// Waktu Sakti
-			if(PlayerPrefs.GetInt("waktu_sakti") >= 5 && PlayerPrefs.GetInt("waktu_sakti") < 10 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_1") == false)
+			if(PlayerPrefs.GetInt("waktu_sakti") >= 5 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_1") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Waktu Sakti 5x") == false)
 				{
@@ -133,7 +133,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(1000, 5, "waktu_sakti_5x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("waktu_sakti") >= 10 && PlayerPrefs.GetInt("waktu_sakti") < 20 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_2") == false)
+			else if(PlayerPrefs.GetInt("waktu_sakti") >= 10 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_2") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Waktu Sakti 10x") == false)
 				{
@@ -142,7 +142,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(2000, 10, "waktu_sakti_10x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("waktu_sakti") >= 20 && PlayerPrefs.GetInt("waktu_sakti") < 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_3") == false)
+			else if(PlayerPrefs.GetInt("waktu_sakti") >= 20 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_3") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Waktu Sakti 20x") == false)
 				{
@@ -151,7 +151,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(3000, 25, "waktu_sakti_20x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("waktu_sakti") >= 30 && PlayerPrefs.GetInt("waktu_sakti") < 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_4") == false)
+			else if(PlayerPrefs.GetInt("waktu_sakti") >= 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_4") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Waktu Sakti 30x") == false)
 				{
@@ -160,7 +160,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(4000, 35, "waktu_sakti_30x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("waktu_sakti") >= 50 && PlayerPrefs.GetInt("waktu_sakti") < 100 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_5") == false)
+			else if(PlayerPrefs.GetInt("waktu_sakti") >= 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_waktu_sakti_5") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Waktu Sakti 50x") == false)
 				{
@@ -180,7 +180,7 @@ public class achievementManager : MonoBehaviour {
 			}
 			
 			// Nonton Video
-			if(PlayerPrefs.GetInt("nonton_video") >= 10 && PlayerPrefs.GetInt("nonton_video") < 20 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_nonton_video_1") == false)
+			if(PlayerPrefs.GetInt("nonton_video") >= 10 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_nonton_video_1") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Nonton Video 10x") == false)
 				{
@@ -189,7 +189,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(250, 0, "nonton_video_10x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("nonton_video") >= 20 && PlayerPrefs.GetInt("nonton_video") < 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_nonton_video_2") == false)
+			else if(PlayerPrefs.GetInt("nonton_video") >= 20 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_nonton_video_2") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Nonton Video 20x") == false)
 				{
@@ -198,7 +198,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(500, 0, "nonton_video_20x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("nonton_video") >= 30 && PlayerPrefs.GetInt("nonton_video") < 40 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_nonton_video_3") == false)
+			else if(PlayerPrefs.GetInt("nonton_video") >= 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_nonton_video_3") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Nonton Video 30x") == false)
 				{
@@ -207,7 +207,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(1000, 0, "nonton_video_30x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("nonton_video") >= 40 && PlayerPrefs.GetInt("nonton_video") < 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_nonton_video_4") == false)
+			else if(PlayerPrefs.GetInt("nonton_video") >= 40 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_nonton_video_4") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Nonton Video 40x") == false)
 				{
@@ -216,7 +216,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(2000, 0, "nonton_video_40x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("nonton_video") >= 50 && PlayerPrefs.GetInt("nonton_video") < 100 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_nonton_video_5") == false)
+			else if(PlayerPrefs.GetInt("nonton_video") >= 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_nonton_video_5") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Nonton Video 50x") == false)
 				{
@@ -236,7 +236,7 @@ public class achievementManager : MonoBehaviour {
 			}
 
 			// Kode Sakti
-			if(PlayerPrefs.GetInt("kode_sakti") >= 10 && PlayerPrefs.GetInt("kode_sakti") < 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_kode_sakti_1") == false)
+			if(PlayerPrefs.GetInt("kode_sakti") >= 10 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_kode_sakti_1") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Kode Sakti 10x") == false)
 				{
@@ -245,7 +245,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(500, 0, "kode_sakti_10x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("kode_sakti") >= 30 && PlayerPrefs.GetInt("kode_sakti") < 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_kode_sakti_2") == false)
+			else if(PlayerPrefs.GetInt("kode_sakti") >= 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_kode_sakti_2") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Kode Sakti 30x") == false)
 				{
@@ -254,7 +254,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(1500, 0, "kode_sakti_30x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("kode_sakti") >= 50 && PlayerPrefs.GetInt("kode_sakti") < 100 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_kode_sakti_3") == false)
+			else if(PlayerPrefs.GetInt("kode_sakti") >= 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_kode_sakti_3") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Kode Sakti 50x") == false)
 				{
@@ -274,7 +274,7 @@ public class achievementManager : MonoBehaviour {
 			}
 			
 			// Lompat Sakti
-			if(PlayerPrefs.GetInt("game_1") >= 10 && PlayerPrefs.GetInt("game_1") < 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_1_1") == false)
+			if(PlayerPrefs.GetInt("game_1") >= 10 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_1_1") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Lompat Sakti 10x") == false)
 				{
@@ -283,7 +283,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(0, 2, "lompat_sakti_10x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("game_1") >= 30 && PlayerPrefs.GetInt("game_1") < 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_1_2") == false)
+			else if(PlayerPrefs.GetInt("game_1") >= 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_1_2") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Lompat Sakti 30x") == false)
 				{
@@ -292,7 +292,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(0, 5, "lompat_sakti_30x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("game_1") >= 50 && PlayerPrefs.GetInt("game_1") < 100 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_1_3") == false)
+			else if(PlayerPrefs.GetInt("game_1") >= 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_1_3") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Lompat Sakti 50x") == false)
 				{
@@ -312,7 +312,7 @@ public class achievementManager : MonoBehaviour {
 			}
 			
 			// Jadi Gatotkaca
-			if(PlayerPrefs.GetInt("game_2") >= 10 && PlayerPrefs.GetInt("game_2") < 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_2_1") == false)
+			if(PlayerPrefs.GetInt("game_2") >= 10 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_2_1") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Jadi Gatotkaca 10x") == false)
 				{
@@ -321,7 +321,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(0, 2, "jadi_gatotkaca_10x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("game_2") >= 30 && PlayerPrefs.GetInt("game_2") < 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_2_2") == false)
+			else if(PlayerPrefs.GetInt("game_2") >= 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_2_2") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Jadi Gatotkaca 30x") == false)
 				{
@@ -330,7 +330,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(0, 5, "jadi_gatotkaca_30x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("game_2") >= 50 && PlayerPrefs.GetInt("game_2") < 100 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_2_3") == false)
+			else if(PlayerPrefs.GetInt("game_2") >= 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_2_3") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Jadi Gatotkaca 50x") == false)
 				{
@@ -350,7 +350,7 @@ public class achievementManager : MonoBehaviour {
 			}
 			
 			// Enggrang Galaksi
-			if(PlayerPrefs.GetInt("game_3") >= 10 && PlayerPrefs.GetInt("game_3") < 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_3_1") == false)
+			if(PlayerPrefs.GetInt("game_3") >= 10 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_3_1") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Enggrang Galaksi 10x") == false)
 				{
@@ -359,7 +359,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(0, 2, "enggrang_galaksi_10x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("game_3") >= 30 && PlayerPrefs.GetInt("game_3") < 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_3_2") == false)
+			else if(PlayerPrefs.GetInt("game_3") >= 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_3_2") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Enggrang Galaksi 30x") == false)
 				{
@@ -368,7 +368,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(0, 5, "enggrang_galaksi_30x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("game_3") >= 50 && PlayerPrefs.GetInt("game_3") < 100 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_3_3") == false)
+			else if(PlayerPrefs.GetInt("game_3") >= 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_3_3") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Enggrang Galaksi 50x") == false)
 				{
@@ -388,7 +388,7 @@ public class achievementManager : MonoBehaviour {
 			}
 			
 			// Penjaga Candi
-			if(PlayerPrefs.GetInt("game_4") >= 10 && PlayerPrefs.GetInt("game_4") < 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_4_1") == false)
+			if(PlayerPrefs.GetInt("game_4") >= 10 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_4_1") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Penjaga Candi 10x") == false)
 				{
@@ -397,7 +397,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(0, 2, "penjaga_candi_10x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("game_4") >= 30 && PlayerPrefs.GetInt("game_4") < 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_4_2") == false)
+			else if(PlayerPrefs.GetInt("game_4") >= 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_4_2") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Penjaga Candi 30x") == false)
 				{
@@ -406,7 +406,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(0, 5, "penjaga_candi_30x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("game_4") >= 50 && PlayerPrefs.GetInt("game_4") < 100 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_4_3") == false)
+			else if(PlayerPrefs.GetInt("game_4") >= 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_4_3") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Penjaga Candi 50x") == false)
 				{
@@ -426,7 +426,7 @@ public class achievementManager : MonoBehaviour {
 			}
 			
 			// Tumpeng Cetar
-			if(PlayerPrefs.GetInt("game_5") >= 10 && PlayerPrefs.GetInt("game_5") < 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_5_1") == false)
+			if(PlayerPrefs.GetInt("game_5") >= 10 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_5_1") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Tumpeng Cetar 10x") == false)
 				{
@@ -435,7 +435,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(0, 2, "tumpeng_cetar_10x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("game_5") >= 30 && PlayerPrefs.GetInt("game_5") < 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_5_2") == false)
+			else if(PlayerPrefs.GetInt("game_5") >= 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_5_2") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Tumpeng Cetar 30x") == false)
 				{
@@ -444,7 +444,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(0, 5, "tumpeng_cetar_30x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("game_5") >= 50 && PlayerPrefs.GetInt("game_5") < 100 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_5_3") == false)
+			else if(PlayerPrefs.GetInt("game_5") >= 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_5_3") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Tumpeng Cetar 50x") == false)
 				{
@@ -464,7 +464,7 @@ public class achievementManager : MonoBehaviour {
 			}
 			
 			// Prajurit Laut
-			if(PlayerPrefs.GetInt("game_6") >= 10 && PlayerPrefs.GetInt("game_6") < 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_6_1") == false)
+			if(PlayerPrefs.GetInt("game_6") >= 10 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_6_1") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Prajurit Laut 10x") == false)
 				{
@@ -473,7 +473,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(0, 2, "prajurit_laut_10x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("game_6") >= 30 && PlayerPrefs.GetInt("game_6") < 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_6_2") == false)
+			else if(PlayerPrefs.GetInt("game_6") >= 30 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_6_2") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Prajurit Laut 30x") == false)
 				{
@@ -482,7 +482,7 @@ public class achievementManager : MonoBehaviour {
 					StartCoroutine(TambahTiket(0, 5, "prajurit_laut_30x"));
 				}
 			}
-			else if(PlayerPrefs.GetInt("game_6") >= 50 && PlayerPrefs.GetInt("game_6") < 100 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_6_3") == false)
+			else if(PlayerPrefs.GetInt("game_6") >= 50 && PlayerPrefs.HasKey(emailManager.mUserID + "_achieve_game_6_3") == false)
 			{
 				if(playServiceManager.instance.checkAchievementState("Prajurit Laut 50x") == false)
 				{

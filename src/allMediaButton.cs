@@ -68,7 +68,7 @@ public class allMediaButton : MonoBehaviour
 
             yield return theWWW;
 
-            if (theWWW.texture != null)
+            if (theWWW.error == null)
             {
                 Sprite mySpr = Sprite.Create(theWWW.texture, new Rect(0,0,theWWW.texture.width, theWWW.texture.height), new Vector2(0.5f, 0.5f));
                 bannerAtas.GetComponent<SpriteRenderer>().sprite = mySpr;
@@ -82,7 +82,7 @@ public class allMediaButton : MonoBehaviour
         yield return new WaitForEndOfFrame();
 
         Texture2D screenTexture = new Texture2D(Screen.width, Screen.width, TextureFormat.RGB24, true);
-        screenTexture.ReadPixels(new Rect(0, mulaiH, Screen.width, Screen.height), 0, 0);
+        screenTexture.ReadPixels(new Rect(0, mulaiH, Screen.width, Screen.width), 0, 0);
         screenTexture.Apply();
 
         bannerAtas.SetActive(false);

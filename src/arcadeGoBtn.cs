@@ -49,6 +49,7 @@ public class arcadeGoBtn : MonoBehaviour {
 
 			// A valid entry grants ten lives, which arcadeGameOver then spends one per game.
 			arcadeEmailManager.arcadeNyawa = 10;
+			arcadeEmailManager.arcadeEmail = arcadeEmail;
 
 			// The shared email is set to a fixed guest address, not the typed one.
 			emailManager.mEmail = "arcade.guest@mail.example";

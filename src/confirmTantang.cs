@@ -53,6 +53,13 @@ public class confirmTantang : MonoBehaviour {
         WWW myWWW = new WWW(myUrl, form);
         yield return myWWW;
         string[] data = myWWW.text.Split(',');
+        if (data.Length < 4)
+        {
+            AndroidNativeUtility.HidePreloader();
+            pvpManager.instance.cari.SetActive(true);
+            gameObject.SetActive(false);
+            yield break;
+        }
         int x = 0;
         int.TryParse(data[0], out x);
         idLawan = x;

@@ -481,7 +481,9 @@ public class historyManager : MonoBehaviour {
 					if (PlayerPrefs.HasKey ("menang_tantang_mr.rensaren")) {
 						mwinP = PlayerPrefs.GetInt ("menang_tantang_mr.rensaren");
 					}
-					mwinP = mwinP + 1;
+					if (read [id] == "0") {
+						mwinP = mwinP + 1;
+					}
 					PlayerPrefs.SetInt ("menang_tantang_mr.rensaren", mwinP);
 					PlayerPrefs.Save ();
 					hasil [1].SetActive (true);
@@ -496,7 +498,7 @@ public class historyManager : MonoBehaviour {
 				result.transform.FindChild ("box").transform.FindChild ("Revenge").gameObject.SetActive (false);
 				result.transform.FindChild ("box").transform.FindChild ("Rematch").gameObject.SetActive (false);
 			} else if (score2 < score1) {
-				if (recipientId [id] != "400360") {
+				if (recipientId [id] != "400360" && read [id] == "0") {
 					int lwinP = 0;
 					if (PlayerPrefs.HasKey ("kalah_tantang_teman")) {
 						lwinP = PlayerPrefs.GetInt ("kalah_tantang_teman");
@@ -512,7 +514,7 @@ public class historyManager : MonoBehaviour {
 				AudioManager.instance.SFX (AudioManager.instance.sfx_lose);
 				resultDuel.instance.result = "Lose";
 			} else {
-				if (recipientId [id] != "400360") {
+				if (recipientId [id] != "400360" && read [id] == "0") {
 					int drawP = 0;
 					if (PlayerPrefs.HasKey ("seri_tantang_teman")) {
 						drawP = PlayerPrefs.GetInt ("seri_tantang_teman");
@@ -554,7 +556,7 @@ public class historyManager : MonoBehaviour {
 		hadiahMingguan [2].text = hadiahW3;
 		hadiahMingguan [3].text = hadiahW4;
 		hadiahText.text = hadiah;
-		for (int i = 0; i < 10; i++) {
+		for (int i = 0; i < 10 && i < klasemenName.Count; i++) {
 			klasemenBox [i].name = klasemenName [i];
 			klasemenBox [i].point = klasemenPoint [i];
 			klasemenBox [i].Classement ();

@@ -44,11 +44,11 @@ public class pathSharecodeBtn : MonoBehaviour {
         float mulaiH = Screen.height/4.8f;
         frame.SetActive(true);
         string dest = System.IO.Path.Combine(Application.persistentDataPath, "myTopBannerKode.png");
-        // Loads a banner saved earlier in persistent storage. tempBanner is used when no texture
-        // comes back.
+        // Loads a banner saved earlier in persistent storage. tempBanner is used when no banner
+        // file can be read.
         WWW theWWW = new WWW("file:///" + dest);
         yield return theWWW;
-        if(theWWW.texture != null)
+        if(theWWW.error == null)
 			bannerAtas.GetComponent<RawImage>().texture = theWWW.texture;
 		else
 			bannerAtas.GetComponent<RawImage>().texture = tempBanner;
@@ -57,7 +57,7 @@ public class pathSharecodeBtn : MonoBehaviour {
         // at the end of the frame.
         yield return new WaitForEndOfFrame();
         Texture2D screenTexture = new Texture2D(Screen.width, Screen.width, TextureFormat.RGB24, true);
-        screenTexture.ReadPixels(new Rect(0, mulaiH, Screen.width, Screen.height), 0, 0);
+        screenTexture.ReadPixels(new Rect(0, mulaiH, Screen.width, Screen.width), 0, 0);
         screenTexture.Apply();
 
         // The frame is hidden right after the read, so it stays on screen for only about one

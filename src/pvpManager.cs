@@ -238,6 +238,11 @@ public class pvpManager : MonoBehaviour
 				AudioManager.instance.BGMStop();
 				AudioManager.instance.SFX(AudioManager.instance.sfx_duel);
 			}
+		}else{
+			Back.instance.popup = true;
+			Back.instance.popupname = "alert";
+			alert.SetActive(true);
+			alertText.text = "Gagal Terhubung \n Ke Server!";
 		}
 	}
 

@@ -17,7 +17,7 @@ public class tesShare : MonoBehaviour {
 			if(Input.touches[0].phase == TouchPhase.Began){
 				this.GetComponent<GUITexture>().enabled = false;
 			}
-			else if(Input.touches[0].phase == TouchPhase.Canceled && isProcessing == false){
+			else if(Input.touches[0].phase == TouchPhase.Ended && isProcessing == false){
 				StartCoroutine(ShareScreenshot ());
 			}
 		}

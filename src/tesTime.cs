@@ -9,7 +9,7 @@ public class tesTime : MonoBehaviour {
 	// Use this for initialization
 	IEnumerator Start () {
 
-		string myUrl = "http://ralratra.example/dalvaren/click.php?";
+		string myUrl = "https://ralratra.example/dalvaren/click.php?";
 
 		string mxcode = mHashManager.Md5Sum ("x-code");
 		string mxads = mHashManager.Md5Sum ("x-ads");

@@ -40,9 +40,13 @@ public class DuelTests : World
 	[Fact]
 	public void ChallengeARandomPlayer()
 	{
-		server.Reply("search_by_random.php", "9,Budi,," + server.url + "/a.png");
 		pvpManager arena = Arena();
 		Loop.Frame();
+		arena.CariAcak();
+		Loop.Run(0.1f);
+		Assert.False(AndroidNativeUtility.preloaderShown);
+		Assert.True(arena.cari.activeSelf && !arena.confirm.activeSelf);
+		server.Reply("search_by_random.php", "9,Budi,," + server.url + "/a.png");
 		arena.CariAcak();
 		Loop.Run(0.1f);
 		Assert.Equal("Budi", confirmTantang.instance.namaText.text);
@@ -57,6 +61,11 @@ public class DuelTests : World
 		Assert.True(arena.popup.activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt("tantang_teman"));
 		Assert.Equal("1", server.Last("update_mission.php").form["mission"]);
+
+		server.Reply("update_pvp.php", (string)null);
+		confirmTantang.instance.Lawan();
+		Loop.Run(0.1f);
+		Assert.True(arena.alert.activeSelf);
 	}
 
 	[Fact]
@@ -178,6 +187,7 @@ public class DuelTests : World
 	public void DuelHistoryAndResponding()
 	{
 		historyManager history = History("1,9,7,10,0,Waiting,2,1,Budi,default,3,1#");
+		server.Reply("get_classement.php", "P1,99#P2,98#");
 		responTantang respon = Make<responTantang>(r => { Fill(r); r.game = Ui<Image>("game"); }, "respon");
 		Loop.Run(0.3f);
 		Assert.Equal("120", history.pointText.text);
@@ -193,6 +203,8 @@ public class DuelTests : World
 		Assert.Equal(2, mGameManager.lvlnum);
 		Assert.Equal("game2", Scene);
 		emailManager.isDuel = false;
+		history.OpenClassement();
+		Assert.Equal("P2", history.klasemenBox[1].nameText.text);
 	}
 
 	[Fact]
@@ -210,6 +222,8 @@ public class DuelTests : World
 		Assert.Equal(0, PlayerPrefs.GetInt("TantangMrRensaren"));
 		Assert.Equal("WinMrRensaren", server.Last("update_pvp_notif.php").form["result"]);
 		Assert.False(history.result.activeSelf);
+		history.contentHasil.GetComponentInChildren<listLogBox>().Go();
+		Assert.Equal(1, PlayerPrefs.GetInt("menang_tantang_mr.rensaren"));
 
 		history.OpenClassement();
 		Assert.Equal("P3", history.klasemenBox[2].nameText.text);
@@ -262,7 +276,7 @@ public class DuelTests : World
 		Assert.Equal(GPConnectionState.STATE_CONNECTED, GooglePlayConnection.State);
 		Assert.Equal("achievement_waktu_sakti_5x", PlayerPrefs.GetString("Waktu Sakti 5x"));
 
-		PlayerPrefs.SetInt("waktu_sakti", 5);
+		PlayerPrefs.SetInt("waktu_sakti", 12);
 		Make<achievementManager>();
 		Loop.Run(0.1f);
 		Assert.Equal(GPAchievementState.STATE_UNLOCKED, GooglePlayManager.achievements[0].State);

@@ -26,6 +26,7 @@ public class RemainingTests : World
 		go.onGoClick();
 		Assert.Equal(10, arcadeEmailManager.arcadeNyawa);
 		Assert.Equal("arcade.guest@mail.example", (string)emailManager.mEmail);
+		Assert.Equal("ani@mail.id", arcadeEmailManager.arcadeEmail);
 
 		mGameManager.gameNumber = 1;
 		arcadeEmailManager.arcadeScore = 12;
@@ -92,6 +93,16 @@ public class RemainingTests : World
 		Make<tesShare2>(t => Fill(t));
 		Loop.Frame();
 		Assert.Equal("com.facebook.katana", AndroidJavaObject.startedActivities.Single()["package"]);
+		GUITexture share = Make<tesShare>(null, "share", typeof(GUITexture)).GetComponent<GUITexture>();
+		share.pixelInset = new Rect(0, 0, 100, 100);
+		Input.fingers.Add(new Touch { position = new Vector2(5, 5), phase = TouchPhase.Began });
+		Loop.Frame();
+		Assert.False(share.enabled);
+		Input.fingers[0] = new Touch { position = new Vector2(5, 5), phase = TouchPhase.Ended };
+		Loop.Frame();
+		Input.fingers.Clear();
+		Loop.Frame();
+		Assert.True(share.enabled);
 		new WalletElement("wallet").getTotalVirtualCurrency();
 		new RewardVideo("wallet").setDelegate();
 	}

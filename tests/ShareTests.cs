@@ -106,11 +106,12 @@ public class ShareTests : World
 		Assert.Contains("ANI7", System.Uri.UnescapeDataString(Application.openedUrls.Last()));
 
 		AndroidJavaObject.installedPackages.Add("com.path");
-		pathSharecodeBtn path = Make<pathSharecodeBtn>(p => { Fill(p); p.bannerAtas.AddComponent<RawImage>(); }, "path", typeof(Image), typeof(Button), typeof(Animation));
+		pathSharecodeBtn path = Make<pathSharecodeBtn>(p => { Fill(p); p.bannerAtas.AddComponent<RawImage>(); p.tempBanner = new Texture2D(1, 1); }, "path", typeof(Image), typeof(Button), typeof(Animation));
 		Loop.Frame();
 		Assert.True(path.GetComponent<Button>().enabled);
 		path.SendMessage("OnMouseDown");
 		Loop.Run(0.5f);
 		Assert.Equal("com.path", AndroidJavaObject.startedActivities.Last()["package"]);
+		Assert.Same(path.tempBanner, path.bannerAtas.GetComponent<RawImage>().texture);
 	}
 }
