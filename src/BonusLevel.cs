@@ -20,6 +20,8 @@ public class BonusLevel : MonoBehaviour {
 	void OnEnable () {
 		selamat.SetActive(false);
 		btnClose.SetActive(false);
+		btnClaim.SetActive(true);
+		btnClaim.GetComponent<Button>().interactable = true;
 
 		for(int i = 0; i < 6; i++){
 			for(int j = 0; j < currentReward[i].transform.childCount-1; j++){

@@ -14,6 +14,6 @@ public static class Rigidbody2DExtension
 			explosionDir.Normalize();
 		}
 
-		rb.AddForce(Mathf.Lerp(0, explosionForce,  (1 - explosionDistance)) * explosionDir, mode);
+		rb.AddForce(Mathf.Lerp(0, explosionForce,  (1 - explosionDistance / explosionRadius)) * explosionDir, mode);
 	}
 }

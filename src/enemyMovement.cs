@@ -12,6 +12,8 @@ public class enemyMovement : MonoBehaviour {
 		if(coll.tag == "weapon")
 		{
 			anim.SetBool("death", true);
+			die = true;
+			StopCoroutine ("animateMe");
 			GetComponent<Collider2D>().enabled = false;
 			// The collider is off so it cannot be hit twice; the enemy then drops.
 			myRig.velocity = new Vector2 (0, -5);

@@ -181,6 +181,10 @@ public class gameoverWindow : MonoBehaviour
 								scoreNormal ();
 						}
 						StartCoroutine (updateUserData ());
+				} else {
+						loadingWindow.SetActive (false);
+						canvas.SetActive (true);
+						selesaiDuel.SetActive (true);
 				}
 		}
 
@@ -243,6 +247,10 @@ public class gameoverWindow : MonoBehaviour
 								}
 								StartCoroutine (updateUserData ());
 						}
+				} else {
+						loadingWindow.SetActive (false);
+						canvas.SetActive (true);
+						selesaiDuel.SetActive (true);
 				}
 		}
 
@@ -296,6 +304,11 @@ public class gameoverWindow : MonoBehaviour
 		
 				String responseString = "" + myWWW.text;
 				Boomlagoon.JSON.JSONObject jobject = Boomlagoon.JSON.JSONObject.Parse (responseString);
+				if (myWWW.error != null || jobject == null) {
+						loadingWindow.SetActive (false);
+						canvas.SetActive (true);
+						yield break;
+				}
 
 				string coinS = jobject.GetString ("user_ticket");
 				string tiketTepokS = jobject.GetString ("user_tepokan_ticket");
@@ -772,10 +785,10 @@ public class gameoverWindow : MonoBehaviour
 		IEnumerator dobleCoin()
 		{
 				string myUrl = mGameManager.server + "update_coin.php";
-				ObscuredString secure = mHashManager.Md5Sum (emailManager.mEmail + bonusCoin);
+				ObscuredString secure = mHashManager.Md5Sum (emailManager.mEmail + (bonusCoin / 2));
 				WWWForm form = new WWWForm ();
 				form.AddField ("email", emailManager.mEmail);
-				form.AddField ("coin", bonusCoin);
+				form.AddField ("coin", bonusCoin / 2);
 				form.AddField ("secure", secure);
 				WWW myWWW = new WWW (myUrl, form);
 				yield return myWWW;

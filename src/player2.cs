@@ -153,7 +153,7 @@ public class player2 : MonoBehaviour {
 	/// Tap the player collider to jump; delay is the cooldown between jumps.
 	/// </summary>
 	private void OnMouseDown () {
-		if (delay <= 0) {
+		if (delay <= 0 && !reborn) {
 			jump ();
 			mBuletan.SetActive (true);
 			// Gravity rises a little per tap while at most 6, but it is only applied on the first

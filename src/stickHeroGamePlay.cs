@@ -79,6 +79,7 @@ public class stickHeroGamePlay : MonoBehaviour {
 
 		if (!myHero){
 			myHero = GameObject.Find("hero").transform;
+			heroScript = myHero.GetComponent<heroMovement_ahok>();
         }else{
             heroScript = myHero.GetComponent<heroMovement_ahok>();
         }

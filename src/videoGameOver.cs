@@ -91,7 +91,7 @@ public class videoGameOver : MonoBehaviour {
 		}
 
 		ObscuredString secure=mHashManager.Md5Sum(emailManager.mUserID+emailManager.mCode+emailManager.mEmail+emailManager.mPass);
-		ObscuredString url="http://rewards-portal.example/agent/?aid=direct&code="+emailManager.mCode+"&secret="+secure;
+		ObscuredString url="https://rewards-portal.example/agent/?aid=direct&code="+emailManager.mCode+"&secret="+secure;
 		Application.OpenURL(url);
 	}
 
@@ -185,7 +185,7 @@ public class videoGameOver : MonoBehaviour {
 
 	IEnumerator adsClickManager(){
 		
-		ObscuredString myUrl="http://rewards-portal.example/agent/click.php?";
+		ObscuredString myUrl="https://rewards-portal.example/agent/click.php?";
 		
 		ObscuredString mxcode = mHashManager.Md5Sum("x-code");
 		ObscuredString mxads=mHashManager.Md5Sum("x-ads");

@@ -83,6 +83,16 @@ public class GameOverTests : World
 	}
 
 	[Fact]
+	public void AFailedPlayerLoadStillShowsTheWindow()
+	{
+		server.Reply("get_user_data.php", (string)null);
+		gameoverWindow window = Window();
+		Loop.Run(0.1f);
+		Assert.False(window.loadingWindow.activeSelf);
+		Assert.True(window.canvas.activeSelf);
+	}
+
+	[Fact]
 	public void MagicItemsChangeTheResult()
 	{
 		mGameManager.waktuSakti = mGameManager.kacamataSakti = mGameManager.bajuSakti = mGameManager.topiSakti = true;
@@ -95,7 +105,7 @@ public class GameOverTests : World
 		Assert.True(window.infiniteObj.activeSelf);
 		Assert.True(window.bajusakti.activeSelf);
 		Loop.Run(6f);
-		Assert.Equal("6", server.Last("update_coin.php").form["coin"]);
+		Assert.Equal("3", server.Last("update_coin.php").form["coin"]);
 		Assert.Equal("25", server.Last("update_tiket_tepok.php").form["tiket"]);
 	}
 
@@ -161,12 +171,15 @@ public class GameOverTests : World
 	{
 		emailManager.isDuel = true;
 		emailManager.pvpId = "55";
-		server.Reply("update_pvp_duel.php", "success");
 		gameoverWindow window = Window();
 		Loop.Run(0.1f);
 		Assert.True(window.selesaiDuel.activeSelf);
 		Assert.Equal("selesaiduel", Back.instance.popupname);
 		Assert.Null(server.Last("update_user_data1_3.php"));
+		window.CloseSelesaiDuel();
+		Loop.Run(0.1f);
+		Assert.True(window.selesaiDuel.activeSelf && !window.loadingWindow.activeSelf);
+		server.Reply("update_pvp_duel.php", "success");
 		window.CloseSelesaiDuel();
 		Loop.Run(0.1f);
 		GameServer.Request sent = server.Last("update_pvp_duel.php");
@@ -206,6 +219,10 @@ public class GameOverTests : World
 		Assert.Equal(mHashManager.Md5Sum("7YOUR_SALT_HERE2"), server.Last("claim_lvlup.php").form["secure"]);
 		Assert.Equal(2, PlayerPrefs.GetInt("user_level"));
 		Assert.True(bonus.selamat.activeSelf);
+		bonus.gameObject.SetActive(false);
+		bonus.gameObject.SetActive(true);
+		Loop.Frame();
+		Assert.True(bonus.btnClaim.activeSelf && bonus.btnClaim.GetComponent<Button>().interactable);
 	}
 
 	[Fact]

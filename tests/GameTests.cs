@@ -164,6 +164,12 @@ public class GameTests : World
 		Assert.Equal(1, mGameManager.instance.tempScore);
 		Assert.Equal(2, mGameManager.instance.tempTimeSec);
 		Assert.False(mGameManager.replayBonus);
+
+		p = Climber(Timer(2));
+		Loop.Run(0.3f);
+		Assert.True(p.rebornPanel.activeSelf);
+		p.SendMessage("OnMouseDown");
+		Assert.Equal(0, p.GetComponent<Rigidbody2D>().velocity.y);
 	}
 
 	[Fact]
@@ -298,6 +304,22 @@ public class GameTests : World
 
 		body.SendMessage("OnTriggerEnter2D", Hit("enemy"));
 		Assert.True(p.shop.activeSelf);
+
+		enemyMovement bat = Make<enemyMovement>(null, "bat", typeof(Rigidbody2D), typeof(Animator), typeof(BoxCollider2D));
+		Loop.Frame();
+		bat.SendMessage("OnTriggerEnter2D", Hit("weapon"));
+		Loop.Run(0.6f);
+		Assert.Equal(-5, bat.GetComponent<Rigidbody2D>().velocity.y);
+	}
+
+	[Fact]
+	public void TimeBombPushesWhatEntersIt()
+	{
+		bomWaktu bomb = Make<bomWaktu>(null, "bomb", typeof(Rigidbody2D), typeof(CircleCollider2D));
+		Rigidbody2D body = new GameObject("body", typeof(Rigidbody2D), typeof(BoxCollider2D)).GetComponent<Rigidbody2D>();
+		body.position = new Vector2(2, 0);
+		bomb.SendMessage("OnTriggerEnter2D", body.GetComponent<Collider2D>());
+		Assert.Equal(60f, body.force.x, 3);
 	}
 
 	[Fact]
@@ -385,7 +407,6 @@ public class GameTests : World
 		play.stick = stick;
 		play.ktp = ktp;
 		play.shop = Hidden("shop");
-		play.myHero = hero.transform;
 		play.retryPanel = new GameObject("retry");
 		play.timerManager = timer.gameObject;
 		play.scoretext = Ui<Text>("score");
