@@ -23,7 +23,7 @@ public class OfferBox : MonoBehaviour {
 	void Start () {
 
 		float cpi=0;
-		float.TryParse(mGameManager.instance.cpi[id],out cpi);
+		float.TryParse(mGameManager.instance.cpi[id], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out cpi);
 		print("cpi: "+cpi);
 
 		float share=missionManager.instance.share/100f;

@@ -15,7 +15,7 @@ public class OfferStatusBox : MonoBehaviour {
 
 	void Start () {
 		float price = 0;
-		float.TryParse (mGameManager.instance.cpi [id], out price);
+		float.TryParse (mGameManager.instance.cpi [id], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out price);
 		float s_hare = missionManager.instance.share / 100f;
 
 		print ("cpi: "+price);

@@ -78,7 +78,7 @@ public class OfferWall : MonoBehaviour {
 			Destroy (content.transform.GetChild (i).gameObject);
 		}
 
-		for (int i = 0; i < listOffer.Count; i++) {
+		for (int i = 0; i <= listOffer.Count; i++) {
 			if (i > 0) {
 				GameObject offer;
 				offer = Instantiate (boxPrefab, transform.localPosition, Quaternion.identity) as GameObject;
@@ -86,7 +86,7 @@ public class OfferWall : MonoBehaviour {
 				offer.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 				offer.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (0, -i * 65);
 				content.GetComponent<RectTransform> ().sizeDelta = new Vector2 (0, 65 + i * 65);
-				offer.GetComponent<OfferBox> ().id = listOffer [i];
+				offer.GetComponent<OfferBox> ().id = listOffer [i - 1];
 			} else {
 				GameObject offer;
 				offer = Instantiate (boxVideo, transform.localPosition, Quaternion.identity) as GameObject;

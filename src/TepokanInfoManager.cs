@@ -111,7 +111,7 @@ public class TepokanInfoManager : MonoBehaviour {
 
 		board_id.Clear ();
 		user_name.Clear ();
-		if (jArray.Length > 0) {
+		if (jArray != null && jArray.Length > 0) {
 			for (int i = 0; i < jArray.Length; i++) {
 				JSONObject jObject = JSONObject.Parse (jArray [i].ToString ());
 				board_id.Add(jObject.GetString ("uniq_id"));
@@ -204,7 +204,7 @@ public class TepokanInfoManager : MonoBehaviour {
 
 	public void getItemImage () {
 		// imageTepokan works as a cache filled in item order; an index past its end downloads the
-		// picture and appends it, which only lands at itemId when it equals the current count.
+		// picture, and it is appended only when itemId equals the current count.
 		if (TepokanManager.instance.itemId < TepokanManager.instance.imageTepokan.Count) {
 			tepokanImage.texture = TepokanManager.instance.imageTepokan [TepokanManager.instance.itemId];
 			tepokanImageTutorial.texture = TepokanManager.instance.imageTepokan [TepokanManager.instance.itemId];
@@ -214,12 +214,14 @@ public class TepokanInfoManager : MonoBehaviour {
 	}
 
 	IEnumerator get_item_image () {
-		string mUrl = TepokanManager.instance.tepokanImage [TepokanManager.instance.itemId];
+		int id = TepokanManager.instance.itemId;
+		string mUrl = TepokanManager.instance.tepokanImage [id];
 		WWW myWWW = new WWW (mUrl);
 
 		yield return myWWW;
 
-		TepokanManager.instance.imageTepokan.Add (myWWW.texture);
+		if (id == TepokanManager.instance.imageTepokan.Count)
+			TepokanManager.instance.imageTepokan.Add (myWWW.texture);
 		tepokanImage.texture = myWWW.texture;
 		tepokanImageTutorial.texture = myWWW.texture;
 	}

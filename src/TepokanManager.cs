@@ -165,7 +165,10 @@ public class TepokanManager : MonoBehaviour {
             imageTepokan.Add(myWWW.texture);
         }
 
-        CheckUserTepokan(mGameManager.instance.selectedItemTepokan);
+        if (tepokanId.Count == 0)
+            AndroidNativeUtility.HidePreloader();
+        else
+            CheckUserTepokan(mGameManager.instance.selectedItemTepokan);
     }
 
     //cek apakah user sudah ikut tepokan
@@ -197,7 +200,11 @@ public class TepokanManager : MonoBehaviour {
         WWW www = new WWW(url, form);
         yield return www;
 
-        int join = int.Parse(www.text);
+        int join;
+        if (!int.TryParse(www.text, out join)) {
+            AndroidNativeUtility.HidePreloader();
+            yield break;
+        }
 
         if (firstTepokan) {
             firstTepokan = false;

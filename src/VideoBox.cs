@@ -40,7 +40,7 @@ public class VideoBox : MonoBehaviour {
 		WWW www = new WWW (url, form);
 		yield return www;
 
-		if (www.text != "") {
+		if (www.text.Contains ("#")) {
 			string[] result = www.text.Split (new char[] {'#'});
 			info.text = "" + result [0];
 

@@ -123,6 +123,7 @@ public class freeLive : MonoBehaviour {
 		StopAllCoroutines();
 		if (!Advertisement.IsReady("video")) {
 			ClosePopUp();
+			return;
 		}
 		
 		if(!soundBtn.mute) AudioManager.instance.SFX (AudioManager.instance.sfx_free);
@@ -221,6 +222,9 @@ public class freeLive : MonoBehaviour {
 			StartCoroutine (TambahNyawaHome ());
 		} else if (mode == "tiket") {
 			StartCoroutine (TambahTiketHome ());
+		} else {
+			AndroidNativeUtility.HidePreloader();
+			dataManager.instance.loadingWindow.SetActive(false);
 		}
 	}
 
@@ -319,7 +323,7 @@ public class freeLive : MonoBehaviour {
 		if(!soundBtn.mute) AudioManager.instance.SFX_Btn ();
 
 		ObscuredString tok = (ObscuredString) mHashManager.Md5Sum((string) emailManager.mUserID + (string) emailManager.mCode + (string) emailManager.mEmail + (string) emailManager.mPass);
-		ObscuredString url = (ObscuredString) ("http://agent.example/?aid=direct&code=" + (string)emailManager.mCode + "&secret=" + (string) tok);
+		ObscuredString url = (ObscuredString) ("https://agent.example/?aid=direct&code=" + (string)emailManager.mCode + "&secret=" + (string) tok);
 
 		Application.OpenURL (url);
 	}

@@ -39,7 +39,7 @@ public class misiTepokan : MonoBehaviour {
                 fortuneManager.instance.closeFortune();
             }
 
-            if (fortuneManager.instance.siblingIndex > misiTepokManager.instance.siblingIndex)
+            if (fortuneManager.instance != null && fortuneManager.instance.siblingIndex > misiTepokManager.instance.siblingIndex)
             {
                 misiTepokManager.instance.transform.SetSiblingIndex(fortuneManager.instance.siblingIndex);
                 fortuneManager.instance.transform.SetSiblingIndex(misiTepokManager.instance.siblingIndex);

@@ -244,6 +244,8 @@ public class missionManager : MonoBehaviour {
 						} 
 
 						if (updateMission) {
+							int pendingOffer = Array.IndexOf (mGameManager.instance.packageApps, PlayerPrefs.GetString ("missionPackageApps"));
+							if (pendingOffer >= 0) selectedOffer = pendingOffer;
 							mGameManager.instance.UpdateMission ("install");
 							if (mGameManager.instance.ads [selectedOffer] == "other" || mGameManager.instance.ads [selectedOffer] == "appsflyer") {
 								mGameManager.instance.UpdatePartner2 (selectedOffer, "install", 0);
@@ -253,6 +255,7 @@ public class missionManager : MonoBehaviour {
 
 						mGameManager.instance.checkInstalledApps = 0;
 						PlayerPrefs.SetInt ("checkInstalledApps", 0);
+						counted = 1f;
 
 						StartCoroutine ("UpdatePostBack");
 					} else {
@@ -333,7 +336,7 @@ public class missionManager : MonoBehaviour {
 
 	public void InstallNotif(string installedApps){
 		float cpi = 0;
-		float.TryParse (mGameManager.instance.cpi [selectedOffer], out cpi);
+		float.TryParse (mGameManager.instance.cpi [selectedOffer], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out cpi);
 		float percentage = (share / 100.0f);
 		cpi = cpi * percentage * kurs;
 

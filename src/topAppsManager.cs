@@ -42,7 +42,7 @@ public class topAppsManager : MonoBehaviour {
 			topApps_ads = jObject.GetString("ads");
 			topApps_cpi = jObject.GetString("cpi");
 			topApps_package = jObject.GetString("apps_package");
-			topApps_cpi_num = float.Parse(topApps_cpi);
+			topApps_cpi_num = float.Parse(topApps_cpi, System.Globalization.CultureInfo.InvariantCulture);
 			topApps_cpi_num = topApps_cpi_num * kurs * share;
 			topApps_name = jObject.GetString("apps_name");
 			topApps_code = jObject.GetString("code");

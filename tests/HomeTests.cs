@@ -190,7 +190,7 @@ public class HomeTests : World
 		server.Reply("get_user_vid.php", "1");
 		GameObject popup = Hidden("popup");
 		Child(popup, "PopUp", typeof(Image));
-		freeLive live = Make<freeLive>(f =>
+		Action<freeLive> scene = f =>
 		{
 			f.button = new GameObject("button");
 			f.popup = popup;
@@ -199,7 +199,8 @@ public class HomeTests : World
 			f.sparks = new GameObject("sparks", typeof(ParticleSystem));
 			f.vidText = Ui<Text>("vid");
 			f.nyawa = 3;
-		});
+		};
+		freeLive live = Make(scene);
 		Loop.Run(0.1f);
 		Assert.Equal("nyawa", live.mode);
 		live.OpenPopUp();
@@ -217,6 +218,15 @@ public class HomeTests : World
 		live.PlayVideo();
 		Loop.Run(0.2f);
 		Assert.Equal("10", server.Last("update_tiket_nonton.php").form["tiket"]);
+		live.agenLinkClick();
+		Assert.StartsWith("https://agent.example/?aid=direct", Application.openedUrls[Application.openedUrls.Count - 1]);
+
+		server.Reply("get_vid_limit.php", (string)null);
+		live = Make(scene);
+		Loop.Run(0.1f);
+		live.PlayVideo();
+		Loop.Run(0.2f);
+		Assert.False(AndroidNativeUtility.preloaderShown || dataManager.instance.loadingWindow.activeSelf);
 	}
 
 	[Fact]

@@ -11,13 +11,13 @@ public class MissionTests : World
 		emailManager.mEmail = "ani@mail.id";
 		emailManager.mUserID = "7";
 		mGameManager.instance.partnerPackage = "com.partner";
-		mGameManager.instance.packageApps = new[] { "com.a", "com.b" };
-		mGameManager.instance.nameApps = new[] { "App A", "App B" };
-		mGameManager.instance.ads = new[] { "other", "adx" };
-		mGameManager.instance.cpi = new[] { "0.2", "0.1" };
-		mGameManager.instance.code = new[] { "ca", "cb" };
-		mGameManager.instance.active = new[] { "1", "1" };
-		mGameManager.instance.urlIcon = new[] { server.url + "/a.png", server.url + "/b.png" };
+		mGameManager.instance.packageApps = new[] { "com.a", "com.b", "com.c" };
+		mGameManager.instance.nameApps = new[] { "App A", "App B", "App C" };
+		mGameManager.instance.ads = new[] { "other", "adx", "other" };
+		mGameManager.instance.cpi = new[] { "0.2", "0.1", "0.3" };
+		mGameManager.instance.code = new[] { "ca", "cb", "cc" };
+		mGameManager.instance.active = new[] { "1", "1", "1" };
+		mGameManager.instance.urlIcon = new[] { server.url + "/a.png", server.url + "/b.png", server.url + "/c.png" };
 		mGameManager.instance.checkInstalledApps = 0;
 		server.Reply("get_install_info.php", "Install & dapet tiket");
 		server.Reply("get_user_pulsa.php", "1500,13000,30");
@@ -81,6 +81,7 @@ public class MissionTests : World
 	{
 		server.Reply("check_install_history.php", "");
 		server.Reply("update_install_apps.php", "ok");
+		server.Reply("get_installed.php", "");
 		mGameManager.instance.mission1 = "install";
 		mGameManager.instance.missionCount1 = 0;
 		missionManager missions = Missions();
@@ -101,13 +102,12 @@ public class MissionTests : World
 		Loop.Run(0.2f);
 		missions.OpenOfferWall();
 		Loop.Run(0.2f);
-		Assert.Equal(new[] { 0, 1 }, wall.listOffer);
-		OfferBox offer = wall.content.GetComponentsInChildren<OfferBox>().Single();
-		Assert.Equal("App B", offer.nama.text);
-		Assert.Equal("390", offer.button.transform.Find("Text").GetComponent<Text>().text);
+		Assert.Equal(new[] { 0, 1, 2 }, wall.listOffer);
+		OfferBox[] offers = wall.content.GetComponentsInChildren<OfferBox>();
+		Assert.Equal(new[] { "App A", "App B", "App C" }, offers.Select(o => o.nama.text));
+		Assert.Equal("390", offers[1].button.transform.Find("Text").GetComponent<Text>().text);
 
-		offer.id = 0;
-		offer.Click();
+		offers[0].Click();
 		Assert.True(missions.installBox.activeSelf);
 		missions.Install();
 		Loop.Run(0.1f);
@@ -122,6 +122,25 @@ public class MissionTests : World
 		Assert.Single(OneSignal.posted);
 		Assert.Equal("1", server.Last("update_install_apps.php").query["installed"]);
 		Assert.Equal(1, PlayerPrefs.GetInt("7_installed_apps"));
+
+		offers[2].Click();
+		missions.Install();
+		Loop.Run(0.1f);
+		AndroidJavaObject.installedPackages.Add("com.c");
+		Loop.Run(1.5f);
+		GameServer.Request partner = server.Last("update_apps_partner2_new.php");
+		Assert.Equal("App_C install", partner.query["apps"] + " " + partner.query["action"]);
+
+		offers[1].Click();
+		missions.Install();
+		Loop.Run(0.1f);
+		UnityEngine.SceneManagement.SceneManager.LoadScene("missionscene");
+		Loop.Frame();
+		Missions();
+		Loop.Run(0.2f);
+		AndroidJavaObject.installedPackages.Add("com.b");
+		Loop.Run(1.5f);
+		Assert.Equal(390, PlayerPrefs.GetInt("7_tiket_install_apps_2"));
 	}
 
 	[Fact]
@@ -166,6 +185,10 @@ public class MissionTests : World
 		video.GetData(0);
 		Loop.Run(0.1f);
 		Assert.False(video.button.activeSelf);
+		server.Reply("misi_video.php", "Server error");
+		video.GetData(1);
+		Loop.Run(0.1f);
+		Assert.False(AndroidNativeUtility.preloaderShown);
 
 		missionManager missions = Missions();
 		Loop.Run(0.2f);

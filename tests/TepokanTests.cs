@@ -82,6 +82,16 @@ public class TepokanTests : World
 		Assert.Equal("LIAT\nPEMENANG", tepokan.tepokanBtnText.text);
 		Assert.True(tepokan.profesionalPanel.activeSelf);
 		Assert.NotNull(tepokan.btnPilihTepokan[1].GetComponent<IconPilihTepokan>().icon.texture);
+
+		server.Reply("get_user_join_tepokan.php", (string)null);
+		tepokan.btnPilihTepokan[0].GetComponent<Button>().onClick.Invoke();
+		Loop.Run(0.3f);
+		Assert.False(AndroidNativeUtility.preloaderShown);
+
+		server.Reply("get_all_item_tepokan.php", "[]");
+		Tepokan();
+		Loop.Run(0.3f);
+		Assert.False(AndroidNativeUtility.preloaderShown);
 	}
 
 	[Theory]
@@ -236,7 +246,6 @@ public class TepokanTests : World
 			Fill(m);
 			foreach (GameObject g in new[] { m.ambilBtn, m.boxInputKode, m.btnInputKode }) { g.AddComponent<Image>(); g.AddComponent<Button>(); }
 		}, "misi", typeof(Animation));
-		Make<fortuneManager>(f => { Fill(f); f.enabled = false; });
 		Loop.Run(0.3f);
 		mission.openPanel();
 		Assert.Equal("300/300", mission.countText.text);
