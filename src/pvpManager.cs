@@ -142,7 +142,7 @@ public class pvpManager : MonoBehaviour
 		string id = (string)emailManager.oneSignalId;
 		notification["include_player_ids"] = new List<string>() { id };
 		notification["delayed_option"] = "timezone";
-		string datetime = DateTime.Now.AddMinutes(15).ToString("HH:mm tt");
+		string datetime = DateTime.Now.AddMinutes(15).ToString("HH:mm");
 		notification["delivery_time_of_day"] = datetime.ToString();
 		notification["android_group"] = "duel";
 		notification["android_group_message"] = new Dictionary<string, string>() {{"en", "$[notif_count] orang menantang Loe"}};

@@ -130,6 +130,7 @@ public class DuelTests : World
 		Loop.Run(0.1f);
 		Assert.Equal("400360", server.Last("update_pvp.php").form["recipient"]);
 		Assert.Equal(new[] { OneSignal.playerId }, Assert.Single(OneSignal.posted)["include_player_ids"]);
+		Assert.Matches(@"^\d\d:\d\d$", (string)OneSignal.posted[0]["delivery_time_of_day"]);
 		Assert.Equal(1, PlayerPrefs.GetInt("TantangMrRensaren"));
 		arena.TantangMrRensaren();
 		Assert.Equal("Tantangan Antara Loe & Mr Rensaren Belom Selesai!", arena.alertText.text);
