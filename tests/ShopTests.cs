@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using AndroidNative;
 using Facebook.Unity;
@@ -263,11 +264,11 @@ public class ShopTests : World
 		server.Reply("top.png", new Texture2D(2, 2).EncodeToPNG());
 		server.Reply("update_install_apps.php", "ok");
 		topAppsManager apps = Make<topAppsManager>();
-		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("id-ID");
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("id-ID");
 		apps.getTopApps();
 		Loop.Run(2.2f);
-		System.Globalization.CultureInfo.CurrentCulture = culture;
+		CultureInfo.CurrentCulture = culture;
 		Assert.Equal(3000f, apps.topApps_cpi_num);
 		Assert.NotNull(apps.topApps_texture);
 
